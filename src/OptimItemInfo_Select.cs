@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[System.Serializable]
+public class OptimItemInfo_Select : OptimItemInfo_Par
+{
+    /// <summary>
+    /// Inspector-serialised selection data for an item; mode and itemsNum are grouped under
+    /// SelectLizun.cs.
+    /// </summary>
+    public int NUM;
+    public int settingsNum;
+
+    [Header("SelectLizun.cs")]
+    public int mode = 1;
+    public int itemsNum = -1;
+}
