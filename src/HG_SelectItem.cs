@@ -66,13 +66,4 @@ public class HG_SelectItem : MonoBehaviour {
 
 }
 
-public enum HG_SelectItem_Type {
-    Ball,
-    Ring,
-    Background
-}
 
-public enum HG_SelectItem_LockType {
-    None,
-    LevelReached
-}

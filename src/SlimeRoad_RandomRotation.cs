@@ -15,7 +15,7 @@ public class SlimeRoad_RandomRotation : MonoBehaviour
     void Update()
     {
         // The object tumbles with random torque, except during GetReady, when its spin is stopped.
-        if (slimeRoad_Controller.state != GameState.GetReady)
+        if (slimeRoad_Controller.state != SlimeRoad_Controller_State.S0_GetReady)
         {
             rb.AddRelativeTorque(Random.insideUnitSphere * 5);
         } else

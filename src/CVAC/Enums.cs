@@ -56,16 +56,6 @@ public enum HG_SelectItem_LockType{
 	LevelReached,
 }
 
-public enum SlimeRoad_SelectItem_LockType{
-	None,
-	LevelReached,
-}
-
-public enum SlimeRoad_SelectItem_Type{
-	Ball,
-	Road
-}
-
 public enum PictureSet{
 	Set1,
 	Set2,
@@ -100,7 +90,7 @@ public enum TimeCounterType{
 }
 
 public enum TimeCountType{
-	InGame,
+	Ingame,
 	Offline,
 	Both
 }
@@ -165,7 +155,7 @@ public enum SlimeHit_AttemptUI_State{
 }
 
 public enum SlimeRoad_Controller_State{
-	S0_None,
+	S0_GetReady,
 	S1_Jumping,
 	S2_StartFly,
 	S3_Fly,
@@ -175,7 +165,7 @@ public enum SlimeRoad_Controller_State{
 }
 
 public enum SlimeRoad_RoadGenerator_Type{
-	BasicParts,
+	Basic,
 	FlyParts
 }
 
@@ -226,34 +216,8 @@ void RecordImpression();
 namespace Pet {
     public enum CurrencyType
     {
-        Money,
+        Default,
         Crystals
-    }
-
-    public enum DailyRewardType
-    {
-        Money,
-        Crystals,
-        GameItem,
-        Custom
-    }
-
-    /// <summary>
-    /// OneRow is 0, so it is the default; Custom is -1.
-    /// </summary>
-    public enum TableGridType
-    {
-        OneRow = 0,
-        Custom = -1
-    }
-
-    /// <summary>
-    /// Month is four weeks: 28 = 4 × 7.
-    /// </summary>
-    public enum DailyRewardsPeriod
-    {
-        Week = 7,
-        Month = 28
     }
 }
 
