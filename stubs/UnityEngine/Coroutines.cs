@@ -1,0 +1,105 @@
+// Stand-in for Unity's coroutine types: YieldInstruction, WaitForEndOfFrame, WaitForSeconds, WaitForSecondsRealtime, Coroutine, AsyncOperation.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public virtual void Reset() { }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        float until = -1;
+        public float waitTime { get; set; }
+        public WaitForSecondsRealtime(float time) { waitTime = time; }
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (until < 0) until = Time.realtimeSinceStartup + waitTime;
+                bool wait = Time.realtimeSinceStartup < until;
+                if (!wait) until = -1;
+                return wait;
+            }
+        }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; }
+        public float progress => isDone ? 1 : 0;
+        public bool allowSceneActivation { get; set; } = true;
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour owner;
+        internal readonly IEnumerator routine;
+        internal readonly string methodName;
+        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal object waitingFor;
+        int yieldFrame;
+        float resumeTime;
+        internal bool done;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            this.owner = owner; this.routine = routine; this.methodName = methodName;
+            stack.Push(routine);
+        }
+
+        internal bool AtEndOfFrame => waitingFor is WaitForEndOfFrame;
+
+        // Whether the awaited thing has come (checked after Update, or at the end of the frame for WaitForEndOfFrame).
+        internal bool Ready => waitingFor switch
+        {
+            WaitForEndOfFrame _ => yieldFrame <= Time.frameCount,
+            WaitForSeconds _ => yieldFrame < Time.frameCount && Time.time >= resumeTime,
+            AsyncOperation op => op.isDone,
+            Coroutine c => c.done,
+            _ => yieldFrame < Time.frameCount,
+        };
+
+        // Runs the routine (and the enumerators it yields, nested) up to its next yield.
+        internal void Step()
+        {
+            while (!done && stack.Count > 0)
+            {
+                IEnumerator top = stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception ex) { Debug.LogException(ex); Stop(); return; }
+                if (!more) { stack.Pop(); continue; }
+                if (top.Current is IEnumerator nested) { stack.Push(nested); continue; }
+                waitingFor = top.Current;
+                yieldFrame = Time.frameCount;
+                if (waitingFor is WaitForSeconds w) resumeTime = Time.time + w.seconds;
+                return;
+            }
+            Stop();
+        }
+
+        internal void Stop()
+        {
+            done = true;
+            owner.coroutines.Remove(this);
+            EngineHost.coroutines.Remove(this);
+        }
+    }
+}
