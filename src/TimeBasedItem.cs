@@ -1,0 +1,78 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A reward that becomes available again once waitingTime seconds have passed since it was last
+/// taken (UpdateLastTime, saved under "TimeBasedItem_&lt;object name&gt;"). Its click calls
+/// ShowUserDialog; availableEffect marks it available.
+/// </summary>
+public class TimeBasedItem : MonoBehaviour
+{
+    public TypeOfReward rewardType = TypeOfReward.Video;
+    public float waitingTime = 3600;
+    public GameObject availableEffect;
+    public RewardedVideoController vc;
+    public bool available;
+
+    DateTime lastTime;
+
+    string PrefKey()
+    {
+        return "TimeBasedItem_" + gameObject.name;
+    }
+
+    protected void Start()
+    {
+        if (vc == null) vc = RewardedVideoController.Instance;
+    }
+
+    protected void Update()
+    {
+        UpdateIndicator();
+    }
+
+    protected void OnClick()
+    {
+        ShowUserDialog();
+    }
+
+    public void CheckLastTimeOnStart()
+    {
+        // Never taken: available at once.
+        available = !PlayerPrefs.HasKey(PrefKey());
+        if (!available)
+            lastTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(PrefKey())));
+        UpdateIndicator();
+    }
+
+    public void UpdateLastTime()
+    {
+        lastTime = DateTime.Now;
+        PlayerPrefs.SetString(PrefKey(), lastTime.ToBinary().ToString());
+    }
+
+    public void UpdateIndicator()
+    {
+        if (!available && DateTime.Now.Subtract(lastTime).TotalSeconds >= waitingTime)
+            available = true;
+        UpdateEffect();
+    }
+
+    public void UpdateEffect()
+    {
+        availableEffect.SetActive(available);
+    }
+
+    protected void CreateAnalitycsEvent()
+    {
+        string videoEvent = "TimeBasedItemVideoShown";
+    }
+
+    public virtual void OnVideoShown()
+    {
+    }
+
+    public virtual void ShowUserDialog()
+    {
+    }
+}
