@@ -30,8 +30,8 @@ public class TimeCounter : MonoBehaviour
         if (type == TimeCounterType.None)
             return;
 
-        currentTime += Time.deltaTime;
-        saveTimer += Time.deltaTime;
+        currentTime += Time.unscaledDeltaTime;
+        saveTimer += Time.unscaledDeltaTime;
         if (saveTimer >= autoSaveTime)
             Save();
     }
