@@ -156,12 +156,12 @@ namespace UnityEngine
                     foreach (GameObject x in Affected(c.gameObject)) yield return x;
         }
 
-        internal static void ActivationChanged(GameObject g, bool active)
+        internal static void ActivationChanged(GameObject g, bool active, bool destroying = false)
         {
             foreach (GameObject x in Affected(g).ToArray())
                 foreach (Behaviour b in x.components.OfType<Behaviour>().ToArray())
                 {
-                    if (b.destroyed || x.live != active) continue;
+                    if (b.destroyed || x.live != active && !destroying) continue;
                     if (!active)
                     {
                         if (b.awoken && b.enabled) b.EngineDisable();
@@ -178,7 +178,7 @@ namespace UnityEngine
             if (!o) return;
             if (o is GameObject g)
             {
-                if (g.live) ActivationChanged(g, false);
+                if (g.live) ActivationChanged(g, false, true);
                 GameObject[] all = g.Walk(true).ToArray();
                 foreach (Behaviour b in all.SelectMany(x => x.components).OfType<Behaviour>().ToArray())
                     if (b.awoken) b.EngineDestroy();
