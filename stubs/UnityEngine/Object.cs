@@ -42,7 +42,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            EngineHost.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>()
+            EngineHost.objects.Where(g => g.live).SelectMany(g => g.components).OfType<T>()
                 .Where(c => c is Behaviour b ? b.enabled : !(c.GetType().GetProperty("enabled")?.GetValue(c) is false)).ToArray();
 
         public static Object Instantiate(Object original) => Clone(original, null, false, Vector3.zero, Quaternion.identity);
@@ -75,7 +75,8 @@ namespace UnityEngine
                 foreach (var pair in map)
                     if (pair.Value is Component c) c.OnCloned();
                 Transform t = root.transform;
-                if (parent) t.SetParent(parent, false); else root.SetScene(SceneManagement.SceneManager.activeScene, false);
+                if (parent) t.SetParent(parent, false);
+                else if (!placed) { pos = src.transform.position; rot = src.transform.rotation; placed = true; }
                 if (placed) { t.position = pos; t.rotation = rot; }
             }
             finally { EngineHost.holdDepth--; }
