@@ -1,13 +1,358 @@
-// Stand-in for Unity's UnityEngine.Physics and Physics2D: raycasts against colliders and plain rigidbody motion.
+// Stand-in for Unity's physics (Physics, Physics2D, colliders, rigidbodies, RaycastHit, Collision): raycasts against
+// box and mesh-bounds colliders, bodies moved by velocity, forces and gravity. Contacts are delivered by the host.
+using System.Linq;
+
 namespace UnityEngine
 {
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode2D { Force = 0, Impulse = 1 }
+    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+
+    [System.Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
+        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
+        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+    }
+
+    public struct LayerMask
+    {
+        public int value;
+        public static implicit operator int(LayerMask mask) => mask.value;
+        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+    }
+
     public static class Physics
     {
-        public static void Simulate(float step) { }
+        public const int DefaultRaycastLayers = ~(1 << 2);
+        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
+
+        // Nearest hit among the enabled colliders of active objects on the mask's layers.
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default;
+            bool found = false;
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+                if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out RaycastHit h, maxDistance)
+                    && (!found || h.distance < hitInfo.distance))
+                {
+                    hitInfo = h;
+                    found = true;
+                }
+            return found;
+        }
+
+        // One fixed step for the dynamic 3D bodies (called by the player loop after FixedUpdate).
+        public static void Simulate(float step)
+        {
+            foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>()) rb.Step(step);
+        }
     }
 
     public static class Physics2D
     {
-        public static void Simulate(float step) { }
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+
+        public static void Simulate(float step)
+        {
+            foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>()) rb.Step(step);
+        }
+    }
+
+    public struct RaycastHit
+    {
+        internal Ray localRay;
+        internal Vector3 localPoint;
+
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+        public float distance { get; internal set; }
+        public Collider collider { get; internal set; }
+        public Transform transform => collider ? collider.transform : null;
+        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
+
+        // The mesh's uv where the ray crosses its nearest triangle (the hit's place in the collider's box if it crosses none).
+        public Vector2 textureCoord
+        {
+            get
+            {
+                Mesh mesh = collider ? collider.UvMesh() : null;
+                Vector2[] uv = mesh ? mesh.uv : null;
+                if (uv != null && uv.Length > 0)
+                {
+                    Vector3[] v = mesh.vertices;
+                    int[] tri = mesh.triangles;
+                    float best = float.PositiveInfinity;
+                    Vector2 result = default;
+                    for (int i = 0; i + 2 < tri.Length; i += 3)
+                        if (RayTriangle(localRay, v[tri[i]], v[tri[i + 1]], v[tri[i + 2]], out float t, out float b1, out float b2) && t < best)
+                        {
+                            best = t;
+                            result = uv[tri[i]] * (1 - b1 - b2) + uv[tri[i + 1]] * b1 + uv[tri[i + 2]] * b2;
+                        }
+                    if (best < float.PositiveInfinity) return result;
+                }
+                Bounds b = collider ? collider.LocalBox() : default;
+                Vector3 lo = b.min, s = b.size;
+                return new Vector2(s.x > 0 ? (localPoint.x - lo.x) / s.x : 0, s.y > 0 ? (localPoint.y - lo.y) / s.y : 0);
+            }
+        }
+
+        // Möller–Trumbore, both faces.
+        static bool RayTriangle(Ray r, Vector3 a, Vector3 b, Vector3 c, out float t, out float u, out float v)
+        {
+            t = u = v = 0;
+            Vector3 e1 = b - a, e2 = c - a, p = Vector3.Cross(r.direction, e2);
+            float det = Vector3.Dot(e1, p);
+            if (Mathf.Abs(det) < 1e-12f) return false;
+            Vector3 s = r.origin - a;
+            u = Vector3.Dot(s, p) / det;
+            if (u < 0 || u > 1) return false;
+            Vector3 q = Vector3.Cross(s, e1);
+            v = Vector3.Dot(r.direction, q) / det;
+            if (v < 0 || u + v > 1) return false;
+            t = Vector3.Dot(e2, q) / det;
+            return t >= 0;
+        }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger;
+
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+
+        // The collider's box in its object's local space.
+        internal virtual Bounds LocalBox() => default;
+        internal virtual Mesh UvMesh()
+        {
+            MeshFilter mf = GetComponent<MeshFilter>();
+            if (mf && mf.sharedMesh) return mf.sharedMesh;
+            SkinnedMeshRenderer smr = GetComponent<SkinnedMeshRenderer>();
+            return smr ? smr.sharedMesh : null;
+        }
+
+        // World axis-aligned box around the collider.
+        public Bounds bounds
+        {
+            get
+            {
+                Bounds lb = LocalBox();
+                Vector3 lo = lb.min, hi = lb.max;
+                var b = new Bounds(transform.TransformPoint(lo), Vector3.zero);
+                for (int i = 1; i < 8; i++)
+                    b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) != 0 ? hi.x : lo.x, (i & 2) != 0 ? hi.y : lo.y, (i & 4) != 0 ? hi.z : lo.z)));
+                return b;
+            }
+        }
+
+        // The ray against the collider's box, oriented with its transform; a ray starting inside hits nothing, as in Unity.
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default;
+            Bounds box = LocalBox();
+            Vector3 o = transform.InverseTransformPoint(ray.origin), d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+            Vector3 lo = box.min, hi = box.max;
+            float tIn = float.NegativeInfinity, tOut = float.PositiveInfinity;
+            int axis = -1;
+            float sign = 0;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Mathf.Abs(d[i]) < 1e-12f)
+                {
+                    if (o[i] < lo[i] || o[i] > hi[i]) return false;
+                    continue;
+                }
+                float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i], s = -1;
+                if (t1 > t2) { float t = t1; t1 = t2; t2 = t; s = 1; }
+                if (t1 > tIn) { tIn = t1; axis = i; sign = s; }
+                tOut = Mathf.Min(tOut, t2);
+            }
+            if (axis < 0 || tIn > tOut || tIn < 0) return false;
+            Vector3 local = o + d * tIn, world = transform.TransformPoint(local);
+            float dist = (world - ray.origin).magnitude;
+            if (dist > maxDistance) return false;
+            Vector3 n = Vector3.zero;
+            n[axis] = sign;
+            hitInfo = new RaycastHit
+            {
+                point = world, distance = dist, collider = this, localPoint = local, localRay = new Ray(o, d),
+                normal = (transform.TransformPoint(local + n) - world).normalized,
+            };
+            return true;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+        internal override Bounds LocalBox() => new Bounds(center, size);
+    }
+
+    public class MeshCollider : Collider
+    {
+        public Mesh sharedMesh;
+        internal override Bounds LocalBox() => sharedMesh ? sharedMesh.bounds : default;
+        internal override Mesh UvMesh() => sharedMesh;
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+    }
+
+    // What one side of a contact learns about the other.
+    public class Collision
+    {
+        public GameObject gameObject { get; }
+        public Collider collider { get; }
+        public Transform transform => gameObject.transform;
+        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : gameObject.GetComponent<Rigidbody>();
+        public ContactPoint[] contacts { get; }
+
+        // The contact point: the other's box point nearest to self.
+        internal Collision(GameObject self, GameObject other)
+        {
+            gameObject = other;
+            collider = other.GetComponent<Collider>();
+            Vector3 p = self.transform.position, q = other.transform.position;
+            if (collider)
+            {
+                Bounds b = collider.bounds;
+                Vector3 lo = b.min, hi = b.max;
+                q = new Vector3(Mathf.Clamp(p.x, lo.x, hi.x), Mathf.Clamp(p.y, lo.y, hi.y), Mathf.Clamp(p.z, lo.z, hi.z));
+            }
+            contacts = new[] { new ContactPoint { point = q, normal = (p - q).normalized } };
+        }
+    }
+
+    public class Collision2D
+    {
+        public GameObject gameObject { get; }
+        public Collider2D collider { get; }
+        public Transform transform => gameObject.transform;
+        public Rigidbody2D rigidbody => collider ? collider.attachedRigidbody : gameObject.GetComponent<Rigidbody2D>();
+
+        internal Collision2D(GameObject self, GameObject other)
+        {
+            gameObject = other;
+            collider = other.GetComponent<Collider2D>();
+        }
+    }
+
+    public class Collider2D : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger;
+        public Vector2 offset;
+        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+    }
+
+    public class CompositeCollider2D : Collider2D { }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public Vector3 angularVelocity; // radians per second
+        public bool isKinematic;
+        public bool useGravity = true;
+        public float mass = 1f;
+        public float drag;
+        public float angularDrag = 0.05f;
+        public float maxAngularVelocity = 7f;
+        public RigidbodyConstraints constraints;
+        Vector3 force, torque;
+        Vector3? movePosition;
+
+        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
+        {
+            if (isKinematic) return;
+            switch (mode)
+            {
+                case ForceMode.Force: force += f / mass; break;
+                case ForceMode.Acceleration: force += f; break;
+                case ForceMode.Impulse: velocity += f / mass; break;
+                case ForceMode.VelocityChange: velocity += f; break;
+            }
+        }
+
+        // The inertia is taken as the mass (a plain body with no shape).
+        public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force)
+        {
+            if (isKinematic) return;
+            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) torque += mode == ForceMode.Force ? t / mass : t;
+            else angularVelocity += mode == ForceMode.Impulse ? t / mass : t;
+        }
+        public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) => AddTorque(transform.rotation * t, mode);
+
+        public void MovePosition(Vector3 position) => movePosition = position;
+
+        internal void Step(float dt)
+        {
+            if (movePosition.HasValue) { transform.position = movePosition.Value; movePosition = null; }
+            if (isKinematic) { force = torque = Vector3.zero; return; }
+            velocity += (force + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+            angularVelocity += torque * dt;
+            force = torque = Vector3.zero;
+            velocity *= Mathf.Clamp01(1 - drag * dt);
+            angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
+            if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+            for (int i = 0; i < 3; i++)
+            {
+                if (((int)constraints & (2 << i)) != 0) velocity[i] = 0;
+                if (((int)constraints & (16 << i)) != 0) angularVelocity[i] = 0;
+            }
+            transform.position += velocity * dt;
+            float w = angularVelocity.magnitude;
+            if (w > 0) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
+        }
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float angularVelocity; // degrees per second
+        public RigidbodyType2D bodyType;
+        public bool simulated = true;
+        public float gravityScale = 1f;
+        public float mass = 1f;
+        public float drag;
+        public float angularDrag = 0.05f;
+        Vector2 force;
+
+        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
+
+        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
+        {
+            if (bodyType != RigidbodyType2D.Dynamic) return;
+            if (mode == ForceMode2D.Force) force += f / mass; else velocity += f / mass;
+        }
+
+        // Dynamic bodies feel forces and gravity; kinematic ones move by their velocity; static ones stay.
+        internal void Step(float dt)
+        {
+            if (!simulated || bodyType == RigidbodyType2D.Static) return;
+            if (bodyType == RigidbodyType2D.Dynamic)
+            {
+                velocity += (force + Physics2D.gravity * gravityScale) * dt;
+                velocity *= Mathf.Clamp01(1 - drag * dt);
+                angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
+            }
+            force = Vector2.zero;
+            transform.position += (Vector3)(velocity * dt);
+            if (angularVelocity != 0) transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * transform.rotation;
+        }
     }
 }
