@@ -124,11 +124,9 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture ? texture.name : "" };
+            new Sprite { texture = texture, rect = rect };
     }
 
     public class Mesh : Object
@@ -201,7 +199,7 @@ namespace UnityEngine
                 }
                 return sharedMesh;
             }
-            set => sharedMesh = value;
+            set { sharedMesh = value; if (value) value.owner = this; }
         }
     }
 
