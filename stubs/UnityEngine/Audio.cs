@@ -22,6 +22,7 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool mute;
+        public float spatialBlend;
         public bool playOnAwake = true;
         bool playing, paused;
         float position, since, oneShotEnd = -1;

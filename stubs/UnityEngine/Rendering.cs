@@ -56,6 +56,8 @@ namespace UnityEngine
             return copy;
         }
 
+        public void CopyPropertiesFromMaterial(Material mat) => CopyProperties(mat);
+
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
