@@ -15,6 +15,7 @@ namespace UnityEngine
         public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
     }
 
+    [System.Serializable]
     public class Gradient
     {
         // Unity's new Gradient: white, opaque.
@@ -72,10 +73,12 @@ namespace UnityEngine
         }
     }
 
+    [System.Serializable]
     public class AnimationCurve
     {
         public Keyframe[] keys;
 
+        public AnimationCurve() : this(new Keyframe[0]) { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         // Cubic Hermite between the neighbouring keys, clamped outside them (Unity's default wrap).
