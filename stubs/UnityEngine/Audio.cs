@@ -36,7 +36,7 @@ namespace UnityEngine
             {
                 if (!playing || !clip) return 0;
                 float t = Elapsed;
-                return loop && clip.length > 0 ? t % clip.length : Mathf.Min(t, clip.length);
+                return loop && clip.length > 0 ? t % clip.length : t < clip.length ? t : 0;
             }
             set { position = value; since = Time.unscaledTime; }
         }

@@ -156,6 +156,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             Bounds box = LocalBox();
+            if (box.size == Vector3.zero) return false;
             Vector3 o = transform.InverseTransformPoint(ray.origin), d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
             Vector3 lo = box.min, hi = box.max;
             float tIn = float.NegativeInfinity, tOut = float.PositiveInfinity;
@@ -198,7 +199,7 @@ namespace UnityEngine
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh;
-        internal override Bounds LocalBox() => sharedMesh ? sharedMesh.bounds : default;
+        internal override Bounds LocalBox() => sharedMesh ? sharedMesh.VertexBounds() : default; // the mesh as it is now, as PhysX cooks it
         internal override Mesh UvMesh() => sharedMesh;
     }
 

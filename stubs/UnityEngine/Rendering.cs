@@ -161,12 +161,14 @@ namespace UnityEngine
 
         public void MarkDynamic() { }
 
-        public void RecalculateBounds()
+        public void RecalculateBounds() => bounds = VertexBounds();
+
+        internal Bounds VertexBounds()
         {
-            if (verts.Length == 0) { bounds = default; return; }
+            if (verts.Length == 0) return default;
             var b = new Bounds(verts[0], Vector3.zero);
             foreach (Vector3 v in verts) b.Encapsulate(v);
-            bounds = b;
+            return b;
         }
 
         // Area-weighted vertex normals from the triangles.
