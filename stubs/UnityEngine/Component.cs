@@ -72,6 +72,8 @@ namespace UnityEngine
         internal bool started;
         internal List<Coroutine> coroutines = new List<Coroutine>();
 
+        public static void print(object message) => Debug.Log(message);
+
         internal override void ResetForClone(GameObject go) { started = false; coroutines = new List<Coroutine>(); base.ResetForClone(go); }
         internal override void EngineAwake() => Call("Awake");
         internal override void EngineEnable() => Call("OnEnable");
