@@ -1,5 +1,5 @@
-// Stand-in for Unity's audio (AudioClip, AudioSource, AudioListener): sources play, loop, pause and stop on the
-// engine's unscaled clock, and a clip ends after its length; no sound is made.
+// Stand-in for Unity's audio (AudioClip, AudioSource, AudioListener): sources play, loop and stop on the engine's
+// unscaled clock, and a clip ends after its length; no sound is made.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -24,51 +24,27 @@ namespace UnityEngine
         public bool mute;
         public float spatialBlend;
         public bool playOnAwake = true;
-        bool playing, paused;
-        float position, since, oneShotEnd = -1;
+        bool playing;
+        float since, oneShotEnd = -1;
 
-        float Elapsed => position + (paused ? 0 : (Time.unscaledTime - since) * Mathf.Abs(pitch));
-
-        // The playback position in seconds (wrapping when looping).
-        public float time
-        {
-            get
-            {
-                if (!playing || !clip) return 0;
-                float t = Elapsed;
-                return loop && clip.length > 0 ? t % clip.length : t < clip.length ? t : 0;
-            }
-            set { position = value; since = Time.unscaledTime; }
-        }
-
-        public bool isPlaying => isActiveAndEnabled && ((playing && !paused && clip && (loop || Elapsed < clip.length)) || Time.unscaledTime < oneShotEnd);
+        // Playing until the clip's end (scaled by pitch) unless looping; a one-shot plays to its own end.
+        public bool isPlaying => isActiveAndEnabled && ((playing && clip && (loop || (Time.unscaledTime - since) * Mathf.Abs(pitch) < clip.length)) || Time.unscaledTime < oneShotEnd);
 
         public void Play()
         {
             if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
             playing = clip;
-            paused = false;
-            position = 0;
             since = Time.unscaledTime;
         }
 
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-        public void PlayOneShot(AudioClip clip, float volumeScale)
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
             if (clip && isActiveAndEnabled) oneShotEnd = Mathf.Max(oneShotEnd, Time.unscaledTime + clip.length / Mathf.Abs(pitch));
         }
 
-        public void Pause()
-        {
-            if (!playing || paused) return;
-            position = Elapsed;
-            paused = true;
-        }
-
         public void Stop()
         {
-            playing = paused = false;
-            position = 0;
+            playing = false;
             oneShotEnd = -1;
         }
 

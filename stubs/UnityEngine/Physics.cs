@@ -8,14 +8,6 @@ namespace UnityEngine
     public enum ForceMode2D { Force = 0, Impulse = 1 }
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
 
-    [System.Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-    }
-
     public struct LayerMask
     {
         public int value;
@@ -252,7 +244,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger;
-        public Vector2 offset;
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
     }
 
@@ -268,14 +259,8 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity; // radians per second
         public bool isKinematic;
-        public bool useGravity = true;
         public float mass = 1f;
-        public float drag;
-        public float angularDrag = 0.05f;
-        public float maxAngularVelocity = 7f;
-        public RigidbodyConstraints constraints;
         Vector3 force, torque;
-        Vector3? movePosition;
 
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
         {
@@ -298,23 +283,12 @@ namespace UnityEngine
         }
         public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) => AddTorque(transform.rotation * t, mode);
 
-        public void MovePosition(Vector3 position) => movePosition = position;
-
         internal void Step(float dt)
         {
-            if (movePosition.HasValue) { transform.position = movePosition.Value; movePosition = null; }
             if (isKinematic) { force = torque = Vector3.zero; return; }
-            velocity += (force + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+            velocity += (force + Physics.gravity) * dt;
             angularVelocity += torque * dt;
             force = torque = Vector3.zero;
-            velocity *= Mathf.Clamp01(1 - drag * dt);
-            angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
-            if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
-            for (int i = 0; i < 3; i++)
-            {
-                if (((int)constraints & (2 << i)) != 0) velocity[i] = 0;
-                if (((int)constraints & (16 << i)) != 0) angularVelocity[i] = 0;
-            }
             transform.position += velocity * dt;
             float w = angularVelocity.magnitude;
             if (w > 0) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
@@ -327,10 +301,7 @@ namespace UnityEngine
         public float angularVelocity; // degrees per second
         public RigidbodyType2D bodyType;
         public bool simulated = true;
-        public float gravityScale = 1f;
         public float mass = 1f;
-        public float drag;
-        public float angularDrag = 0.05f;
         Vector2 force;
 
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
@@ -347,9 +318,7 @@ namespace UnityEngine
             if (!simulated || bodyType == RigidbodyType2D.Static) return;
             if (bodyType == RigidbodyType2D.Dynamic)
             {
-                velocity += (force + Physics2D.gravity * gravityScale) * dt;
-                velocity *= Mathf.Clamp01(1 - drag * dt);
-                angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
+                velocity += (force + Physics2D.gravity) * dt;
             }
             force = Vector2.zero;
             transform.position += (Vector3)(velocity * dt);

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum SpriteDrawMode { Simple, Sliced, Tiled }
 
     public class Shader : Object
@@ -78,21 +76,17 @@ namespace UnityEngine
         internal int w, h;
         public int width => w;
         public int height => h;
-        public TextureWrapMode wrapMode;
-        public FilterMode filterMode = FilterMode.Bilinear;
     }
 
     public class Texture2D : Texture
     {
         Color[] pixels;
-        public TextureFormat format { get; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             w = width;
             h = height;
-            format = textureFormat;
             pixels = new Color[width * height];
         }
 
@@ -109,7 +103,6 @@ namespace UnityEngine
         {
             if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
         }
-        public Color[] GetPixels() => (Color[])pixels.Clone();
         public void SetPixels(Color[] colors) => colors.CopyTo(pixels, 0);
         public void Apply() { }
 
@@ -136,30 +129,16 @@ namespace UnityEngine
         Vector3[] verts = new Vector3[0], norms = new Vector3[0];
         Vector2[] uvs = new Vector2[0];
         Vector4[] tans = new Vector4[0];
-        Color[] cols = new Color[0];
         int[] tris = new int[0];
         internal Object owner; // the MeshFilter that made this instance
 
         // As in Unity, the arrays are copied in and out.
         public Vector3[] vertices { get => (Vector3[])verts.Clone(); set => verts = (Vector3[])value.Clone(); }
-        public Vector3[] normals { get => (Vector3[])norms.Clone(); set => norms = (Vector3[])value.Clone(); }
+        public Vector3[] normals => (Vector3[])norms.Clone();
         public Vector2[] uv { get => (Vector2[])uvs.Clone(); set => uvs = (Vector2[])value.Clone(); }
         public Vector4[] tangents { get => (Vector4[])tans.Clone(); set => tans = (Vector4[])value.Clone(); }
-        public Color[] colors { get => (Color[])cols.Clone(); set => cols = (Color[])value.Clone(); }
         public int[] triangles { get => (int[])tris.Clone(); set { tris = (int[])value.Clone(); RecalculateBounds(); } }
-        public int vertexCount => verts.Length;
         public Bounds bounds { get; set; }
-
-        public void Clear()
-        {
-            verts = norms = new Vector3[0];
-            uvs = new Vector2[0];
-            tans = new Vector4[0];
-            cols = new Color[0];
-            tris = new int[0];
-        }
-
-        public void MarkDynamic() { }
 
         public void RecalculateBounds() => bounds = VertexBounds();
 
