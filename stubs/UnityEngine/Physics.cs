@@ -1,7 +1,5 @@
 // Stand-in for Unity's physics (Physics, Physics2D, colliders, rigidbodies, RaycastHit, Collision): raycasts against
 // box and mesh-bounds colliders, bodies moved by velocity, forces and gravity. Contacts are delivered by the host.
-using System.Linq;
-
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
@@ -21,7 +19,6 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
 
         // Nearest hit among the enabled colliders of active objects on the mask's layers.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -64,8 +61,6 @@ namespace UnityEngine
         public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider ? collider.transform : null;
-        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
 
         // The mesh's uv where the ray crosses its nearest triangle (the hit's place in the collider's box if it crosses none).
         public Vector2 textureCoord
