@@ -145,18 +145,19 @@ namespace UnityEngine
             Bounds box = LocalBox();
             if (box.size == Vector3.zero) return false;
             Vector3 o = transform.InverseTransformPoint(ray.origin), d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
-            Vector3 lo = box.min, hi = box.max;
+            Vector3 bmin = box.min, bmax = box.max;
+            float[] O = { o.x, o.y, o.z }, D = { d.x, d.y, d.z }, lo = { bmin.x, bmin.y, bmin.z }, hi = { bmax.x, bmax.y, bmax.z }, n = new float[3];
             float tIn = float.NegativeInfinity, tOut = float.PositiveInfinity;
             int axis = -1;
             float sign = 0;
             for (int i = 0; i < 3; i++)
             {
-                if (Mathf.Abs(d[i]) < 1e-12f)
+                if (Mathf.Abs(D[i]) < 1e-12f)
                 {
-                    if (o[i] < lo[i] || o[i] > hi[i]) return false;
+                    if (O[i] < lo[i] || O[i] > hi[i]) return false;
                     continue;
                 }
-                float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i], s = -1;
+                float t1 = (lo[i] - O[i]) / D[i], t2 = (hi[i] - O[i]) / D[i], s = -1;
                 if (t1 > t2) { float t = t1; t1 = t2; t2 = t; s = 1; }
                 if (t1 > tIn) { tIn = t1; axis = i; sign = s; }
                 tOut = Mathf.Min(tOut, t2);
@@ -165,12 +166,11 @@ namespace UnityEngine
             Vector3 local = o + d * tIn, world = transform.TransformPoint(local);
             float dist = (world - ray.origin).magnitude;
             if (dist > maxDistance) return false;
-            Vector3 n = Vector3.zero;
             n[axis] = sign;
             hitInfo = new RaycastHit
             {
                 point = world, distance = dist, collider = this, localPoint = local, localRay = new Ray(o, d),
-                normal = (transform.TransformPoint(local + n) - world).normalized,
+                normal = (transform.TransformPoint(local + new Vector3(n[0], n[1], n[2])) - world).normalized,
             };
             return true;
         }
