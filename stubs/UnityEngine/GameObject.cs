@@ -18,14 +18,13 @@ namespace UnityEngine
         public int layer;
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             sceneField = SceneManager.buildingScene.IsValid() ? SceneManager.buildingScene : SceneManager.activeScene;
             EngineHost.objects.Add(this);
             transform = new Transform();
             transform.Attach(this);
-            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform { get; }
@@ -34,7 +33,6 @@ namespace UnityEngine
         public bool activeSelf => activeField;
         public bool activeInHierarchy => !destroyed && activeField && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         internal bool live => activeInHierarchy && !isAsset;
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {

@@ -4,14 +4,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
     public enum KeyCode
@@ -31,27 +27,18 @@ namespace UnityEngine
         static bool mouse, mouseDown, mouseUp;
 
         public static Touch[] touches { get; private set; } = new Touch[0];
-        public static int touchCount => touches.Length;
-        public static Touch GetTouch(int index) => touches[index];
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButton(int button) => button == 0 && mouse;
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 
-        // Takes the host's input as this frame's: new fingers begin, lifted ones end for one frame.
+        // Takes the host's input as this frame's; a lifted finger stays one more frame (its ended touch).
         internal static void NewFrame()
         {
             var list = new List<Touch>();
-            foreach (var f in fingers)
-            {
-                bool had = lastFingers.TryGetValue(f.Key, out Vector2 last);
-                list.Add(new Touch { fingerId = f.Key, position = f.Value, deltaPosition = had ? f.Value - last : Vector2.zero,
-                    phase = !had ? TouchPhase.Began : f.Value == last ? TouchPhase.Stationary : TouchPhase.Moved });
-            }
-            foreach (var f in lastFingers.Where(f => !fingers.ContainsKey(f.Key)))
-                list.Add(new Touch { fingerId = f.Key, position = f.Value, phase = TouchPhase.Ended });
+            foreach (var f in fingers.Concat(lastFingers.Where(f => !fingers.ContainsKey(f.Key))))
+                list.Add(new Touch { fingerId = f.Key, position = f.Value });
             touches = list.OrderBy(t => t.fingerId).ToArray();
             bool now = fingers.TryGetValue(0, out Vector2 p0);
             if (now) mousePosition = p0;

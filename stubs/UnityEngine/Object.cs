@@ -40,7 +40,6 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.SetScene(SceneManagement.SceneManager.dontDestroyScene, go.isAsset);
         }
 
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object =>
             EngineHost.objects.Where(g => g.live).SelectMany(g => g.components).OfType<T>()
                 .Where(c => c is Behaviour b ? b.enabled : !(c.GetType().GetProperty("enabled")?.GetValue(c) is false)).ToArray();

@@ -6,16 +6,13 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path, Type type) =>
-            EngineHost.resources.FirstOrDefault(r => Same(r.path, path) && type.IsInstanceOfType(r.asset)).asset;
+        public static T Load<T>(string path) where T : Object =>
+            (T)EngineHost.resources.FirstOrDefault(r => Same(r.path, path) && r.asset is T).asset;
 
         // Everything in the folder and its subfolders (or at the path itself).
-        public static Object[] LoadAll(string path) => LoadAll<Object>(path);
-        public static T[] LoadAll<T>(string path) where T : Object =>
-            EngineHost.resources.Where(r => (path == "" || Same(r.path, path) || r.path.StartsWith(path.TrimEnd('/') + "/", StringComparison.OrdinalIgnoreCase)) && r.asset is T)
-                .Select(r => (T)r.asset).ToArray();
+        public static Object[] LoadAll(string path) =>
+            EngineHost.resources.Where(r => path == "" || Same(r.path, path) || r.path.StartsWith(path.TrimEnd('/') + "/", StringComparison.OrdinalIgnoreCase))
+                .Select(r => r.asset).ToArray();
 
         static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
     }

@@ -13,9 +13,7 @@ namespace UnityEngine.SceneManagement
         internal Scene(int handle, string name, int buildIndex) { this.handle = handle; this.name = name; this.buildIndex = buildIndex; }
         public string name { get; }
         public int buildIndex { get; }
-        public bool isLoaded => this == SceneManager.dontDestroyScene || SceneManager.loaded.Contains(this);
         public bool IsValid() => handle != 0;
-        public GameObject[] GetRootGameObjects() { Scene s = this; return EngineHost.objects.Where(g => !g.isAsset && g.transform.parent == null && g.scene == s).ToArray(); }
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
         public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
         public override bool Equals(object o) => o is Scene s && s.handle == handle;
