@@ -1,0 +1,24 @@
+// The base of the tests: each test starts the game afresh, as the host program does, with empty PlayerPrefs.
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest
+{
+    protected readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".prefs");
+    protected Host Game;
+
+    protected GameTest() { Game = new Host(PrefsFile); }
+
+    /// Quits and starts the game again with the same PlayerPrefs.
+    protected void Restart() { Game = new Host(PrefsFile); }
+
+    protected string Run(params string[] lines)
+    {
+        string output = "";
+        foreach (string line in lines) output += Game.Run(line);
+        return output;
+    }
+}
