@@ -22,6 +22,7 @@ public static partial class Scenes
         BuildPhotoPiano();
         BuildHelix();
         BuildGlass();
+        BuildRoadButton();
         BuildRewards();
         BuildMisc();
         Blank.FillScene();
@@ -44,6 +45,7 @@ public static partial class Scenes
     static partial void BuildHelix();
     static partial void BuildGlass();
     static partial void BuildRoad();
+    static partial void BuildRoadButton();
     static partial void BuildRewards();
     static partial void BuildMisc();
     static partial void RegisterSlimeResources();
