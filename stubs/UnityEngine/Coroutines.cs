@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutine types: YieldInstruction, WaitForEndOfFrame, WaitForSeconds, WaitForSecondsRealtime, Coroutine, AsyncOperation.
+// Stand-in for Unity's coroutine types: YieldInstruction, WaitForEndOfFrame, WaitForSecondsRealtime, Coroutine, AsyncOperation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,12 +8,6 @@ namespace UnityEngine
     public class YieldInstruction { }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -53,7 +47,6 @@ namespace UnityEngine
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingFor;
         int yieldFrame;
-        float resumeTime;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -68,7 +61,6 @@ namespace UnityEngine
         internal bool Ready => waitingFor switch
         {
             WaitForEndOfFrame _ => yieldFrame <= Time.frameCount,
-            WaitForSeconds _ => yieldFrame < Time.frameCount && Time.time >= resumeTime,
             AsyncOperation op => op.isDone,
             Coroutine c => c.done,
             _ => yieldFrame < Time.frameCount,
@@ -87,7 +79,6 @@ namespace UnityEngine
                 if (top.Current is IEnumerator nested) { stack.Push(nested); continue; }
                 waitingFor = top.Current;
                 yieldFrame = Time.frameCount;
-                if (waitingFor is WaitForSeconds w) resumeTime = Time.time + w.seconds;
                 return;
             }
             Stop();
