@@ -94,8 +94,7 @@ namespace UnityEngine
             foreach (Component c in src.components)
             {
                 if (c is Transform) continue;
-                var copy = (Component)c.MemberwiseCopy();
-                copy.destroyed = false;
+                Component copy = c.GetType().Assembly == typeof(Object).Assembly ? (Component)c.MemberwiseCopy() : ScriptCopy(c);
                 copy.ResetForClone(go);
                 map[c] = copy;
             }
@@ -105,12 +104,24 @@ namespace UnityEngine
 
         internal object MemberwiseCopy() => MemberwiseClone();
 
-        // Points references into the copied hierarchy at the copies; arrays, lists and [Serializable] objects are copied as Unity's serializer does.
+        // A script is built anew (its initializers run) and takes the original's serialized fields, as Unity's Instantiate does.
+        static Component ScriptCopy(Component c)
+        {
+            var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                        f.SetValue(copy, f.GetValue(c));
+            if (c is Behaviour b) ((Behaviour)copy).enabled = b.enabled;
+            return copy;
+        }
+
+        // Points references into the copied hierarchy at the copies; arrays, lists and [Serializable] objects are copied, as Unity's serializer does.
         static void RepointFields(object obj, Dictionary<Object, Object> map)
         {
             for (Type t = obj.GetType(); t != null && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.FieldType.IsPrimitive && f.FieldType != typeof(string) && f.Name != "gameObjectRef")
+                    if (!f.FieldType.IsPrimitive && f.FieldType != typeof(string))
                         f.SetValue(obj, CopyValue(f.GetValue(obj), map, 0));
         }
 
