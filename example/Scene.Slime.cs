@@ -11,7 +11,7 @@ public static partial class Scenes
     // Item buttons (mode, inner tab, material, preset, swimming items): mode 1 tab 0 is the coloured tab.
     static readonly (int mode, int tab, string material, int preset, int items)[] SlimeItems =
     {
-        (1, 0, "Slime_Pink", 0, -1), (1, 0, "Slime_Mint", 1, 1), (1, 1, "Slime_Glitter", 2, -1), (10, 0, "Slime_Cloud", 3, -1),
+        (1, 0, "Slime_Pink", 0, -1), (1, 0, "Slime_Mint", 1, 1), (1, 1, "Slime_Glitter", 2, 0), (10, 0, "Slime_Cloud", 3, -1),
     };
     static readonly string[] SlimeSoundNames = { "Slime_Squish", "Slime_Pop", "Slime_Bubble" };
 
@@ -177,6 +177,9 @@ public static partial class Scenes
                 if (it.mode == mode && it.tab == t)
                 {
                     var item = Add<UI2DSprite>("Item_" + mode + "_" + t + "_" + names.Count, page);
+                    var lockItem = item.gameObject.AddComponent<Pet.CustomCurrencyLI>();
+                    lockItem.lockUI = Add<Transform>(item.name + "_Lock", item).gameObject;
+                    lockItem.currencyIcon = Add<UI2DSprite>(item.name + "_CurrencyIcon", lockItem.lockUI.transform);
                     item.gameObject.AddComponent<SelectLizun>();
                     infos.Add(new OptimItemInfo_Select
                     {
