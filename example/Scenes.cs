@@ -35,6 +35,7 @@ public static partial class Scenes
         RegisterHelixResources();
         RegisterGlassResources();
         RegisterRoadResources();
+        RegisterRewardsResources();
         RegisterMiscResources();
     }
 
@@ -53,6 +54,7 @@ public static partial class Scenes
     static partial void RegisterHelixResources();
     static partial void RegisterGlassResources();
     static partial void RegisterRoadResources();
+    static partial void RegisterRewardsResources();
     static partial void RegisterMiscResources();
 
     /// A new object named name under parent (or at the root) holding a T.

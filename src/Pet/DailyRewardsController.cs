@@ -174,9 +174,8 @@ namespace Pet
 
             InternetTime.GetInternetTimeSafe(this, (realDate) => 
             {
-                // InternetTime returns DateTime.Now on failure, so equality with Now is how
-                // offline is detected.
-                if (realDate != DateTime.Now)
+                // InternetTime returns DateTime.MinValue on failure, the offline marker.
+                if (realDate != DateTime.MinValue)
                 {
                     currentDate = realDate;
                     // Init only runs after the real time is known, because CheckLastTime needs
@@ -229,7 +228,7 @@ namespace Pet
 
             InternetTime.GetInternetTimeSafe(this, (realDate) =>
             {
-                if (realDate != DateTime.Now)
+                if (realDate != DateTime.MinValue)
                 {
                     currentDate = realDate;
                     isUpdated = false;
@@ -375,7 +374,7 @@ namespace Pet
 
                         InternetTime.GetInternetTimeSafe(this, (realDate) =>
                         {
-                            if (realDate != DateTime.Now)
+                            if (realDate != DateTime.MinValue)
                             {
                                 currentDate = realDate;
                                 CheckLastTime();
@@ -633,6 +632,9 @@ namespace Pet
 
             CheckLastTime();
 
+            // On the first open of a run Init resets before it builds the list and its items, from day 0.
+            if (rewardItemsMono.Count == 0) return;
+
             UpdateDailyRewards();
             UpdateDailyRewardItemsUI();
 
@@ -667,7 +669,7 @@ namespace Pet
             {
                 InternetTime.GetInternetTimeSafe(this, (realDate) =>
                 {
-                    if (realDate != DateTime.Now)
+                    if (realDate != DateTime.MinValue)
                     {
                         currentDate = realDate;
                     }

@@ -27,8 +27,8 @@ namespace Pet
 
             if (www.isError)
             {
-                // Local time on failure is the offline marker checked by callers.
-                internetTime = DateTime.Now;
+                // DateTime.MinValue on failure is the offline marker checked by callers.
+                internetTime = DateTime.MinValue;
                 Debug.Log(www.error);
             }
             else
