@@ -7,7 +7,6 @@ public class Make : MonoBehaviour
     public Mode4_TypeBtn type;
     public int NUM;
     public int settingsNum;
-    // Whether the preset's AdditionalSettings (wave, worms, bubbles, ...) run while it is made.
     public bool isNeedEnableAdditionalSettings;
 
     void OnClick()
@@ -26,13 +25,10 @@ public class Make : MonoBehaviour
                 SlimeMaker.Instance.currentSetting = settingsNum;
                 SlimeSettings.Instance.SetSettings(settingsNum);
                 SlimeMaker.Instance.endSpringForce = SlimeSettings.Instance.currentSettings.springForce;
-                if (!isNeedEnableAdditionalSettings)
-                    MeshDeformer.Instance.adds = null;
-                // The new mesh leaves cloth and deformer off (Grid.Generate); the slime is shown and
-                // they come on as in ARGame.Open, with time running for the progress.
+                // The new mesh leaves cloth and deformer off (Grid.Generate); nothing else in the maker's
+                // flow shows the slime, so it is shown and they come on as in ARGame.Open.
                 ARGame.Instance.activeGameItem.SetActive(true);
                 Grid.Instance.StartCoroutine(Grid.Instance.ClothActivate_Cor());
-                Time.timeScale = 1;
                 break;
             case Mode4_TypeBtn.Color:
                 SlimeMaker.Instance.ChangeColor(NUM);
