@@ -110,7 +110,7 @@ namespace UnityEngine
             var copy = (Component)Activator.CreateInstance(c.GetType(), true);
             for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         f.SetValue(copy, f.GetValue(c));
             if (c is Behaviour b) ((Behaviour)copy).enabled = b.enabled;
             return copy;
