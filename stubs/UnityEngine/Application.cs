@@ -14,11 +14,11 @@ namespace UnityEngine
         public static bool isLoadingLevel => EngineHost.pendingLoads.Any(l => l.op != null);
         public static void OpenURL(string url) => Console.WriteLine("[Application.OpenURL] " + url);
 
-        // Loads the level on a later frame; the operation is done once it has loaded.
+        // Loads the level in the background, done a second later (60 of the host's frames) as a phone takes; the operation is done once it has loaded.
         public static AsyncOperation LoadLevelAsync(string name)
         {
             var op = new AsyncOperation();
-            EngineHost.pendingLoads.Add((name, LoadSceneMode.Single, op, Time.frameCount + 2));
+            EngineHost.pendingLoads.Add((name, LoadSceneMode.Single, op, Time.frameCount + 60));
             return op;
         }
 
