@@ -104,4 +104,19 @@ public class RoadTests : GameTest
         Assert.True(ring == null);
         Assert.Equal(0, Road.currentScore);
     }
+
+    [Fact]
+    public void ShopsChangeTheBallModel_ALockedRoadStyleRefuses()
+    {
+        Run("click BtnSlimeRoad", "frames 3", "click BtnShopBalls", "click ShopBalls_Item1");
+        Assert.True(SlimeRoad_Ball.Instance.models[1].activeSelf);
+        Assert.False(SlimeRoad_Ball.Instance.models[0].activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("SlimeRoad_Ball_LastModel"));
+        Assert.False(Host.Find("ShopBalls").activeSelf);
+
+        // The second road style waits for Helix level 5.
+        Run("click BtnShopRoads", "click ShopRoads_Item1");
+        Assert.True(Host.Find("ShopRoads").activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("SlimeRoad_ColorSettings_CurrentRoad"));
+    }
 }
