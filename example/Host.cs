@@ -111,6 +111,7 @@ public class Host
             + " at " + go.transform.position };
         foreach (UILabel l in go.GetComponentsInChildren<UILabel>(true)) lines.Add("  label " + l.name + ": \"" + l.text + "\"");
         foreach (UIBasicSprite s in go.GetComponentsInChildren<UIBasicSprite>(true)) lines.Add("  sprite " + s.name + " fill " + Format(s.fillAmount));
+        foreach (SpriteRenderer r in go.GetComponentsInChildren<SpriteRenderer>(true)) lines.Add("  sprite renderer " + r.name + " colour " + r.color);
         return string.Join("\n", lines);
     }
 
@@ -124,6 +125,7 @@ public class Host
         if (t == typeof(float)) return F(s);
         if (t.IsEnum) return Enum.Parse(t, s);
         if (t == typeof(Color)) { float[] v = s.Split(',').Select(F).ToArray(); return new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1f); }
+        if (t == typeof(Vector2)) { float[] v = s.Split(',').Select(F).ToArray(); return new Vector2(v[0], v[1]); }
         if (typeof(GameObject) == t) return Find(s);
         if (typeof(Component).IsAssignableFrom(t)) return Find(s).GetComponent(t);
         return Convert.ChangeType(s, t, Inv);

@@ -45,6 +45,8 @@ public class HG_Controller : MonoBehaviour {
     {
         hgGameObj.SetActive(true);
         hgGameObjUI.SetActive(true);
+        // The menu keeps time frozen (ARGame.Awake); the water and the glass run on it, as ARGame.Open's game does.
+        Time.timeScale = 1;
 
         ARSelect.Instance.selectContainer.SetActive(false);
         ARSelect.Instance.CloseSelects();

@@ -297,6 +297,7 @@ namespace UnityEngine
         public RigidbodyType2D bodyType;
         public bool simulated = true;
         public float mass = 1f;
+        public float gravityScale = 1f;
         Vector2 force;
 
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
@@ -313,7 +314,7 @@ namespace UnityEngine
             if (!simulated || bodyType == RigidbodyType2D.Static) return;
             if (bodyType == RigidbodyType2D.Dynamic)
             {
-                velocity += (force + Physics2D.gravity) * dt;
+                velocity += (force + Physics2D.gravity * gravityScale) * dt;
             }
             force = Vector2.zero;
             transform.position += (Vector3)(velocity * dt);
