@@ -13,6 +13,8 @@ public static partial class Scenes
     {
         (1, 0, "Slime_Pink", 0, -1), (1, 0, "Slime_Mint", 1, 1), (1, 1, "Slime_Glitter", 2, 0), (10, 0, "Slime_Cloud", 3, -1),
     };
+    // Where the slime lies, away from the UI's colliders at the origin (in Unity the UI is scaled down under its root).
+    static readonly Vector3 SlimePlace = new Vector3(0, 100, 0);
     static readonly string[] SlimeSoundNames = { "Slime_Squish", "Slime_Pop", "Slime_Bubble" };
 
     static partial void RegisterSlimeResources()
@@ -50,7 +52,7 @@ public static partial class Scenes
     {
         var cam = Add<Camera>("Main Camera");
         cam.gameObject.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 0, -10);
+        cam.transform.position = SlimePlace + new Vector3(0, 0, -10);
 
         Add<AdMob>("AdMob");
         Add<TimeCounter>("TimeCounter");
@@ -218,7 +220,7 @@ public static partial class Scenes
             }
         var mesh = new Mesh { name = "SlimeGrid", vertices = vertices, uv = uv, triangles = triangles.ToArray() };
         // Scaled to 5 world units; the collider lies behind the surface, so a finger presses the vertices in.
-        ss.meshSettings = new[] { new MeshSettings { name = "Grid", mesh = mesh, tr_rotation = Quaternion.identity, tr_scale = Vector3.one * 0.5f,
+        ss.meshSettings = new[] { new MeshSettings { name = "Grid", mesh = mesh, tr_position = SlimePlace, tr_rotation = Quaternion.identity, tr_scale = Vector3.one * 0.5f,
             boxColliderCenter = new Vector3(0, 0, 1), boxColliderSize = new Vector3(10, 10, 1), isVertexBorder = border, csc = new ClothSkinningCoefficient[0] } };
 
         AdditionalSettings wave = Add<AdditionalSettings>("Adds_Wave", ss);
@@ -242,6 +244,7 @@ public static partial class Scenes
     static void BuildSwimmingObjects()
     {
         SwimmingObjectsController soc = Add<SwimmingObjectsController>("SwimmingObjectsController");
+        soc.transform.position = SlimePlace;
         soc.item2dPrefab = EngineHost.MakePrefab(new GameObject("Item2d"));
         soc.item2dPrefab.AddComponent<SpriteRenderer>();
         soc.items2d = new[] { BlankSprite("Star"), BlankSprite("MiniBead") };
