@@ -140,6 +140,8 @@ public static partial class Scenes
         Add<PainterGame>("PainterGame");
         select.material_Lizun_mode_3 = new Material(Shader.Find("Standard")) { name = "Lizun_mode_3", mainTexture = new Texture2D(64, 64) { name = "Picture" } };
         select.meshCenter = Add<Transform>("MeshCenter", game.activeGameItem.transform);
+        // LoadGame(3) centres the slime on its parent (through meshCenter), so the parent lies where the slime does.
+        game.transform.position = SlimePlace;
 
         Transform menu3 = Add<Transform>("Select_3_Menu", select.selectContainer.transform);
         select.selectContainer_3 = menu3.gameObject;
@@ -193,7 +195,8 @@ public static partial class Scenes
 
         select.slimePhotoMaterial = new Material(Shader.Find("Standard")) { name = "SlimePhoto" };
         select.btnTakePhoto = Button("BtnTakePhoto", select.gameContainer.transform, select, "ShowSelect_05").gameObject;
-        select.windowChangeTextureInSettings = Add<Transform>("WindowChangeTexture", select.gameContainer.transform).gameObject;
+        // LoadGame_Mode5 opens it before the game shows and looks up its grid, so it hangs beside the menus and the game.
+        select.windowChangeTextureInSettings = Add<Transform>("WindowChangeTexture", select).gameObject;
         Add<UIGrid>("TexturesGrid", select.windowChangeTextureInSettings.transform);
         select.windowChangeTextureInSettings.SetActive(false);
 
