@@ -15,6 +15,9 @@ public class Host
     /// A fresh world with the game's scenes and Resources, PlayerPrefs in prefsFile, the main scene loaded.
     public Host(string prefsFile)
     {
+        // A new launch: the game's static events keep no subscriber from an earlier world in this process.
+        foreach (FieldInfo f in typeof(AdMob).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly) f.SetValue(null, null);
         EngineHost.Reset(prefsFile);
         Scenes.Register();
         EngineHost.LoadScene(Scenes.Main);
