@@ -54,9 +54,6 @@ namespace CVAC
 			adContainer.SetActive(false);
 
 			InitContent();
-			// Runs after InitContent, which resets canShowAd to true, so a missing label or URL
-			// still blocks the ad.
-			InitLinkButton();
 		}
 
 		//--------------------------------
@@ -76,6 +73,10 @@ namespace CVAC
 			{
 				InitBanner(isStatic: false);
 			}
+
+			// Runs after the content, which resets canShowAd to true, so a missing label or URL
+			// still blocks the ad, also after a Set... call.
+			InitLinkButton();
 		}
 
 		private void InitLinkButton()
@@ -100,6 +101,7 @@ namespace CVAC
 		//--------------------------------
 		private void InitVideoPlayer()
 		{
+			videoPlayer.enabled = true;
 			videoPlayer.playOnAwake = false;
 			videoPlayer.source = videoSource;
 
@@ -139,7 +141,9 @@ namespace CVAC
 			{
 				bannerTexture.mainTexture = bannerSprites[0];
 
-				SpriteAnimation anim = bannerTexture.gameObject.AddComponent<SpriteAnimation>();
+				// One animation per banner, so a later Set... call replaces its frames instead of adding another.
+				SpriteAnimation anim = bannerTexture.GetComponent<SpriteAnimation>();
+				if (anim == null) anim = bannerTexture.gameObject.AddComponent<SpriteAnimation>();
 				anim.SetRendererType(CVAC_RendererType.NGUITexture);
 
 				if (!isStatic)
