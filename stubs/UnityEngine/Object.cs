@@ -40,9 +40,24 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.SetScene(SceneManagement.SceneManager.dontDestroyScene, go.isAsset);
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            EngineHost.objects.Where(g => g.live).SelectMany(g => g.components).OfType<T>()
-                .Where(c => c is Behaviour b ? b.enabled : !(c.GetType().GetProperty("enabled")?.GetValue(c) is false)).ToArray();
+        // Enabled components of active objects in the scenes (colliders and renderers have their own `enabled`).
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new List<T>();
+            foreach (GameObject g in EngineHost.objects)
+                if (g.live)
+                    foreach (Component c in g.components)
+                        if (c is T t && Enabled(c)) found.Add(t);
+            return found.ToArray();
+        }
+
+        static readonly Dictionary<Type, PropertyInfo> enabledProperty = new Dictionary<Type, PropertyInfo>();
+        static bool Enabled(Component c)
+        {
+            if (c is Behaviour b) return b.enabled;
+            if (!enabledProperty.TryGetValue(c.GetType(), out PropertyInfo p)) enabledProperty[c.GetType()] = p = c.GetType().GetProperty("enabled");
+            return p == null || (bool)p.GetValue(c);
+        }
 
         public static Object Instantiate(Object original) => Clone(original, null, false, Vector3.zero, Quaternion.identity);
         public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, Vector3.zero, Quaternion.identity);
