@@ -124,11 +124,17 @@ public class DailyRewardsTests : GameTest
     }
 
     [Fact]
-    public void ConnectionChecksAskTheServer()
+    public void TimeAndConnectionChecksAskTheServer()
     {
         bool called = false;
         Assert.True(InternetTime.CheckInternetConnectionCallback(() => called = true));
         Assert.True(called);
+        server.Date = Monday.ToUniversalTime();
+        Assert.Equal(Monday, InternetTime.GetInternetTimeFast().ToLocalTime());
+        DateTime fast = default;
+        InternetTime.GetInternetTimeFast(d => fast = d);
+        Assert.Equal(Monday, fast.ToLocalTime());
+        Assert.Equal(63718740000L, InternetTime.DateTimeToSeconds(new DateTime(2020, 3, 2, 10, 0, 0)));
         server.Closed = true;
         Assert.False(InternetTime.CheckInternetConnection());
     }

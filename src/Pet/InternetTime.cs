@@ -48,9 +48,6 @@ namespace Pet
             }
         }
 
-        /// <summary>
-        /// The request is never sent here, so no response headers are read.
-        /// </summary>
         public static DateTime GetInternetTimeFast()
         {
             try
@@ -58,7 +55,9 @@ namespace Pet
                 //Http Web Request
                 var www = new UnityWebRequest("http://www.google.com");
                 www.downloadHandler = new DownloadHandlerBuffer();
-                
+                var op = www.Send();
+                while (!op.isDone) { }
+
                 if (www.isError)
                 {
                     Debug.Log(www.error);
@@ -91,6 +90,7 @@ namespace Pet
                 WWWForm form = new WWWForm();
 
                 WWW w = new WWW(url, form);
+                while (!w.isDone) { }
                 if (w.error != null)
                 {
                     print(w.error);
@@ -117,13 +117,9 @@ namespace Pet
             
         }
 
-        /// <summary>
-        /// Seconds since DateTime.MinValue exceed int range for current dates, so the cast
-        /// overflows.
-        /// </summary>
-        public static int DateTimeToSeconds(DateTime dateTime)
+        public static long DateTimeToSeconds(DateTime dateTime)
         {
-            return (int)dateTime.Subtract(DateTime.MinValue).TotalSeconds;
+            return (long)dateTime.Subtract(DateTime.MinValue).TotalSeconds;
         }
 
         /// <summary>
