@@ -57,10 +57,7 @@ public static partial class Scenes
         Add<AdMob>("AdMob");
         Add<TimeCounter>("TimeCounter");
         Add<AchieveManager>("AchieveManager");
-        SoundPlayer sp = Add<SoundPlayer>("SoundPlayer");
-        sp.oneShotSoundsSource = Add<AudioSource>("OneShotSounds", sp);
-        sp.loopSoundSource = Add<AudioSource>("LoopSound", sp);
-        sp.sources = new[] { sp.oneShotSoundsSource, sp.loopSoundSource };
+        Add<SoundPlayer>("SoundPlayer");
 
         RewardedVideoController rvc = Add<RewardedVideoController>("RewardedVideoController");
         rvc.currencyLabel = Add<UILabel>("CurrencyLabel", Add<UI2DSprite>("CurrencyPanel", rvc));
@@ -106,13 +103,13 @@ public static partial class Scenes
         select.gameContainer = win.gameObject;
         game.btnSettingsUI = Button("BtnSettings", win, game, "OpenSettings").gameObject;
         game.windowSettings = Add<Transform>("WindowSettings", win).gameObject;
-        UISlider[] sliders = new UISlider[3];
-        for (int i = 0; i < 3; i++)
+        UISlider Slider(string name)
         {
-            sliders[i] = Add<UISlider>("Slider" + (i + 1), game.windowSettings.transform);
-            EventDelegate.Add(sliders[i].onChange, new EventDelegate(game, "UpdateSettings"));
+            UISlider s = Add<UISlider>(name, game.windowSettings.transform);
+            EventDelegate.Add(s.onChange, new EventDelegate(game, "UpdateSettings"));
+            return s;
         }
-        (game.slider_1, game.slider_2, game.slider_3) = (sliders[0], sliders[1], sliders[2]);
+        (game.slider_1, game.slider_2, game.slider_3) = (Slider("Slider1"), Slider("Slider2"), Slider("Slider3"));
         Button("BtnCloseSettings", game.windowSettings.transform, game, "CloseSettings");
         game.windowSettings.SetActive(false);
 
@@ -144,13 +141,13 @@ public static partial class Scenes
         select.ambientAudioSource.clip = AudioClip.Create("Ambient", 44100 * 60, 1, 44100, false);
         select.ambientAudioSource.loop = true;
 
-        game.bonuses = new BonusStar[2];
-        foreach (TypeBonusInGame t in new[] { TypeBonusInGame.X2_Coin, TypeBonusInGame.X2_Crystal })
+        BonusStar Star(TypeBonusInGame type)
         {
-            BonusStar star = Add<BonusStar>("BonusStar_" + t, win);
-            star.type = t;
-            game.bonuses[t == TypeBonusInGame.X2_Coin ? 0 : 1] = star;
+            BonusStar star = Add<BonusStar>("BonusStar_" + type, win);
+            star.type = type;
+            return star;
         }
+        game.bonuses = new[] { Star(TypeBonusInGame.X2_Coin), Star(TypeBonusInGame.X2_Crystal) };
 
         // The sound on/off button, beside the menus and the game.
         SoundVolumeController svc = Button("BtnSound", select).gameObject.AddComponent<SoundVolumeController>();
@@ -193,7 +190,7 @@ public static partial class Scenes
             page.itemsInfo = infos.ToArray();
             tabs.innerTab[t] = new InnerTab
             {
-                name = "Tab" + t, tabGameObjects = new[] { page.gameObject }, optimSelectInfo = page, materials = new Material[0],
+                name = "Tab" + t, tabGameObjects = new[] { page.gameObject }, optimSelectInfo = page,
                 resourceSpritesPath = MaterialPath(mode, t), materialsName = names.ToArray(), ui2dSpriteTab = btn.GetComponent<UI2DSprite>(),
             };
         }
