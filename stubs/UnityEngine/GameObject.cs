@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.GameObject: components, activation, messages, Find.
+// Stand-in for Unity's UnityEngine.GameObject: components, activation, messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +29,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
         public GameObject gameObject => this;
-        public Scene scene => sceneField;
         public bool activeSelf => activeField;
         public bool activeInHierarchy => !destroyed && activeField && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         internal bool live => activeInHierarchy && !isAsset;

@@ -46,7 +46,7 @@ namespace UnityEngine.SceneManagement
             var scene = new Scene(++nextHandle, sceneName, index);
             if (mode == LoadSceneMode.Single)
             {
-                foreach (GameObject g in EngineHost.objects.Where(g => !g.isAsset && g.transform.parent == null && g.scene != dontDestroyScene).ToArray())
+                foreach (GameObject g in EngineHost.objects.Where(g => !g.isAsset && g.transform.parent == null && g.sceneField != dontDestroyScene).ToArray())
                     EngineHost.DestroyNow(g);
                 loaded.Clear();
                 activeScene = scene;

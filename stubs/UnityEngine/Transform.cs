@@ -34,7 +34,7 @@ namespace UnityEngine
             if (p != null)
             {
                 p.children.Add(this);
-                gameObject.SetScene(p.gameObject.scene, p.gameObject.isAsset);
+                gameObject.SetScene(p.gameObject.sceneField, p.gameObject.isAsset);
             }
             if (worldPositionStays)
             {
