@@ -69,6 +69,7 @@ public static partial class Scenes
 
         // ARGame (created before its slime, so its Start hides the slime before the slime's own Start runs).
         game = Add<ARGame>("ARGame");
+        game.transform.position = SlimePlace;
         game.basicFOV = 60;
         game.mode4FOV = 50;
         GameObject slime = new GameObject("Slime");
