@@ -125,6 +125,8 @@ public class HelixGame : MonoBehaviour
 
     public void BtnGame()
     {
+        // The menu keeps time frozen (ARGame.Awake); the ball falls and the tower turns on game time.
+        Time.timeScale = 1;
         Init();
 
         if (musicClips.Length > 0)
