@@ -216,11 +216,11 @@ public class RateDialog: MonoBehaviour
             return;
         }
 
+        float lastTimer = ingameTimer;
         ingameTimer += (float)Time.deltaTime;
 
-		// Saves only on frames where the timer lies within 0.01 s past a multiple of autoSaveTime.
-		// With the default 30, that is between 30 and 30.01 s, 60 and 60.01 s, and so on.
-		if ((ingameTimer % autoSaveTime) * 1000 < 10)
+		// Saves on the frame that passes a multiple of autoSaveTime (30, 60, ... s with the default 30).
+		if ((int)(ingameTimer / autoSaveTime) > (int)(lastTimer / autoSaveTime))
         {
             PlayerPrefs.SetFloat(reminderLastDatePrefabName, ingameTimer);
         }
