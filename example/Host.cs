@@ -56,9 +56,12 @@ public class Host
         if (c == null || c.enabled) UICamera.Notify(go, "OnClick", null);
     }
 
+    /// An object by its name, or by a path under a named object ("Parent/Child"), as GameObject.Find takes it.
     public static GameObject Find(string name)
     {
-        return EngineHost.FindAny(name) ?? throw new ArgumentException("no object named " + name);
+        int slash = name.IndexOf('/');
+        return EngineHost.FindAny(name) ?? (slash > 0 ? EngineHost.FindAny(name.Substring(0, slash))?.transform.Find(name.Substring(slash + 1))?.gameObject : null)
+            ?? throw new ArgumentException("no object named " + name);
     }
 
     /// Every component in the loaded scenes, active or not.
@@ -111,7 +114,7 @@ public class Host
     static string Show(GameObject go)
     {
         var lines = new List<string> { go.name + (go.activeInHierarchy ? " active" : go.activeSelf ? " active, under an inactive parent" : " inactive")
-            + " at " + go.transform.position };
+            + " at " + go.transform.position + (go.transform.rotation != Quaternion.identity ? " turned " + go.transform.eulerAngles : "") };
         foreach (UILabel l in go.GetComponentsInChildren<UILabel>(true)) lines.Add("  label " + l.name + ": \"" + l.text + "\"");
         foreach (UIBasicSprite s in go.GetComponentsInChildren<UIBasicSprite>(true)) lines.Add("  sprite " + s.name + " fill " + Format(s.fillAmount));
         foreach (SpriteRenderer r in go.GetComponentsInChildren<SpriteRenderer>(true)) lines.Add("  sprite renderer " + r.name + " colour " + r.color);
