@@ -54,7 +54,8 @@ public static partial class Scenes
     }
 
     // The menu's slime: a 5×5 grid, 4 units wide, 5 units before the camera, that SlimeMesh dents under the mouse; and the
-    // slime's deformer and cloth, off in the scene, that Menu_ActiveSlimeOnStart turns on.
+    // deformer and cloth that Menu_ActiveSlimeOnStart turns on, off in the scene: the slime's (a second MeshDeformer would
+    // take MeshDeformer.Instance and has nothing to Init it; only Grid.Generate does).
     static void BuildMenuSlime()
     {
         var vertices = new Vector3[25];
