@@ -146,7 +146,7 @@ public class HelixTests : GameTest
         Assert.True(G.secondChanceWindow.activeSelf);
         HelixBlock ring = G.loseBlock;
 
-        Run("click Helix_BtnSecondChance", "frames 30");
+        Run("frames 20", "click Helix_BtnSecondChance", "frames 30");
         Assert.True(G.isStarted);
         Assert.False(G.gameOverWindowLose.activeSelf || G.secondChanceWindow.activeSelf || G.helixSecondChanceTBI.available);
         Assert.DoesNotContain(ring.partsInBlock, p => p.isDeath);
