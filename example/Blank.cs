@@ -1,5 +1,4 @@
-// Blank placeholders for the references that a scene only needs to hold (windows, labels, sprites,
-// art, sounds), and Unity's serialization defaults (arrays and lists empty, never null).
+// Blank placeholders for what a scene only needs to hold (windows, labels, art, sounds), and Unity's serialization defaults.
 using System;
 using System.Collections;
 using System.Linq;
@@ -40,10 +39,10 @@ public static class Blank
         if (IsSerializableClass(t)) { object v = Activator.CreateInstance(t); Fill(v, owner); return v; }
         if (t == typeof(GameObject)) return Child(owner, name);
         if (t == typeof(Transform)) return Child(owner, name).transform;
-        if (t == typeof(Material)) return new Material(Shader.Find("Standard")) { name = name };
+        if (t == typeof(Material)) return Scenes.Mat(name);
         if (t == typeof(Texture) || t == typeof(Texture2D)) return new Texture2D(4, 4) { name = name };
-        if (t == typeof(Sprite)) return Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
-        if (t == typeof(AudioClip)) return AudioClip.Create(name, 44100, 1, 44100, false);
+        if (t == typeof(Sprite)) return Scenes.BlankSprite(name);
+        if (t == typeof(AudioClip)) return Scenes.Clip(name);
         if (t == typeof(Mesh)) return new Mesh { name = name };
         // Engine and NGUI components: a child object holding one. The game's own classes are wired by the builders.
         if (typeof(Component).IsAssignableFrom(t) && (t.Assembly == typeof(Object).Assembly || t.Name.StartsWith("UI") || t.Name.StartsWith("Tween")))

@@ -27,7 +27,7 @@ public class Host
     public string Run(string line)
     {
         string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0 || w[0].StartsWith("#")) return "";
+        if (w.Length == 0) return "";
         switch (w[0])
         {
             case "frames": Frames(int.Parse(w[1])); return "";

@@ -1,5 +1,4 @@
-// The host program: it plays Unity's part for the game's scripts (README.md). It builds the scenes,
-// runs frames and takes typed commands, one a line, from the keyboard or from a file.
+// The host program (README.md): Unity's part for the game's scripts, typed commands from the keyboard or a file.
 using System;
 using System.IO;
 

@@ -1,5 +1,4 @@
-// The glass game's part of the main scene: its controller, world (water, tube, glasses, line), UI (windows,
-// shop, tutorial), and the two levels that Resources hold.
+// The glass game's part of the main scene: controller, water, tube, glasses, line, windows, shop, tutorial, and its two levels.
 using UnityEngine;
 
 public static partial class Scenes
@@ -36,7 +35,6 @@ public static partial class Scenes
         ctl.hgGameObj = world.gameObject;
         ctl.hgGameObjUI = ui.gameObject;
         ctl.levelParent = Add<Transform>("HG_Levels", world);
-        ctl.labelLevel = Add<UILabel>("HG_LabelLevel", ui);
         ctl.gameOverWindowWin = Add<Transform>("HG_WinWindow", ui).gameObject;
         Button("HG_BtnNextLevel", ctl.gameOverWindowWin.transform, ctl, "BtnNextLevel");
         ctl.gameOverWindowLose = Add<Transform>("HG_LoseWindow", ui).gameObject;

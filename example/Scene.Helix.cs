@@ -1,12 +1,9 @@
-// The helix tower game's part of the main scene: its controller, the ring makers, the colour themes, the world (tower,
-// ball, camera) and the UI (level bar, reward labels, windows, second chance), and its button in the games menu.
+// The helix tower game's part of the main scene: controller, ring makers, colour themes, tower, ball, camera, UI and its menu button.
 using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
 {
-    static Material HelixMaterial(string name, Color color) => new Material(Shader.Find("Standard")) { name = name, color = color };
-
     static partial void BuildHelix()
     {
         HelixGame game = Add<HelixGame>("HelixGame");
@@ -21,7 +18,7 @@ public static partial class Scenes
         gen.typePart_Properties = new[]
         {
             new TypePart_Properties { typePart = TypePart.Empty, minAngleUnit = 5, maxAngleUnit = 8 },
-            new TypePart_Properties { typePart = TypePart.Basic, minAngleUnit = 3, maxAngleUnit = 9, material = HelixMaterial("HelixBasic", Color.white) },
+            new TypePart_Properties { typePart = TypePart.Basic, minAngleUnit = 3, maxAngleUnit = 9, material = Mat("HelixBasic", Color.white) },
             new TypePart_Properties { typePart = TypePart.Death, minAngleUnit = 2, maxAngleUnit = 4 }, // its material comes from the colour theme
         };
         gen.chanceValues = new[] { new ChanceValuesForRandomize(), new ChanceValuesForRandomize(), new ChanceValuesForRandomize() };
@@ -36,11 +33,10 @@ public static partial class Scenes
         Color[] hues = { new Color(0.2f, 0.6f, 1f), new Color(1f, 0.55f, 0.1f), new Color(0.45f, 0.85f, 0.3f), new Color(0.75f, 0.35f, 0.9f) };
         colors.colorSettings = hues.Select((c, i) => new ColorSetting
         {
-            ballColor = c, towerColor = c, basicPartColor = Color.white, deathMaterial = HelixMaterial("HelixDeath" + i, Color.red),
+            ballColor = c, towerColor = c, basicPartColor = Color.white, deathMaterial = Mat("HelixDeath" + i, Color.red),
             backgroudGradientColorTop = c, backgroudGradientColorBottom = Color.white,
         }).ToArray();
-        colors.cylinderTowerMaterial = HelixMaterial("HelixTower", Color.white);
-        colors.backgroundGradientUI = Add<UI2DSprite>("Helix_Background", ui);
+        colors.cylinderTowerMaterial = Mat("HelixTower", Color.white);
 
         // The tower turns about the y axis; its rings hang 3 apart from the top one at y 0. A drag across the screen turns it about 330°.
         game.rotateObject = Add<Transform>("Helix_Tower", world);
@@ -57,7 +53,7 @@ public static partial class Scenes
         ball.gameObject.AddComponent<Rigidbody>();
         ball.gameObject.AddComponent<SphereContacts>().radius = 0.25f;
         MeshRenderer ballMesh = Add<MeshRenderer>("Helix_BallMesh", ball);
-        ballMesh.sharedMaterial = HelixMaterial("HelixBall", Color.white);
+        ballMesh.sharedMaterial = Mat("HelixBall", Color.white);
         ball.tweenScale = ballMesh.gameObject.AddComponent<TweenScale>();
         ball.tweenScale.from = new Vector3(1.2f, 0.7f, 1.2f);
         ball.tweenScale.duration = 0.2f;
@@ -74,15 +70,9 @@ public static partial class Scenes
         cam.ball = ball.transform;
         cam.heightOffset = 3;
         game.fireworksParticles = new[] { Add<ParticleSystem>("Helix_Fireworks", world) };
-        game.musicAudioSource = Add<AudioSource>("Helix_Music", world);
-        game.musicClips = new[] { AudioClip.Create("HelixMusic", 44100, 1, 44100, false) };
+        game.musicClips = new[] { Clip("HelixMusic") };
 
-        // The level bar, the "+ N" labels that fly off and go at their tween's end.
-        game.progressBar = Add<UI2DSprite>("Helix_ProgressBar", ui);
-        game.spriteCurLevel = Add<UI2DSprite>("Helix_CurLevel", ui);
-        game.labelCurLevel = Add<UILabel>("Helix_LabelCurLevel", game.spriteCurLevel);
-        game.spriteNextLevel = Add<UI2DSprite>("Helix_NextLevel", ui);
-        game.labelNextLevel = Add<UILabel>("Helix_LabelNextLevel", game.spriteNextLevel);
+        // The "+ N" labels that fly off and go at their tween's end.
         game.rewardsParent = Add<Transform>("Helix_Rewards", ui);
         HelixReward reward = Add<HelixReward>("Helix_Reward");
         reward.rewardLabel = reward.gameObject.AddComponent<UILabel>();
@@ -115,7 +105,6 @@ public static partial class Scenes
         game.secondChanceWindow = chance.gameObject;
         HelixSecondChanceTBI tbi = game.helixSecondChanceTBI = Add<HelixSecondChanceTBI>("Helix_SecondChance", game);
         tbi.waitingTime = 600;
-        tbi.availableEffect = Add<Transform>("Helix_SecondChanceAvailable", chance).gameObject;
         Button("Helix_BtnSecondChance", chance, tbi, "ShowUserDialog");
         Button("Helix_BtnNoThanks", chance, game, "SecondChanceDeclined");
         game.tweenFill = Add<UI2DSprite>("Helix_SecondChanceTimer", chance).gameObject.AddComponent<TweenFill>();

@@ -1,5 +1,4 @@
-// Menu 4 and the slime maker (stages, tabs, item buttons, my slimes and their sale), painting and colour mixing
-// (mode 3), the photo slime (mode 5) and the piano preset; and the Resources they load.
+// Menu 4 and the slime maker with my slimes, painting and colour mixing (mode 3), the photo slime (mode 5), the piano preset.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -17,7 +16,7 @@ public static partial class Scenes
     {
         for (int i = 0; i < MakerTextures.Length; i++)
         {
-            EngineHost.RegisterResource(Mode4Materials + "White_" + i, new Material(Shader.Find("Standard")) { name = "White_" + i });
+            EngineHost.RegisterResource(Mode4Materials + "White_" + i, Mat("White_" + i));
             EngineHost.RegisterResource(Mode4Sprites + "White_" + i, BlankSprite("White_" + i));
         }
         foreach (string g in MakerGradients) EngineHost.RegisterResource(MakerGradientPath + g, BlankSprite(g));
@@ -138,7 +137,8 @@ public static partial class Scenes
     {
         Add<PictureManager>("PictureManager");
         Add<PainterGame>("PainterGame");
-        select.material_Lizun_mode_3 = new Material(Shader.Find("Standard")) { name = "Lizun_mode_3", mainTexture = new Texture2D(64, 64) { name = "Picture" } };
+        select.material_Lizun_mode_3 = Mat("Lizun_mode_3");
+        select.material_Lizun_mode_3.mainTexture = new Texture2D(64, 64) { name = "Picture" };
         select.meshCenter = Add<Transform>("MeshCenter", game.activeGameItem.transform);
         // LoadGame(3) centres the slime on its parent (through meshCenter), so the parent lies where the slime does.
         game.transform.position = SlimePlace;
@@ -193,7 +193,7 @@ public static partial class Scenes
         ui.currentPhoto = Add<UITexture>("PhotoPreview", menu5);
         menu5.gameObject.SetActive(false);
 
-        select.slimePhotoMaterial = new Material(Shader.Find("Standard")) { name = "SlimePhoto" };
+        select.slimePhotoMaterial = Mat("SlimePhoto");
         select.btnTakePhoto = Button("BtnTakePhoto", select.gameContainer.transform, select, "ShowSelect_05").gameObject;
         // LoadGame_Mode5 opens it before the game shows and looks up its grid, so it hangs beside the menus and the game.
         select.windowChangeTextureInSettings = Add<Transform>("WindowChangeTexture", select).gameObject;

@@ -1,5 +1,4 @@
-// The rest of the main scene: the rate dialog, the loading screen with its button and the level it loads, the game's
-// own promo ad, the menu slime, the small UI helpers, the editor tools' objects and the references those tools name.
+// The rest of the main scene: rate dialog, loading screen and its level, promo ad, menu slime, UI helpers and editor tools.
 using System.Linq;
 using CVAC;
 using UnityEngine;
@@ -12,7 +11,7 @@ public static partial class Scenes
 
     static partial void RegisterMiscResources()
     {
-        foreach (string m in Mode6Materials) EngineHost.RegisterResource("Slimes/Mode6/" + m, new Material(Shader.Find("Standard")) { name = m });
+        foreach (string m in Mode6Materials) EngineHost.RegisterResource("Slimes/Mode6/" + m, Mat(m));
     }
 
     static partial void BuildMisc()
@@ -43,8 +42,7 @@ public static partial class Scenes
         ad.videoPlayer = Add<VideoPlayer>("PromoVideo", ad.adContainer.transform);
         ad.videoClip = new VideoClip { name = "PromoClip" };
         ad.videoUrl = "https://videos.example.com/promo.mp4";
-        UIButton link = Button("BtnPromoLink", ad.adContainer.transform, ad, "OpenUrl");
-        ad.linkButtonLabel = Add<UILabel>("PromoLinkLabel", link);
+        Button("BtnPromoLink", ad.adContainer.transform, ad, "OpenUrl");
         ad.linkButtonURL = "https://play.google.com/store/apps/details?id=com.example.slimepromo";
         Button("BtnPromoClose", ad.adContainer.transform, ad, "CloseAd");
 
@@ -114,7 +112,7 @@ public static partial class Scenes
         badge.rotation = Quaternion.Euler(0, 0, 90);
         Add<Transform>("FrozenBadgeTip", badge).localPosition = new Vector3(1, 0, 0);
 
-        Add<Lava>("LavaStone", gameWindow).gameObject.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "LavaStone" };
+        Add<Lava>("LavaStone", gameWindow).gameObject.AddComponent<SkinnedMeshRenderer>().sharedMaterial = Mat("LavaStone");
     }
 
     // The editor tools sit on an object that is off, as they would in the editor: HG_Debug's Awake would overwrite the

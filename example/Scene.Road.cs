@@ -1,5 +1,4 @@
-// The slime road game (issue 13): its button in the main scene and its scene (controller, road generator with its
-// part, jumper, fly part, ring and target prefabs, ball, colour themes, shops, HUD), as the Unity scene would hold it.
+// The slime road game: its button in the main scene and its own scene (controller, road prefabs, ball, colour themes, shops, HUD).
 using UnityEngine;
 
 public static partial class Scenes
@@ -21,8 +20,8 @@ public static partial class Scenes
         gen.partsParent = new GameObject("Parts").transform;
         gen.mesh = new Mesh { name = "RoadPart", vertices = new[] { new Vector3(-1, 0, 0), new Vector3(1, 0, 0), new Vector3(-1, 0, 0.2f), new Vector3(1, 0, 0.2f) }, triangles = new[] { 0, 2, 1, 1, 2, 3 } };
         gen.CalculateVertexInfo();
-        gen.mats = new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Standard")) };
-        Material[] jumperMats = { new Material(Shader.Find("Standard")), new Material(Shader.Find("Standard")) };
+        gen.mats = new[] { Mat("Road_0"), Mat("Road_1") };
+        Material[] jumperMats = { Mat("Jumper_0"), Mat("Jumper_1") };
         gen.partPrefab = RoadPart("Part", SlimeRoad_Part_Type.Basic, 5, 0.2f, gen.mesh, gen.mats[0]);
         gen.partJumperPrefab = RoadPart("Jumper", SlimeRoad_Part_Type.JumpToFly, 5, 0.2f, gen.mesh, jumperMats[0]);
         gen.flyPartPrefab = RoadPart("FlyPart", SlimeRoad_Part_Type.Fly, 3, 1f, null, null);
@@ -36,7 +35,6 @@ public static partial class Scenes
         ball.targetPosition2 = new GameObject("BallTarget2").transform;
         ball.ballCameraTargetPosition = new GameObject("BallCameraTarget").transform;
         ball.ballCamera = Add<Camera>("BallCamera");
-        ball.particleHit = Add<ParticleSystem>("ParticleHit");
         ball.followSpeed = 20;
         ball.jumpCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
         ball.jumpHeight = 0.25f;
@@ -46,7 +44,7 @@ public static partial class Scenes
         ball.timeVibrationMS = 30;
         ball.raycastLayerMask = 1 << RoadLayer;
         ball.modelsParent = Add<Transform>("Models", ball);
-        var ballMat = new Material(Shader.Find("Standard")) { name = "Ball" };
+        var ballMat = Mat("Ball");
         ball.models = new[] { Add<MeshRenderer>("Model_0", ball.modelsParent).gameObject, Add<MeshRenderer>("Model_1", ball.modelsParent).gameObject };
         foreach (GameObject m in ball.models) m.GetComponent<MeshRenderer>().sharedMaterial = ballMat;
         ball.mr = ball.models[0].GetComponent<MeshRenderer>();
@@ -57,7 +55,7 @@ public static partial class Scenes
         ball.tweenScaleSuperJump_Reverse = ScaleTween(ball.modelsParent, new Vector3(0.7f, 1.5f, 0.7f), Vector3.one, 0.3f);
         var blot = Add<Blot>("Blot");
         blot.spriteRenderer = blot.gameObject.AddComponent<SpriteRenderer>();
-        blot.blotSprites = new[] { BlankSprite() };
+        blot.blotSprites = new[] { BlankSprite("Blot") };
         ball.blotPrefab = EngineHost.MakePrefab(blot.gameObject);
 
         var fly = Add<SlimeRoad_ParticleFly>("ParticleFly");
@@ -73,13 +71,12 @@ public static partial class Scenes
             new SlimeRoad_ColorSettings_ColorSetting { ballColor = new Color(1f, 0.4f, 0.7f), road = new[] { Color.white, new Color(0.6f, 0.8f, 1f) }, takeRing = new[] { Color.white, new Color(1f, 0.4f, 0.7f) } },
             new SlimeRoad_ColorSettings_ColorSetting { ballColor = new Color(0.3f, 0.9f, 0.4f), road = new[] { Color.white, new Color(1f, 0.9f, 0.5f) }, takeRing = new[] { Color.white, new Color(0.3f, 0.9f, 0.4f) } },
         };
-        colors.roadMaterials = new[] { new Material(Shader.Find("Standard")) { name = "RoadPlain" }, new Material(Shader.Find("Standard")) { name = "RoadStriped" } };
+        colors.roadMaterials = new[] { Mat("RoadPlain"), Mat("RoadStriped") };
         colors.jumper = jumperMats;
 
-        // HUD: the level labels on coloured sprites, the progress bar and slider, the reward popup.
+        // HUD: the level labels on coloured sprites, the progress slider, the reward popup.
         ctrl.labelCurLevel = Add<UILabel>("LabelCurLevel", Add<UI2DSprite>("CurLevel"));
         ctrl.labelNextLevel = Add<UILabel>("LabelNextLevel", Add<UI2DSprite>("NextLevel"));
-        ctrl.progressBar = Add<UI2DSprite>("ProgressBar");
         ctrl.progressSlider = Add<UISlider>("ProgressSlider");
         ctrl.progressSlider.thumb = Add<UI2DSprite>("Thumb", ctrl.progressSlider).transform;
         var reward = Add<SlimeRoad_Reward>("Reward");
@@ -145,10 +142,10 @@ public static partial class Scenes
         target.centerPoint.SetParent(target.tweenPos.transform, false);
         var blot = Add<Blot>("TargetBlot", target.tweenPos);
         blot.spriteRenderer = blot.gameObject.AddComponent<SpriteRenderer>();
-        blot.blotSprites = new[] { BlankSprite() };
+        blot.blotSprites = new[] { BlankSprite("Blot") };
         blot.gameObject.SetActive(false);
         target.blot = blot.transform;
-        target.colorMaterial = new Material(Shader.Find("Standard")) { name = "Target" };
+        target.colorMaterial = Mat("Target");
         target.rewardInfos = new[]
         {
             new SlimeRoad_Target_Reward { distanceToResult = 100, textScore = "PERFECT!", money = 100, color = new Color(1f, 0.8f, 0f) },
@@ -162,17 +159,18 @@ public static partial class Scenes
     {
         var shop = new GameObject(name);
         shop.SetActive(false);
-        Add<UIButton>("Btn" + name).onClick.Add(new EventDelegate(() => shop.SetActive(true)));
+        Button("Btn" + name, null).onClick.Add(new EventDelegate(() => shop.SetActive(true)));
         for (int i = 0; i < 2; i++)
         {
-            var item = Add<SlimeRoad_SelectItem>(name + "_Item" + i, shop.transform);
+            UIButton b = Button(name + "_Item" + i, shop.transform);
+            var item = b.gameObject.AddComponent<SlimeRoad_SelectItem>();
+            EventDelegate.Add(b.onClick, new EventDelegate(item, "SelectThis"));
             item.itemType = type;
             item.itemIndex = i;
             item.colorUnlocked = Color.white;
             item.colorLocked = Color.gray;
-            item.spriteBall = item.gameObject.AddComponent<UI2DSprite>();
+            item.spriteBall = b.GetComponent<UI2DSprite>();
             if (i > 0 && unlockLevel > 0) { item.type = SlimeRoad_SelectItem_LockType.LevelReached; item.unlockValue = unlockLevel; }
-            item.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, "SelectThis"));
         }
         return shop;
     }
@@ -186,6 +184,4 @@ public static partial class Scenes
         t.enabled = false;
         return t;
     }
-
-    static Sprite BlankSprite() => Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
 }

@@ -1,5 +1,4 @@
-// The slime game's part of the main scene: camera, menus (tabs, inner tabs, item buttons), the game's window,
-// the slime with its presets and mesh, swimming items, coins, sounds; and the Resources they load.
+// The slime game's part of the main scene (camera, menus, game window, slime, presets, swimming items, coins, sounds) and the shared helpers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -21,21 +20,31 @@ public static partial class Scenes
     {
         foreach (var it in SlimeItems)
         {
-            EngineHost.RegisterResource(MaterialPath(it.mode, it.tab) + it.material, new Material(Shader.Find("Standard")) { name = it.material });
+            EngineHost.RegisterResource(MaterialPath(it.mode, it.tab) + it.material, Mat(it.material));
             EngineHost.RegisterResource("Icons/" + it.material, BlankSprite(it.material));
         }
-        foreach (string s in SlimeSoundNames) EngineHost.RegisterResource("Sounds/" + s, AudioClip.Create(s, 44100, 1, 44100, false));
+        foreach (string s in SlimeSoundNames) EngineHost.RegisterResource("Sounds/" + s, Clip(s));
     }
 
     static string MaterialPath(int mode, int tab) => "Slimes/Mode" + mode + "/Tab" + tab + "/";
 
-    static Sprite BlankSprite(string name)
+    internal static Sprite BlankSprite(string name)
     {
         Sprite s = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
         s.name = name;
         return s;
     }
 
+    internal static AudioClip Clip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
+
+    internal static Material Mat(string name, Color? color = null)
+    {
+        var m = new Material(Shader.Find("Standard")) { name = name };
+        if (color.HasValue) m.color = color.Value;
+        return m;
+    }
+
+    // A button: a sprite with a UIButton whose onClick calls target's method (with arg).
     static UIButton Button(string name, Component parent, MonoBehaviour target = null, string method = null, object arg = null)
     {
         UIButton b = Add<UI2DSprite>(name, parent).gameObject.AddComponent<UIButton>();
@@ -46,6 +55,15 @@ public static partial class Scenes
             EventDelegate.Add(b.onClick, d);
         }
         return b;
+    }
+
+    // An inactive dialog with its buttons (target, method, button name).
+    static GameObject Dialog(string name, Component parent, params (MonoBehaviour target, string method, string button)[] buttons)
+    {
+        GameObject dialog = Add<Transform>(name, parent).gameObject;
+        foreach (var b in buttons) Button(b.button, dialog.transform, b.target, b.method);
+        dialog.SetActive(false);
+        return dialog;
     }
 
     static partial void BuildSlime()
@@ -61,11 +79,9 @@ public static partial class Scenes
 
         RewardedVideoController rvc = Add<RewardedVideoController>("RewardedVideoController");
         rvc.currencyLabel = Add<UILabel>("CurrencyLabel", Add<UI2DSprite>("CurrencyPanel", rvc));
-        rvc.simpleLockDialogUI = Add<Transform>("SimpleLockDialog", rvc).gameObject;
-        rvc.shopLockDialogUI = Add<Transform>("ShopLockDialog", rvc).gameObject;
+        rvc.simpleLockDialogUI = Dialog("SimpleLockDialog", rvc, (rvc, "SimpleLockDialogYes", "SimpleLockYes"), (rvc, "CloseSimpleLockDialog", "SimpleLockNo"));
+        rvc.shopLockDialogUI = Dialog("ShopLockDialog", rvc, (rvc, "ShopLockDialogYes", "ShopLockYes"), (rvc, "CloseShopLockDialog", "ShopLockNo"));
         rvc.shopPriceLabel = Add<UILabel>("ShopPriceLabel", rvc.shopLockDialogUI.transform);
-        rvc.simpleLockDialogUI.SetActive(false);
-        rvc.shopLockDialogUI.SetActive(false);
 
         // ARGame (created before its slime, so its Start hides the slime before the slime's own Start runs).
         game = Add<ARGame>("ARGame");
@@ -139,7 +155,7 @@ public static partial class Scenes
         select.btnAmbientMusicUI = Button("BtnMusic", win, game, "BtnMusic").gameObject;
         select.btnAmbientMusicUI.AddComponent<Tab>();
         select.ambientAudioSource = Add<AudioSource>("AmbientMusic", select);
-        select.ambientAudioSource.clip = AudioClip.Create("Ambient", 44100 * 60, 1, 44100, false);
+        select.ambientAudioSource.clip = Clip("Ambient");
         select.ambientAudioSource.loop = true;
 
         BonusStar Star(TypeBonusInGame type)
@@ -179,7 +195,6 @@ public static partial class Scenes
                     var item = Add<UI2DSprite>("Item_" + mode + "_" + t + "_" + names.Count, page);
                     var lockItem = item.gameObject.AddComponent<Pet.CustomCurrencyLI>();
                     lockItem.lockUI = Add<Transform>(item.name + "_Lock", item).gameObject;
-                    lockItem.currencyIcon = Add<UI2DSprite>(item.name + "_CurrencyIcon", lockItem.lockUI.transform);
                     item.gameObject.AddComponent<SelectLizun>();
                     infos.Add(new OptimItemInfo_Select
                     {

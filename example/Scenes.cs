@@ -1,5 +1,4 @@
-// The scenes as the Unity project would hold them, built in code: each area of the game adds its objects
-// in its own file (Scene.<Area>.cs); what is left empty gets blank placeholders.
+// The scenes as the Unity project would hold them, built in code: each area in its Scene.<Area>.cs, the rest blank placeholders.
 using UnityEngine;
 
 public static partial class Scenes

@@ -1,6 +1,6 @@
-// Stands in for Unity's contact detection, which the engine stand-in leaves to the host: a sphere (the SphereCollider
-// of the body it sits on) against the enabled mesh colliders, each physics step. A contact that begins is reported to
-// both sides (OnCollisionEnter), as PhysX does; a kinematic body makes none with kinematic or static colliders.
+// Stands in for Unity's contact detection (left to the host) for the helix ball: a sphere against the enabled mesh colliders.
+// Each physics step, a contact that begins is reported to both sides (OnCollisionEnter), as PhysX does; a kinematic body
+// makes none with kinematic or static colliders.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

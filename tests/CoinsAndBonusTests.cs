@@ -1,5 +1,4 @@
-// Issue 6: coins and crystals appear in a playing slime and go after their time; bonus stars start the money ×2 bonus
-// and the crystal boost for a watched video; a running boost's time left is restored by the next Open.
+// Issue 6: coins and crystals that appear in a playing slime and go, the bonus stars' boosts and their restored time.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -63,7 +63,7 @@ public class CrystalsTests : GameTest
     {
         Click("Item_CoinsSimple");
         Assert.True(Active("SimpleLockDialog"));
-        Coins.SimpleLockDialogYes();
+        Click("SimpleLockYes");
         Assert.False(Active("SimpleLockDialog"));
         Assert.False(Item("Item_CoinsSimple").isLocked);
         Assert.Equal(1, PlayerPrefs.GetInt("LockItem_902"));
@@ -75,20 +75,20 @@ public class CrystalsTests : GameTest
         Coins.AddCurrency(200);
         Click("Item_CoinsShop");
         Assert.Equal("300", Host.Find("ShopPriceLabel").GetComponent<UILabel>().text);
-        Coins.ShopLockDialogYes();
+        Click("ShopLockYes");
         Assert.True(Coins.GetComponent<AudioSource>().isPlaying);
         Assert.True(Active("ShopLockDialog"));
         Assert.True(Item("Item_CoinsShop").isLocked);
         Assert.Equal(200, Coins.currentCurrency);
         Coins.AddCurrency(200);
-        Coins.ShopLockDialogYes();
+        Click("ShopLockYes");
         Assert.Equal(100, Coins.currentCurrency);
         Assert.False(Item("Item_CoinsShop").isLocked);
         Assert.False(Active("ShopLockDialog"));
     }
 
     [Fact]
-    public void TimeBasedItemGivesCrystalsForAVideo()
+    public void TimeBasedItemGivesCrystalsForAVideoThenWaitsItsTime()
     {
         Assert.True(Active("CrystalsTBI_Available"));
         Click("CrystalsTBI");
@@ -97,13 +97,6 @@ public class CrystalsTests : GameTest
         Assert.Equal(150, Crystals.currentValue);
         Assert.False(Active("CC_RewardDialog"));
         Assert.False(Active("CrystalsTBI_Available"));
-    }
-
-    [Fact]
-    public void TimeBasedItemWaitsItsTime()
-    {
-        Click("CrystalsTBI");
-        Click("CC_RewardYes");
         Restart();
         Click("CrystalsTBI");
         Assert.False(Active("CC_RewardDialog"));

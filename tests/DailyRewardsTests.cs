@@ -1,8 +1,6 @@
 // Issue 14: the daily rewards window, with the internet time from a server on this machine (DateServer).
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Pet;
 using UnityEngine;
 using Xunit;
@@ -23,25 +21,14 @@ public class DailyRewardsTests : GameTest
     {
         server.Date = date.ToUniversalTime();
         Host.Click(Host.Find("DailyRewardOpen"));
-        Until(() => Rewards.dailyRewardContainer.activeSelf || Rewards.offlineDialog.activeSelf);
+        Until(() => Rewards.dailyRewardContainer.activeSelf || Rewards.offlineDialog.activeSelf, 20000, true);
         Host.Frames(1);
     }
 
     static void Claim()
     {
         Host.Click(Rewards.claimButton.gameObject);
-        Until(() => Rewards.ClaimToday());
-    }
-
-    static void Until(Func<bool> done)
-    {
-        var clock = Stopwatch.StartNew();
-        while (!done())
-        {
-            Assert.True(clock.Elapsed.TotalSeconds < 20, "no answer from the server");
-            Host.Frames(1);
-            Thread.Sleep(1);
-        }
+        Until(() => Rewards.ClaimToday(), 20000, true);
     }
 
     static void AssertActiveDay(int day)

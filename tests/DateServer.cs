@@ -1,5 +1,4 @@
-// The internet for the daily rewards' tests: a web server on this machine's loopback that answers every request (sent
-// through the proxy that it installs) with the Date header the test chooses; Closed sends them to a port where nothing listens.
+// The internet for the daily rewards' tests: a loopback web server answering with the Date header the test chooses.
 using System;
 using System.IO;
 using System.Net;
@@ -8,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 
+// Requests go through the proxy that it installs; Closed sends them to a port where nothing listens.
 public class DateServer : IWebProxy
 {
     public static readonly DateServer Instance = new DateServer();

@@ -16,7 +16,7 @@ public class GlassTests : GameTest
     }
 
     [Fact]
-    public void LineStartsThePourThatFillsTheGlassAndWins()
+    public void LineStartsThePourThatFillsTheGlassAndWinsThenLevel2Loads()
     {
         int coins = RewardedVideoController.Instance.currentCurrency;
         Run("click HG_BtnGame");
@@ -35,6 +35,15 @@ public class GlassTests : GameTest
         Run("frames 180");
         Assert.False(Water.isPour);
         Assert.Equal(30, Water.drops.Count(d => d.GetComponent<Rigidbody2D>().simulated));
+
+        Run("click HG_BtnNextLevel");
+        Assert.Equal("Level 2", Ctl.labelLevel.text);
+        Assert.Equal(1, Ctl.levelParent.childCount);
+        Assert.Equal(new Vector3(1, 1, 0), Ctl.glass.transform.position);
+        Assert.Equal(20, Water.maxDrop);
+        // Level 1 poured 30 drops; all are back in the pool, though level 2 uses 20.
+        Assert.All(Water.drops, d => Assert.False(d.GetComponent<Rigidbody2D>().simulated));
+        Assert.True(HG_Draw.Instance.isDrawEnabled && HG_Draw.Instance.curCurve == null);
     }
 
     [Fact]
@@ -50,21 +59,6 @@ public class GlassTests : GameTest
         Assert.False(Ctl.gameOverWindowLose.activeSelf);
         Assert.Equal(new Vector3(0, 1, 0), Ctl.glass.transform.position);
         Assert.True(HG_Draw.Instance.isDrawEnabled);
-    }
-
-    [Fact]
-    public void NextLevelLoadsLevel2AndReturnsEveryDrop()
-    {
-        Run("click HG_BtnGame");
-        DrawLine();
-        Run("frames 240", "click HG_BtnNextLevel");
-        Assert.Equal("Level 2", Ctl.labelLevel.text);
-        Assert.Equal(1, Ctl.levelParent.childCount);
-        Assert.Equal(new Vector3(1, 1, 0), Ctl.glass.transform.position);
-        Assert.Equal(20, Water.maxDrop);
-        // Level 1 poured 30 drops; all are back in the pool, though level 2 uses 20.
-        Assert.All(Water.drops, d => Assert.False(d.GetComponent<Rigidbody2D>().simulated));
-        Assert.True(HG_Draw.Instance.isDrawEnabled && HG_Draw.Instance.curCurve == null);
     }
 
     [Fact]

@@ -1,6 +1,4 @@
-// The helix tower: a round from the games menu's button to the last ring and to a death part, and the rules they rest on.
-// The player sees the tower: each ring but the last starts with a gap that ends at the ring's own 0° and spans 50° or
-// more; a part's forward points at its middle. The ball sits at 180° (-z); a drag turns the tower.
+// The helix tower (issue 11): a round from the games menu's button to the last ring and to a death part, and their rules.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -8,6 +6,8 @@ using Xunit;
 
 public class HelixTests : GameTest
 {
+    // The player sees the tower: each ring but the last starts with a gap that ends at the ring's own 0° and spans 50° or
+    // more; a part's forward points at its middle. The ball sits at 180° (-z); a drag turns the tower.
     static HelixGame G => HelixGame.Instance;
     static HelixBlock Next => G.blocks.First(b => !b.isThrow);
     static float Gap(HelixBlock ring) => ring.transform.eulerAngles.y - 25;

@@ -1,5 +1,4 @@
-// Issue 16: the rate dialog, the loading screen, the game's promo ad, the menu slime and the editor tools that name
-// materials for loading, in the host program's main scene.
+// Issue 16: the rate dialog, the loading screen, the promo ad, the menu slime and the editor tools that name materials.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,20 +46,15 @@ public class MiscTests : GameTest
     [Fact]
     public void RateDialogOpensOnceFirstShowTimeHasPassedAndRateOpensTheStorePage()
     {
+        LaunchedAgo(3500);
+        Run("frames 60");
+        Assert.False(Host.Find("RateDialogContainer").activeSelf);
         LaunchedAgo(3700);
         GameObject dialog = Host.Find("RateDialogContainer");
         Assert.True(dialog.activeSelf);
         Assert.Contains("[Application.OpenURL] https://play.google.com/store/apps/details?id=" + Application.identifier, Printed(() => Run("click BtnRate")));
         Assert.False(dialog.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("RateDialogReminderShowCount"));
-    }
-
-    [Fact]
-    public void RateDialogWaitsForFirstShowTime()
-    {
-        LaunchedAgo(3500);
-        Run("frames 60");
-        Assert.False(Host.Find("RateDialogContainer").activeSelf);
     }
 
     [Fact]

@@ -1,6 +1,4 @@
-// The slime road game (issue 13): from the main scene's button through the road to the target, a flying stretch,
-// and the rules the run rests on.
-using System;
+// The slime road game (issue 13): from the button through the road to the target, a flying stretch, and their rules.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,18 +12,15 @@ public class RoadTests : GameTest
     // A tap at x (pixels; the screen is 1080 wide), or a finger held there.
     void Tap(int x = 540) => Run("touch " + x + " 500", "release");
 
-    static void Until(Func<bool> done, int maxFrames)
-    {
-        for (int i = 0; i < maxFrames && !done(); i++) Host.Frames(1);
-        Assert.True(done(), "not reached in " + maxFrames + " frames");
-    }
-
     [Fact]
     public void Level1_FromTheButtonThroughTheRoadToTheTargetsReward()
     {
         int coins = RewardedVideoController.Instance.currentCurrency;
-        Run("click BtnSlimeRoad", "frames 3");
+        Run("click BtnSlimeRoad", "frames 120");
+        // Get ready: nothing moves before the tap.
         Assert.Equal(State.S0_GetReady, Road.state);
+        Assert.Equal(Vector3.zero, Ball.position);
+        Assert.Equal(0, Road.currentScore);
         Assert.Equal("1", Road.labelCurLevel.text);
         Assert.Equal("2", Road.labelNextLevel.text);
 
@@ -72,19 +67,6 @@ public class RoadTests : GameTest
         Assert.Equal(crystals + crystalRings, Pet.CustomCurrencyData.Instance.currentValue);
         Assert.Equal(score + rings.Count - crystalRings, Road.currentScore);
         Assert.Equal(SlimeRoad_Part_Type.StartJump, SlimeRoad_Ball.Instance.curPart.type);
-    }
-
-    [Fact]
-    public void GetReady_NothingMovesBeforeTheTap()
-    {
-        Run("click BtnSlimeRoad", "frames 120");
-        Assert.Equal(State.S0_GetReady, Road.state);
-        Assert.Equal(Vector3.zero, Ball.position);
-        Assert.Equal(0, Road.currentScore);
-
-        Tap();
-        Run("frames 30");
-        Assert.True(Ball.position.z > 0.5f);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
-// Issue 5: squeezing the slime: the vertices under the finger follow it, the loop sound plays, coins come;
-// released, the mesh springs back and the sound stops.
+// Issue 5: squeezing the slime: the mesh follows the finger and springs back, the loop sound plays, coins come.
 using System.Linq;
 using UnityEngine;
 using Xunit;
