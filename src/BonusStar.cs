@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// A star in the slime game: for a watched video it starts its bonus (X2_Coin: the money ×2 bonus,
-/// X2_Crystal: the crystal boost) and hides while that runs.
-/// </summary>
+// A star in the slime game: for a watched video it starts its bonus (X2_Coin: the money ×2 bonus,
+// X2_Crystal: the crystal boost) and hides while that runs.
 public class BonusStar : MonoBehaviour
 {
     public TypeBonusInGame type;

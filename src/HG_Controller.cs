@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Flow of the glass game: loads level N from Resources, makes it ready for a line, pours once
-/// the line is drawn, and ends the try when the glasses are filled or one leaves its border.
-/// </summary>
+// Flow of the glass game: loads level N from Resources, makes it ready for a line, pours once
+// the line is drawn, and ends the try when the glasses are filled or one leaves its border.
 public class HG_Controller : MonoBehaviour {
 
     public static HG_Controller Instance;
@@ -31,10 +29,6 @@ public class HG_Controller : MonoBehaviour {
     [Header("GameOver")]
     public GameObject gameOverWindowWin;
     public GameObject gameOverWindowLose;
-
-    [Header("Sounds")]
-    public AudioSource soundWin;
-    public AudioSource soundLose;
 
     void Awake()
     {
@@ -80,10 +74,7 @@ public class HG_Controller : MonoBehaviour {
         ReadyLevel();
     }
 
-    /// <summary>
-    /// Puts the level, the water, the glasses and the spout back to their start and lets the
-    /// player draw.
-    /// </summary>
+    // The level, the water, the glasses and the spout back at their start; the player may draw.
     void ReadyLevel()
     {
         isGameOver = false;
@@ -110,9 +101,7 @@ public class HG_Controller : MonoBehaviour {
         HG_Draw.Instance.DrawSetEnable(true);
     }
 
-    /// <summary>
-    /// HG_Draw: the finger has lifted from the line; the water pours.
-    /// </summary>
+    // HG_Draw: the finger has lifted from the line; the water pours.
     public void LineDrawn()
     {
         level.SetEnablePhysics(true);
@@ -145,7 +134,6 @@ public class HG_Controller : MonoBehaviour {
         if (isWin)
         {
             gameOverWindowWin.SetActive(true);
-            soundWin.Play();
 
             currentLevel++;
             PlayerPrefs.SetInt("HG_Controller_CurrentLevel", currentLevel);
@@ -155,7 +143,6 @@ public class HG_Controller : MonoBehaviour {
         else
         {
             gameOverWindowLose.SetActive(true);
-            soundLose.Play();
         }
     }
 

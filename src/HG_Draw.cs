@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// The player's line in the glass game: one line a try, drawn with a finger as segments of a
-/// prefab, as HG_HintsDrawer draws its curves. Lifting the finger hands the line to HG_Controller.
-/// </summary>
+// The player's line in the glass game: one line a try, drawn with a finger as segments of a
+// prefab, as HG_HintsDrawer draws its curves. Lifting the finger hands the line to HG_Controller.
 public class HG_Draw : MonoBehaviour {
 
     public static HG_Draw Instance;
@@ -16,7 +14,6 @@ public class HG_Draw : MonoBehaviour {
 
     [Header("Prefab")]
     public GameObject prefab;
-    public Transform linesParent;
 
     [Header("Color")]
     public Color lineColor = Color.black;
@@ -38,9 +35,7 @@ public class HG_Draw : MonoBehaviour {
         isDrawEnabled = _isEnable;
     }
 
-    /// <summary>
-    /// Removes the last try's line.
-    /// </summary>
+    // Removes the last try's line.
     public void ClearLine()
     {
         if (curCurve != null)
@@ -58,7 +53,6 @@ public class HG_Draw : MonoBehaviour {
         {
             ClearLine();
             curCurve = new GameObject("_line");
-            curCurve.transform.SetParent(linesParent);
         }
 
         if (curCurve == null)

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The glass game's shop: pages of glass skins, drop colours and line colours. The choices are
-/// kept in PlayerPrefs and applied again on start.
-/// </summary>
+// The glass game's shop: pages of glass skins, drop colours and line colours, the choices kept
+// in PlayerPrefs and applied again on start.
 public class HG_Shop : MonoBehaviour {
 
     public static HG_Shop Instance;

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// One part of a ring, made by MeshGenerator: it can be recoloured, thrown off the tower, and
-/// made harmless when a second chance resumes the round.
-/// </summary>
+// One part of a ring, made by MeshGenerator: recoloured, thrown off the tower, or made harmless
+// when a second chance resumes the round.
 public class HelixPart : MonoBehaviour
 {
     public HelixBlock parentBlock;

@@ -1,9 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Second chance in the helix game for a video; once used it waits its time before it is
-/// offered again.
-/// </summary>
+// The helix game's second chance for a video; once used it waits its time before it is offered again.
 public class HelixSecondChanceTBI : TimeBasedItem
 {
     void Start()
@@ -33,8 +30,6 @@ public class HelixSecondChanceTBI : TimeBasedItem
     {
         if (available)
         {
-            // Subscribed once, until the video has been shown.
-            AdMob.OnRewardedVideoShown -= OnVideoShown;
             AdMob.OnRewardedVideoShown += OnVideoShown;
 
             if (AdMob.Instance)

@@ -1,10 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// A lock on an item button. Its item component (SelectLizun, Make) asks isLocked on a click and
-/// calls ShowLockDialog instead of its own action while it is set. The unlocked state is saved under
-/// "LockItem_&lt;itemIndex&gt;", or under "LockItem_Global" for items sharing the global lock.
-/// </summary>
+// A lock on an item button: while isLocked, the item's click (SelectLizun, Make) shows the lock's
+// dialog instead. Unlocked is saved under "LockItem_<itemIndex>", or "LockItem_Global" for the global lock.
 public class LockItem : MonoBehaviour
 {
     public RewardedVideoController RVC;
@@ -25,7 +22,7 @@ public class LockItem : MonoBehaviour
 
     public virtual void InitLockItem()
     {
-        if (RVC == null) RVC = RewardedVideoController.Instance;
+        RVC = RewardedVideoController.Instance;
 
         isLocked = lockOnStart && PlayerPrefs.GetInt(PrefKey(), 0) == 0;
         lockUI.SetActive(isLocked);

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Builds a ring part: the sector of the ring that the part covers, with its type's material, a
-/// mesh collider on a kinematic Rigidbody and a HelixPart.
-/// </summary>
+// Builds a ring part: the sector of the ring that the part covers, with its type's material, a
+// mesh collider on a kinematic Rigidbody and a HelixPart.
 public class MeshGenerator : MonoBehaviour
 {
     public static MeshGenerator Instance;
@@ -13,8 +11,6 @@ public class MeshGenerator : MonoBehaviour
     public float innerRadius = 0.5f;
     public float outerRadius = 2f;
     public float height = 0.3f;
-    // Arc steps per angle unit, for a smooth outer edge.
-    public int stepsPerUnit = 1;
 
     [Header("Throw")]
     // Parts fly off outwards (their forward) and up, faster when the immortal ball smashes them.
@@ -38,7 +34,8 @@ public class MeshGenerator : MonoBehaviour
         // local forward and the object turned to the middle of its sector.
         float midAngle = (part.angleOffsetUnit - part.angleUnit * 0.5f) * unitAngle;
         float halfAngle = part.angleUnit * unitAngle * 0.5f;
-        int steps = Mathf.Max(1, part.angleUnit * stepsPerUnit);
+        // One arc step per angle unit.
+        int steps = Mathf.Max(1, part.angleUnit);
 
         verts.Clear();
         tris.Clear();

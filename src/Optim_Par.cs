@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Fills an inner tab's item buttons (this object's children, in the order of itemsInfo) only when
-/// the tab opens, so that the sprites are not loaded before they are needed.
-/// </summary>
+// Fills an inner tab's item buttons (this object's children, in the order of itemsInfo) only when
+// the tab opens, so that the sprites are not loaded before they are needed.
 public class Optim_Par : MonoBehaviour
 {
     public OptimItemInfo_Select[] itemsInfo;
@@ -24,10 +22,8 @@ public class Optim_Par : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The shared part of an item (also for Optim_Make): shown or hidden, its sprite, its lock.
-    /// Returns false for a hidden item, which is left as it is.
-    /// </summary>
+    // The shared part of an item (also for Optim_Make): shown or hidden, its sprite, its lock.
+    // False for a hidden item.
     public static bool InitItem(Transform item, OptimItemInfo_Par info)
     {
         item.gameObject.SetActive(info.IsEnableItem);

@@ -216,11 +216,10 @@ public class RateDialog: MonoBehaviour
             return;
         }
 
-        float lastTimer = ingameTimer;
         ingameTimer += (float)Time.deltaTime;
 
 		// Saves on the frame that passes a multiple of autoSaveTime (30, 60, ... s with the default 30).
-		if ((int)(ingameTimer / autoSaveTime) > (int)(lastTimer / autoSaveTime))
+		if (ingameTimer % autoSaveTime < Time.deltaTime)
         {
             PlayerPrefs.SetFloat(reminderLastDatePrefabName, ingameTimer);
         }

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The coins (saved under "Currency", shown on currencyLabel) and the lock dialogs of items priced
-/// in coins: Simple unlocks for a watched video, Shop for its price in coins.
-/// </summary>
+// The coins (saved under "Currency", shown on currencyLabel) and the lock dialogs of items priced
+// in coins: Simple unlocks for a watched video, Shop for its price in coins.
 public class RewardedVideoController : MonoBehaviour
 {
     public static RewardedVideoController Instance;
@@ -53,10 +51,7 @@ public class RewardedVideoController : MonoBehaviour
         currencyLabel.text = currentCurrency.ToString();
     }
 
-    /// <summary>
-    /// Negative values spend. itemIndex names the lock item that the coins were spent on (-1: none);
-    /// it is only logged.
-    /// </summary>
+    // Negative values spend. itemIndex: the lock item bought (-1: none), only logged.
     public void AddCurrency(int value, int itemIndex = -1)
     {
         currentCurrency += value;
@@ -84,9 +79,7 @@ public class RewardedVideoController : MonoBehaviour
     }
 
     #region Lock Items
-    /// <summary>
-    /// The item stays subscribed until its dialog closes, so a video shown meanwhile unlocks it.
-    /// </summary>
+    // The item stays subscribed until its dialog closes, so a video shown meanwhile unlocks it.
     public void SetLockItem(LockItem LI)
     {
         ClearLockItem();
@@ -135,9 +128,7 @@ public class RewardedVideoController : MonoBehaviour
         shopLockDialogUI.SetActive(false);
     }
 
-    /// <summary>
-    /// Buys the item when the coins cover its price; otherwise the deny sound, and the dialog stays.
-    /// </summary>
+    // Bought when the coins cover its price; otherwise the deny sound, and the dialog stays.
     public void ShopLockDialogYes()
     {
         if (currentCurrency >= currentLI.price)

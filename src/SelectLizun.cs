@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// An item button of the slime menus: its click loads that slime, or shows the lock's dialog
-/// while the LockItem on the same object is locked.
-/// </summary>
+// An item button of the slime menus: its click loads that slime, or shows the lock's dialog
+// while the LockItem on the same object is locked.
 public class SelectLizun : MonoBehaviour
 {
     public int NUM;

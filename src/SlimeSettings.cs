@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// The slime presets and their meshes. A preset made current builds its mesh on the slime, sets
-/// the deformer and brings the settings sliders to it.
-/// </summary>
+// The slime presets and their meshes. A preset made current builds its mesh on the slime, sets
+// the deformer and brings the settings sliders to it.
 public class SlimeSettings : MonoBehaviour
 {
     public static SlimeSettings Instance;

@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-/// <summary>
-/// The items that swim in the slime (a sprite of the 2D list on item2dPrefab, or a prefab of the
-/// 3D list), and the coins and crystals that appear in it. All are children of this object, put at
-/// random places within spawnArea (a local box centred on it).
-/// </summary>
+// The items that swim in the slime (a sprite of the 2D list on item2dPrefab, or a prefab of the
+// 3D list) and the coins and crystals that appear in it: children of this object, at random
+// places within spawnArea (a local box centred on it).
 public class SwimmingObjectsController : MonoBehaviour
 {
     public static SwimmingObjectsController Instance;
@@ -72,9 +70,7 @@ public class SwimmingObjectsController : MonoBehaviour
         return items.Count;
     }
 
-    /// <summary>
-    /// Only 2D items are mini items; -1 (none) and 3D codes are in no list.
-    /// </summary>
+    // Only 2D items are mini items; -1 (none) and 3D codes are in no list.
     public bool IsNewMiniItems(int index, bool is2d = true)
     {
         return is2d && System.Array.IndexOf(newMiniItems, index) >= 0;

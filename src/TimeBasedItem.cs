@@ -1,11 +1,8 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// A reward that becomes available again once waitingTime seconds have passed since it was last
-/// taken (UpdateLastTime, saved under "TimeBasedItem_&lt;object name&gt;"). Its click calls
-/// ShowUserDialog; availableEffect marks it available.
-/// </summary>
+// A reward available again once waitingTime seconds have passed since it was last taken
+// (UpdateLastTime, saved under "TimeBasedItem_<object name>"); availableEffect marks it available.
 public class TimeBasedItem : MonoBehaviour
 {
     public TypeOfReward rewardType = TypeOfReward.Video;
@@ -23,7 +20,7 @@ public class TimeBasedItem : MonoBehaviour
 
     protected void Start()
     {
-        if (vc == null) vc = RewardedVideoController.Instance;
+        vc = RewardedVideoController.Instance;
     }
 
     protected void Update()

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Counts the time played in each kind of game, saved under "TimeCounter_&lt;type&gt;" in seconds
-/// every autoSaveTime and on each change of type.
-/// </summary>
+// The time played in each kind of game, in seconds under "TimeCounter_<type>", saved every
+// autoSaveTime and on each change of type.
 public class TimeCounter : MonoBehaviour
 {
     public static TimeCounter Instance;
