@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shop entry for one ball, ring or background; its lock state is worked out each time it is
+/// Shop entry for one glass skin, drop colour or line colour; its lock state is worked out each time it is
 /// enabled.
 /// </summary>
 public class HG_SelectItem : MonoBehaviour {
@@ -65,5 +65,3 @@ public class HG_SelectItem : MonoBehaviour {
 
 
 }
-
-
