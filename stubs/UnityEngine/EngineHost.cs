@@ -207,21 +207,12 @@ namespace UnityEngine
 
         public static void SetTouch(int fingerId, Vector2 screenPos) => Input.fingers[fingerId] = screenPos;
         public static void ReleaseTouch(int fingerId) => Input.fingers.Remove(fingerId);
-        public static void SetKey(KeyCode key, bool down) { if (down) Input.keys.Add(key); else Input.keys.Remove(key); }
-        public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
-        // The contact that Unity's physics would report: collision or trigger messages, 2D when both have 2D colliders, to both sides.
+        // The contact that Unity's physics would report: collision or trigger messages, to both sides.
         public static void SendCollision(GameObject a, GameObject b) { Contact(a, b); Contact(b, a); }
         static void Contact(GameObject self, GameObject other)
         {
             const SendMessageOptions opt = SendMessageOptions.DontRequireReceiver;
-            Collider2D s2 = self.GetComponent<Collider2D>(), o2 = other.GetComponent<Collider2D>();
-            if (s2 && o2)
-            {
-                if (s2.isTrigger || o2.isTrigger) self.SendMessage("OnTriggerEnter2D", o2, opt);
-                else self.SendMessage("OnCollisionEnter2D", new Collision2D(self, other), opt);
-                return;
-            }
             Collider s3 = self.GetComponent<Collider>(), o3 = other.GetComponent<Collider>();
             if (s3 && s3.isTrigger || o3 && o3.isTrigger) self.SendMessage("OnTriggerEnter", o3, opt);
             else self.SendMessage("OnCollisionEnter", new Collision(self, other), opt);
@@ -229,7 +220,6 @@ namespace UnityEngine
 
         // Any object of that name in the loaded scenes, active or not.
         public static GameObject FindAny(string name) => objects.FirstOrDefault(g => !g.isAsset && g.name == name);
-        public static IReadOnlyList<GameObject> Roots => objects.Where(g => !g.isAsset && g.transform.parent == null).ToList();
         public static IReadOnlyList<GameObject> AllObjects => objects.Where(g => !g.isAsset).ToList();
         public static IEnumerable<KeyValuePair<string, object>> Prefs => PlayerPrefs.All;
     }

@@ -1,10 +1,10 @@
-// Stand-in for Unity's UnityEngine.Screen: the size that the host sets (EngineHost.SetScreen).
+// Stand-in for Unity's UnityEngine.Screen: a portrait phone's size, and the sleep setting.
 namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; internal set; } = 1080;
-        public static int height { get; internal set; } = 1920;
+        public static int width { get; } = 1080;
+        public static int height { get; } = 1920;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 
