@@ -12,30 +12,7 @@ public class EventDelegate
     [Serializable]
     public class Parameter
     {
-        public UnityEngine.Object obj;
-        public string field;
-        object mValue;
-
-        public Parameter() { }
-        public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-        public Parameter(object val) { mValue = val; }
-
-        // A fixed value, else the named field or property of obj, else obj itself.
-        public object value
-        {
-            get
-            {
-                if (mValue != null) return mValue;
-                if (obj != null && !string.IsNullOrEmpty(this.field))
-                {
-                    Type t = obj.GetType();
-                    PropertyInfo p = t.GetProperty(this.field);
-                    return p != null ? p.GetValue(obj) : t.GetField(this.field)?.GetValue(obj);
-                }
-                return obj;
-            }
-            set => mValue = value;
-        }
+        public object value;
     }
 
     public delegate void Callback();
@@ -43,15 +20,20 @@ public class EventDelegate
     MonoBehaviour mTarget;
     string mMethodName;
     Parameter[] mParameters;
-    public bool oneShot;
     Callback mRawCallback;
 
-    public EventDelegate() { }
-    public EventDelegate(Callback call) { Set(call); }
-    public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
+    // A delegate on a MonoBehaviour is kept as target + method name (so Instantiate re-points it), others as they are.
+    public EventDelegate(Callback call)
+    {
+        if (call.Target is MonoBehaviour mb) { mTarget = mb; mMethodName = call.Method.Name; }
+        else mRawCallback = call;
+    }
 
-    public MonoBehaviour target { get => mTarget; set { mTarget = value; mRawCallback = null; } }
-    public string methodName { get => mMethodName; set { mMethodName = value; mRawCallback = null; } }
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        mTarget = target;
+        mMethodName = methodName;
+    }
 
     public Parameter[] parameters
     {
@@ -66,21 +48,6 @@ public class EventDelegate
         }
     }
 
-    public bool isValid => mRawCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName));
-
-    // A delegate on a MonoBehaviour is kept as target + method name (so Instantiate re-points it), others as they are.
-    void Set(Callback call)
-    {
-        if (call.Target is MonoBehaviour mb) { mTarget = mb; mMethodName = call.Method.Name; }
-        else mRawCallback = call;
-    }
-
-    void Set(MonoBehaviour target, string methodName)
-    {
-        mTarget = target;
-        mMethodName = methodName;
-    }
-
     MethodInfo FindMethod()
     {
         int count = mParameters?.Length ?? -1;
@@ -93,67 +60,20 @@ public class EventDelegate
         return null;
     }
 
-    public bool Execute()
+    void Execute()
     {
-        if (mRawCallback != null) { mRawCallback(); return true; }
-        if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
+        if (mRawCallback != null) { mRawCallback(); return; }
+        if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
         MethodInfo m = FindMethod();
-        if (m == null) { Debug.LogError($"EventDelegate: {mTarget.GetType()} has no method {mMethodName}"); return false; }
+        if (m == null) { Debug.LogError($"EventDelegate: {mTarget.GetType()} has no method {mMethodName}"); return; }
         object[] args = mParameters == null || mParameters.Length == 0 ? null : mParameters.Select(p => p.value).ToArray();
         m.Invoke(mTarget, BindingFlags.DoNotWrapExceptions, null, args, null);
-        return true;
     }
-
-    public override string ToString() => mRawCallback != null ? mRawCallback.Method.Name : mTarget != null ? mTarget.GetType() + "." + mMethodName : "[delegate]";
 
     public static void Execute(List<EventDelegate> list)
     {
-        if (list == null) return;
-        for (int i = 0; i < list.Count;)
-        {
-            EventDelegate del = list[i];
-            if (del != null) del.Execute();
-            if (i >= list.Count) break;
-            if (list[i] != del) continue;
-            if (del != null && del.oneShot) { list.RemoveAt(i); continue; }
-            ++i;
-        }
+        foreach (EventDelegate del in list.ToArray()) del?.Execute();
     }
 
-    public static bool IsValid(List<EventDelegate> list) => list != null && list.Any(d => d != null && d.isValid);
-
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        var del = new EventDelegate(callback);
-        list.Clear();
-        list.Add(del);
-        return del;
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        list.Clear();
-        list.Add(del);
-    }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot = false)
-    {
-        var del = new EventDelegate(callback) { oneShot = oneShot };
-        list.Add(del);
-        return del;
-    }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot = false)
-    {
-        ev.oneShot = oneShot;
-        list.Add(ev);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        int i = list.FindIndex(d => d != null && (d.mRawCallback == callback ||
-            (callback.Target is MonoBehaviour mb && d.mTarget == mb && d.mMethodName == callback.Method.Name)));
-        if (i >= 0) list.RemoveAt(i);
-        return i >= 0;
-    }
+    public static void Add(List<EventDelegate> list, EventDelegate ev) => list.Add(ev);
 }

@@ -1,19 +1,16 @@
 // Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenScale, TweenAlpha, TweenColor, TweenFill): while enabled,
-// a tween moves its factor by the frame's time over its duration (after its delay), applies the value, and when a
-// one-shot tween ends it switches itself off and runs its onFinished list.
+// a tween moves its factor linearly by the frame's unscaled time over its duration (after its delay), applies the value,
+// and when a one-shot tween ends it switches itself off and runs its onFinished list.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
     public enum Style { Once, Loop, PingPong }
 
-    public static UITweener current;
+    static UITweener current;
 
-    public Method method = Method.Linear;
     public Style style = Style.Once;
-    public bool ignoreTimeScale = true;
     public float delay;
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -24,7 +21,7 @@ public abstract class UITweener : MonoBehaviour
     float mAmountPerDelta = 1000f;
     float mFactor;
 
-    public float amountPerDelta
+    float amountPerDelta
     {
         get
         {
@@ -38,16 +35,13 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor { get => mFactor; set => mFactor = Mathf.Clamp01(value); }
-
     protected virtual void Start() { DoUpdate(); }
     void Update() { DoUpdate(); }
     void OnDisable() { mStarted = false; }
 
     void DoUpdate()
     {
-        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
+        float delta = Time.unscaledDeltaTime, time = Time.unscaledTime;
         if (!mStarted)
         {
             delta = 0f;
@@ -76,26 +70,14 @@ public abstract class UITweener : MonoBehaviour
             {
                 UITweener before = current;
                 current = this;
-                // Callbacks may add new ones; those that are not one-shot stay for the next time.
-                List<EventDelegate> done = onFinished;
-                onFinished = new List<EventDelegate>();
-                EventDelegate.Execute(done);
-                foreach (EventDelegate ed in done)
-                    if (ed != null && !ed.oneShot && !onFinished.Contains(ed)) onFinished.Add(ed);
+                EventDelegate.Execute(onFinished);
                 current = before;
             }
         }
         else Sample(mFactor, false);
     }
 
-    public void Sample(float factor, bool isFinished)
-    {
-        float val = Mathf.Clamp01(factor);
-        if (method == Method.EaseIn) val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-        else if (method == Method.EaseOut) val = Mathf.Sin(0.5f * Mathf.PI * val);
-        else if (method == Method.EaseInOut) val -= Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
-        OnUpdate(val, isFinished);
-    }
+    void Sample(float factor, bool isFinished) => OnUpdate(Mathf.Clamp01(factor), isFinished);
 
     public void Play() { Play(true); }
     public void PlayForward() { Play(true); }
@@ -123,13 +105,8 @@ public class TweenPosition : UITweener
 {
     public Vector3 from;
     public Vector3 to;
-    public bool worldSpace;
 
-    public Vector3 value
-    {
-        get => worldSpace ? transform.position : transform.localPosition;
-        set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
-    }
+    public Vector3 value { get => transform.localPosition; set => transform.localPosition = value; }
 
     protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 }

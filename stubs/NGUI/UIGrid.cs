@@ -1,40 +1,27 @@
-// Stand-in for NGUI's UIGrid and UITable: they lay their children out (grid: fixed cells; table: cells sized by the
-// children's widgets), on start and on the next update after being enabled, then switch themselves off.
+// Stand-in for NGUI's UIGrid and UITable: they lay their children out (grid: one row of NGUI's default 200-unit cells;
+// table: active children in cells sized by their widgets), on start and on the next update after being enabled, then
+// switch themselves off.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public int maxPerLine;
-    public bool hideInactive;
+    public enum Arrangement { Horizontal }
 
     void Start() { Reposition(); enabled = false; }
     void Update() { Reposition(); enabled = false; }
 
     public void Reposition()
     {
-        int x = 0, y = 0;
-        foreach (Transform t in NGUITools.ChildList(transform, hideInactive))
-        {
-            float depth = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, depth)
-                : new Vector3(cellWidth * y, -cellHeight * x, depth);
-            if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
-        }
+        int x = 0;
+        foreach (Transform t in NGUITools.ChildList(transform, false))
+            t.localPosition = new Vector3(200f * x++, 0f, t.localPosition.z);
     }
 }
 
 public class UITable : MonoBehaviour
 {
     public int columns;
-    public Vector2 padding = Vector2.zero;
-    public bool hideInactive = true;
 
     void Start() { Reposition(); enabled = false; }
     void LateUpdate() { Reposition(); enabled = false; }
@@ -42,7 +29,7 @@ public class UITable : MonoBehaviour
     // Rows go down; each column is as wide as its widest cell and each row as tall as its tallest.
     public void Reposition()
     {
-        List<Transform> list = NGUITools.ChildList(transform, hideInactive);
+        List<Transform> list = NGUITools.ChildList(transform, true);
         int n = list.Count, rows = columns > 0 ? (n + columns - 1) / columns : 1, cols = columns > 0 ? columns : n;
         var min = new Vector2[n];
         var size = new Vector2[n];
@@ -59,10 +46,10 @@ public class UITable : MonoBehaviour
         for (int i = 0; i < n; i++)
         {
             int c = i % cols;
-            if (c == 0 && i > 0) { xOffset = 0f; yOffset += rowHeight[i / cols - 1] + padding.y * 2f; }
+            if (c == 0 && i > 0) { xOffset = 0f; yOffset += rowHeight[i / cols - 1]; }
             Transform t = list[i];
-            t.localPosition = new Vector3(xOffset + padding.x - min[i].x, -yOffset - padding.y - (min[i].y + size[i].y), t.localPosition.z);
-            xOffset += colWidth[c] + padding.x * 2f;
+            t.localPosition = new Vector3(xOffset - min[i].x, -yOffset - (min[i].y + size[i].y), t.localPosition.z);
+            xOffset += colWidth[c];
         }
     }
 

@@ -1,12 +1,10 @@
 // Stand-in for NGUI's UIScrollView and UICenterOnChild, without a clipping panel: the view's start position is its
-// rest ("reset") position, and centring moves the view so that a child sits where the view's centre was at start.
+// rest ("reset") position, and centring moves the view sideways (NGUI's default horizontal movement) so that a child
+// sits where the view's centre was at start.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement { Horizontal, Vertical, Unrestricted }
-
-    public Movement movement = Movement.Horizontal;
     public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
     Vector3 mHome;
@@ -14,11 +12,8 @@ public class UIScrollView : MonoBehaviour
 
     void Awake() { mHome = transform.localPosition; mHomeSet = true; }
 
-    public bool canMoveHorizontally => movement != Movement.Vertical;
-    public bool canMoveVertically => movement != Movement.Horizontal;
-
     // The world point that the view's centre stays at while its content moves.
-    public Vector3 viewCenter
+    internal Vector3 viewCenter
     {
         get
         {
@@ -36,19 +31,13 @@ public class UIScrollView : MonoBehaviour
 
 public class UICenterOnChild : MonoBehaviour
 {
-    public GameObject centeredObject { get; private set; }
-
     public void CenterOn(Transform target)
     {
         UIScrollView view = null;
         for (Transform t = transform; t != null && view == null; t = t.parent) view = t.GetComponent<UIScrollView>();
-        if (target == null || view == null) { centeredObject = null; return; }
+        if (target == null || view == null) return;
         Transform viewTrans = view.transform;
         Vector3 offset = viewTrans.InverseTransformPoint(target.position) - viewTrans.InverseTransformPoint(view.viewCenter);
-        if (!view.canMoveHorizontally) offset.x = 0f;
-        if (!view.canMoveVertically) offset.y = 0f;
-        offset.z = 0f;
-        viewTrans.localPosition -= offset;
-        centeredObject = target.gameObject;
+        viewTrans.localPosition -= new Vector3(offset.x, 0f, 0f);
     }
 }

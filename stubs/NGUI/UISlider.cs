@@ -5,36 +5,23 @@ using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
-    public static UISlider current;
-
     public UIWidget foregroundWidget;
     public Transform thumb;
-    public int numberOfSteps;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     float mValue = 1f;
     bool mStarted;
 
-    public float value
-    {
-        get => numberOfSteps > 1 ? Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1) : mValue;
-        set => Set(value, true);
-    }
+    public float value { get => mValue; set => Set(value, true); }
 
     public void Set(float input, bool notify)
     {
         float val = Mathf.Clamp01(input);
         if (mValue == val) return;
-        float before = value;
         mValue = val;
-        if (mStarted && before != value)
+        if (mStarted)
         {
-            if (notify && enabled && gameObject.activeInHierarchy && EventDelegate.IsValid(onChange))
-            {
-                current = this;
-                EventDelegate.Execute(onChange);
-                current = null;
-            }
+            if (notify && enabled && gameObject.activeInHierarchy) EventDelegate.Execute(onChange);
             ForceUpdate();
         }
     }
@@ -42,16 +29,11 @@ public class UISlider : MonoBehaviour
     void Start()
     {
         mStarted = true;
-        if (current == null && onChange != null)
-        {
-            current = this;
-            EventDelegate.Execute(onChange);
-            current = null;
-        }
+        EventDelegate.Execute(onChange);
         ForceUpdate();
     }
 
-    public void ForceUpdate()
+    void ForceUpdate()
     {
         if (foregroundWidget is UIBasicSprite sprite) sprite.fillAmount = value;
         if (thumb != null && foregroundWidget != null)

@@ -4,13 +4,11 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+    public enum Pivot { TopLeft, Left, Center }
 
     public Color color = Color.white;
-    public Pivot pivot = Pivot.Center;
     public int width = 100;
     public int height = 100;
-    public int depth;
     Texture mTexture;
 
     public float alpha { get => color.a; set => color.a = value; }
@@ -23,13 +21,12 @@ public class UIWidget : MonoBehaviour
         set => mTexture = value;
     }
 
-    // The widget's rectangle in its own transform's space, placed by its pivot: bottom-left, top-left, top-right, bottom-right.
+    // The widget's rectangle in its own transform's space, centred (NGUI's default pivot): bottom-left, top-left, top-right, bottom-right.
     public Vector3[] localCorners
     {
         get
         {
-            int p = (int)pivot;
-            float x0 = -width * (p % 3) * 0.5f, y0 = -height * (2 - p / 3) * 0.5f;
+            float x0 = -width * 0.5f, y0 = -height * 0.5f;
             return new[] { new Vector3(x0, y0), new Vector3(x0, y0 + height), new Vector3(x0 + width, y0 + height), new Vector3(x0 + width, y0) };
         }
     }
@@ -37,7 +34,7 @@ public class UIWidget : MonoBehaviour
 
 public class UIBasicSprite : UIWidget
 {
-    public enum Flip { Nothing, Horizontally, Vertically, Both }
+    public enum Flip { Nothing, Horizontally, Both }
 
     public Flip flip = Flip.Nothing;
     public Color gradientTop = Color.white;

@@ -31,46 +31,35 @@ namespace UnityEngine
         public Color Evaluate(float time)
         {
             Color c = Color.white;
-            int n = colorKeys.Length;
-            if (n > 0)
+            if (colorKeys.Length > 0)
             {
-                int i = 0;
-                while (i < n && colorKeys[i].time < time) i++;
-                if (i == 0) c = colorKeys[0].color;
-                else if (i == n) c = colorKeys[n - 1].color;
-                else
-                {
-                    GradientColorKey k0 = colorKeys[i - 1], k1 = colorKeys[i];
-                    c = Color.Lerp(k0.color, k1.color, k1.time > k0.time ? (time - k0.time) / (k1.time - k0.time) : 1f);
-                }
+                var (i, j, f) = Span(System.Array.ConvertAll(colorKeys, k => k.time), time);
+                c = Color.Lerp(colorKeys[i].color, colorKeys[j].color, f);
             }
-            float alpha = 1f;
-            n = alphaKeys.Length;
-            if (n > 0)
+            if (alphaKeys.Length > 0)
             {
-                int i = 0;
-                while (i < n && alphaKeys[i].time < time) i++;
-                if (i == 0) alpha = alphaKeys[0].alpha;
-                else if (i == n) alpha = alphaKeys[n - 1].alpha;
-                else
-                {
-                    GradientAlphaKey k0 = alphaKeys[i - 1], k1 = alphaKeys[i];
-                    alpha = Mathf.Lerp(k0.alpha, k1.alpha, k1.time > k0.time ? (time - k0.time) / (k1.time - k0.time) : 1f);
-                }
+                var (i, j, f) = Span(System.Array.ConvertAll(alphaKeys, k => k.time), time);
+                c.a = Mathf.Lerp(alphaKeys[i].alpha, alphaKeys[j].alpha, f);
             }
-            c.a = alpha;
+            else c.a = 1f;
             return c;
+        }
+
+        // The keys on either side of time (the end key, outside them) and how far time is between them.
+        static (int, int, float) Span(float[] times, float time)
+        {
+            int n = times.Length, i = 0;
+            while (i < n && times[i] < time) i++;
+            if (i == 0) return (0, 0, 0f);
+            if (i == n) return (n - 1, n - 1, 0f);
+            return (i - 1, i, times[i] > times[i - 1] ? (time - times[i - 1]) / (times[i] - times[i - 1]) : 1f);
         }
     }
 
     public struct Keyframe
     {
-        public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) : this(time, value, 0, 0) { }
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-        }
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     [System.Serializable]
@@ -81,7 +70,7 @@ namespace UnityEngine
         public AnimationCurve() : this(new Keyframe[0]) { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
-        // Cubic Hermite between the neighbouring keys, clamped outside them (Unity's default wrap).
+        // Cubic Hermite between the neighbouring keys (their tangents flat, as Keyframe(time, value) makes them), clamped outside them (Unity's default wrap).
         public float Evaluate(float time)
         {
             int n = keys.Length;
@@ -91,9 +80,8 @@ namespace UnityEngine
             int i = 1;
             while (keys[i].time < time) i++;
             Keyframe k0 = keys[i - 1], k1 = keys[i];
-            float dt = k1.time - k0.time, t = (time - k0.time) / dt, t2 = t * t, t3 = t2 * t;
-            return (2 * t3 - 3 * t2 + 1) * k0.value + (t3 - 2 * t2 + t) * dt * k0.outTangent
-                 + (-2 * t3 + 3 * t2) * k1.value + (t3 - t2) * dt * k1.inTangent;
+            float t = (time - k0.time) / (k1.time - k0.time);
+            return k0.value + (k1.value - k0.value) * t * t * (3 - 2 * t);
         }
     }
 }

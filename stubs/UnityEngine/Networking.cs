@@ -9,40 +9,28 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class DownloadHandler
-    {
-        public byte[] data { get; internal set; }
-        public string text => data == null ? "" : System.Text.Encoding.UTF8.GetString(data);
-    }
+    // The game reads only the response's headers, never its body.
+    public class DownloadHandler { }
 
     public class DownloadHandlerBuffer : DownloadHandler { }
-
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
 
     public class UnityWebRequest
     {
         public string url;
-        public string method = "GET";
         public DownloadHandler downloadHandler;
         Dictionary<string, string> headers;
 
-        public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isError { get; private set; } // a network (system) error, not an HTTP status
 
         public UnityWebRequest(string url) { this.url = url; }
 
-        public UnityWebRequestAsyncOperation Send()
+        public AsyncOperation Send()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
-            Http.Fetch(method, url, null, (code, h, body, err) =>
+            var op = new AsyncOperation();
+            Http.Fetch("GET", url, null, (h, body, err) =>
             {
-                responseCode = code;
                 headers = h;
-                if (downloadHandler != null) downloadHandler.data = body;
                 error = err;
                 isError = err != null;
                 Interlocked.MemoryBarrier();
@@ -58,8 +46,8 @@ namespace UnityEngine.Networking
     {
         static readonly HttpClient client = new HttpClient();
 
-        // Sends the request in the background; done(status, headers, body, error) runs when it ends.
-        internal static void Fetch(string method, string url, HttpContent content, Action<long, Dictionary<string, string>, byte[], string> done)
+        // Sends the request in the background; done(headers, body, error) runs when it ends.
+        internal static void Fetch(string method, string url, HttpContent content, Action<Dictionary<string, string>, byte[], string> done)
         {
             Task.Run(async () =>
             {
@@ -70,10 +58,10 @@ namespace UnityEngine.Networking
                     using HttpResponseMessage response = await client.SendAsync(request);
                     foreach (var h in response.Headers.Concat(response.Content.Headers)) headers[h.Key] = string.Join(", ", h.Value);
                     byte[] body = await response.Content.ReadAsByteArrayAsync();
-                    done((long)response.StatusCode, headers, body, null);
+                    done(headers, body, null);
                 }
-                catch (TaskCanceledException) { done(0, headers, null, "Request timeout"); }
-                catch (Exception) { done(0, headers, null, "Cannot connect to destination host"); }
+                catch (TaskCanceledException) { done(headers, null, "Request timeout"); }
+                catch (Exception) { done(headers, null, "Cannot connect to destination host"); }
             });
         }
     }
@@ -89,13 +77,11 @@ namespace UnityEngine
         string errorText, bodyText = "";
         Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
-        public WWW(string url) : this(url, null) { }
-
         // With a form the request is a POST, as in Unity.
         public WWW(string url, WWWForm form)
         {
-            HttpContent content = form == null ? null : new FormUrlEncodedContent(new KeyValuePair<string, string>[0]);
-            Networking.Http.Fetch(form == null ? "GET" : "POST", url, content, (code, h, body, err) =>
+            var content = new FormUrlEncodedContent(new KeyValuePair<string, string>[0]);
+            Networking.Http.Fetch("POST", url, content, (h, body, err) =>
             {
                 headers = h;
                 errorText = err;

@@ -2,7 +2,6 @@
 // box and mesh-bounds colliders, bodies moved by velocity, forces and gravity. Contacts are delivered by the host.
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
     public enum ForceMode2D { Force = 0, Impulse = 1 }
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
 
@@ -193,22 +192,17 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
     }
 
     // What one side of a contact learns about the other.
     public class Collision
     {
-        public GameObject gameObject { get; }
         public Collider collider { get; }
-        public Transform transform => gameObject.transform;
-        public Rigidbody rigidbody => collider ? collider.attachedRigidbody : gameObject.GetComponent<Rigidbody>();
         public ContactPoint[] contacts { get; }
 
         // The contact point: the other's box point nearest to self.
         internal Collision(GameObject self, GameObject other)
         {
-            gameObject = other;
             collider = other.GetComponent<Collider>();
             Vector3 p = self.transform.position, q = other.transform.position;
             if (collider)
@@ -217,29 +211,13 @@ namespace UnityEngine
                 Vector3 lo = b.min, hi = b.max;
                 q = new Vector3(Mathf.Clamp(p.x, lo.x, hi.x), Mathf.Clamp(p.y, lo.y, hi.y), Mathf.Clamp(p.z, lo.z, hi.z));
             }
-            contacts = new[] { new ContactPoint { point = q, normal = (p - q).normalized } };
-        }
-    }
-
-    public class Collision2D
-    {
-        public GameObject gameObject { get; }
-        public Collider2D collider { get; }
-        public Transform transform => gameObject.transform;
-        public Rigidbody2D rigidbody => collider ? collider.attachedRigidbody : gameObject.GetComponent<Rigidbody2D>();
-
-        internal Collision2D(GameObject self, GameObject other)
-        {
-            gameObject = other;
-            collider = other.GetComponent<Collider2D>();
+            contacts = new[] { new ContactPoint { point = q } };
         }
     }
 
     public class Collider2D : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger;
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
     }
 
     public class BoxCollider2D : Collider2D
@@ -254,29 +232,11 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity; // radians per second
         public bool isKinematic;
-        public float mass = 1f;
         Vector3 force, torque;
 
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-        {
-            if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: force += f / mass; break;
-                case ForceMode.Acceleration: force += f; break;
-                case ForceMode.Impulse: velocity += f / mass; break;
-                case ForceMode.VelocityChange: velocity += f; break;
-            }
-        }
-
-        // The inertia is taken as the mass (a plain body with no shape).
-        public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force)
-        {
-            if (isKinematic) return;
-            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) torque += mode == ForceMode.Force ? t / mass : t;
-            else angularVelocity += mode == ForceMode.Impulse ? t / mass : t;
-        }
-        public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) => AddTorque(transform.rotation * t, mode);
+        // A force over the next step; the body has unit mass and inertia (a plain body with no shape).
+        public void AddForce(Vector3 f) { if (!isKinematic) force += f; }
+        public void AddRelativeTorque(Vector3 t) { if (!isKinematic) torque += transform.rotation * t; }
 
         internal void Step(float dt)
         {
@@ -296,16 +256,14 @@ namespace UnityEngine
         public float angularVelocity; // degrees per second
         public RigidbodyType2D bodyType;
         public bool simulated = true;
-        public float mass = 1f;
         public float gravityScale = 1f;
         Vector2 force;
 
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-
+        // On a dynamic body of unit mass: a force over the next step, or an impulse now.
         public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
-            if (mode == ForceMode2D.Force) force += f / mass; else velocity += f / mass;
+            if (mode == ForceMode2D.Force) force += f; else velocity += f;
         }
 
         // Dynamic bodies feel forces and gravity; kinematic ones move by their velocity; static ones stay.

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
+    public enum TextureFormat { RGB24 = 3 }
+    public enum SpriteDrawMode { Simple, Tiled }
 
     public class Shader : Object
     {
@@ -68,7 +68,6 @@ namespace UnityEngine
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
         public void EnableKeyword(string keyword) => keywords.Add(keyword);
         public void DisableKeyword(string keyword) => keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
     }
 
     public class Texture : Object
@@ -82,8 +81,8 @@ namespace UnityEngine
     {
         Color[] pixels;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
+        public Texture2D(int width, int height)
         {
             w = width;
             h = height;
@@ -118,10 +117,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
-            new Sprite { texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { texture = texture };
     }
 
     public class Mesh : Object
@@ -229,11 +226,7 @@ namespace UnityEngine
         public Vector2 size = Vector2.one;
     }
 
-    public struct ClothSkinningCoefficient
-    {
-        public float maxDistance;
-        public float collisionSphereDistance;
-    }
+    public struct ClothSkinningCoefficient { }
 
     // The cloth solver is not simulated: the component keeps its settings.
     public class Cloth : Component

@@ -5,7 +5,6 @@ namespace UnityEngine
     public struct WebCamDevice
     {
         public string name { get; internal set; }
-        public bool isFrontFacing { get; internal set; }
     }
 
     public class WebCamTexture : Texture
@@ -13,7 +12,7 @@ namespace UnityEngine
         public static WebCamDevice[] devices => new[]
         {
             new WebCamDevice { name = "Back Camera" },
-            new WebCamDevice { name = "Front Camera", isFrontFacing = true },
+            new WebCamDevice { name = "Front Camera" },
         };
 
         readonly int requestedWidth, requestedHeight;
