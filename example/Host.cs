@@ -118,6 +118,7 @@ public class Host
         foreach (UILabel l in go.GetComponentsInChildren<UILabel>(true)) lines.Add("  label " + l.name + ": \"" + l.text + "\"");
         foreach (UIBasicSprite s in go.GetComponentsInChildren<UIBasicSprite>(true)) lines.Add("  sprite " + s.name + " fill " + Format(s.fillAmount));
         foreach (SpriteRenderer r in go.GetComponentsInChildren<SpriteRenderer>(true)) lines.Add("  sprite renderer " + r.name + " colour " + r.color);
+        foreach (Renderer r in go.GetComponentsInChildren<Renderer>(true)) if (r.sharedMaterial) lines.Add("  renderer " + r.name + " material colour " + r.sharedMaterial.color);
         return string.Join("\n", lines);
     }
 
