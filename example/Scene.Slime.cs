@@ -256,8 +256,7 @@ public static partial class Scenes
 
     static void BuildSwimmingObjects()
     {
-        SwimmingObjectsController soc = Add<SwimmingObjectsController>("SwimmingObjectsController");
-        soc.transform.position = SlimePlace;
+        SwimmingObjectsController soc = Add<SwimmingObjectsController>("SwimmingObjectsController", game.activeGameItem.transform);
         soc.item2dPrefab = EngineHost.MakePrefab(new GameObject("Item2d"));
         soc.item2dPrefab.AddComponent<SpriteRenderer>();
         soc.items2d = new[] { BlankSprite("Star"), BlankSprite("MiniBead") };

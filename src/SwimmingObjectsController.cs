@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // The items that swim in the slime (a sprite of the 2D list on item2dPrefab, or a prefab of the
-// 3D list) and the coins and crystals that appear in it: children of this object, at random
-// places within spawnArea (a local box centred on it).
+// 3D list) and the coins and crystals that appear in it: children of this object (itself a child of
+// the slime), at random places within spawnArea (a local box centred on it).
 public class SwimmingObjectsController : MonoBehaviour
 {
     public static SwimmingObjectsController Instance;
@@ -40,7 +40,17 @@ public class SwimmingObjectsController : MonoBehaviour
     {
         selectedItem = index;
         selectedIs2d = is2d;
+        ClearItems();
+    }
 
+    // Under the slime, which ShowSelect hides when its game is left: the next slime starts with no items.
+    void OnDisable()
+    {
+        ClearItems();
+    }
+
+    void ClearItems()
+    {
         foreach (GameObject item in items)
             Destroy(item);
         items.Clear();

@@ -52,4 +52,12 @@ public class SlimeMenuTests : GameTest
         Assert.Equal(SlimeMaker.Instance.countSpawnItems2d, items.Length);
         Assert.All(items, r => Assert.Equal("Star", r.sprite.name));
     }
+
+    [Fact]
+    public void ASlimeWithoutItemsShowsNoneOfTheLastSlimes()
+    {
+        Run("click Item_1_0_1", "call ARSelect.ShowSelect_01", "click Item_1_0_0", "frames 1");
+        Assert.Equal(0, SwimmingObjectsController.Instance.GetCountItems());
+        Assert.Empty(SwimmingObjectsController.Instance.GetComponentsInChildren<SpriteRenderer>());
+    }
 }
