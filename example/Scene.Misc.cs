@@ -91,7 +91,7 @@ public static partial class Scenes
         tap.tScale.duration = 0.5f;
         tap.tPosition.enabled = tap.tScale.enabled = false;
 
-        // The mode tabs' art; the games tab (mode 9) has a "new" pair until it is opened once.
+        // The mode tabs' art; the games tab (mode 9) has a "new" pair, which TabMode uses once the tab has been opened (its key saved).
         for (int i = 0; i < select.tabs.Length; i++)
         {
             select.tabs[i].spriteOn = BlankSprite("tab_on");

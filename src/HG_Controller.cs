@@ -23,9 +23,6 @@ public class HG_Controller : MonoBehaviour {
     public HG_Glass glass;
     public HG_Glass glass2;
 
-    [Header("Reward")]
-    public int rewardPerLevel = 10;
-
     [Header("GameOver")]
     public GameObject gameOverWindowWin;
     public GameObject gameOverWindowLose;
@@ -137,8 +134,6 @@ public class HG_Controller : MonoBehaviour {
 
             currentLevel++;
             PlayerPrefs.SetInt("HG_Controller_CurrentLevel", currentLevel);
-
-            RewardedVideoController.Instance.AddCurrency(rewardPerLevel, -1);
         }
         else
         {

@@ -7,7 +7,6 @@ public class Make : MonoBehaviour
     public Mode4_TypeBtn type;
     public int NUM;
     public int settingsNum;
-    public bool isNeedEnableAdditionalSettings;
 
     void OnClick()
     {

@@ -90,8 +90,15 @@ public class MeshGenerator : MonoBehaviour
     void Quad(Vector3 v0, Vector3 v1, Vector3 v2, Vector3 v3)
     {
         int n = verts.Count;
-        verts.Add(v0); verts.Add(v1); verts.Add(v2); verts.Add(v3);
-        tris.Add(n); tris.Add(n + 2); tris.Add(n + 1);
-        tris.Add(n); tris.Add(n + 3); tris.Add(n + 2);
+        verts.Add(v0);
+        verts.Add(v1);
+        verts.Add(v2);
+        verts.Add(v3);
+        tris.Add(n);
+        tris.Add(n + 2);
+        tris.Add(n + 1);
+        tris.Add(n);
+        tris.Add(n + 3);
+        tris.Add(n + 2);
     }
 }

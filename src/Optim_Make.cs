@@ -18,7 +18,6 @@ public class Optim_Make : MonoBehaviour
             make.type = itemsInfo[i].type;
             make.NUM = itemsInfo[i].NUM;
             make.settingsNum = itemsInfo[i].settingsNum;
-            make.isNeedEnableAdditionalSettings = itemsInfo[i].isNeedEnableAdditionalSettings;
         }
     }
 }

@@ -38,16 +38,24 @@ public class PainterGame : MonoBehaviour
 		UpdateMix();
 	}
 
-	public void MixingGame_SetColor(Color color, bool isUp)
+	public void MixingGame_SetColor(Color color, bool isUpColor)
 	{
 		// The caller shows its own marker next, so the others of its row go off here.
-		Mode3_SelectColor_Type row = isUp ? Mode3_SelectColor_Type.Up : Mode3_SelectColor_Type.Down;
+		Mode3_SelectColor_Type row = isUpColor ? Mode3_SelectColor_Type.Up : Mode3_SelectColor_Type.Down;
 		foreach (GameObject panel in new GameObject[] { ARSelect.Instance.mode3_simpleColors, ARSelect.Instance.mode3_mixingGame })
 			foreach (Mode3_SelectColor sc in panel.GetComponentsInChildren<Mode3_SelectColor>())
 				if (sc.type == row) sc.Deselect();
 
-		if (isUp) { upColor = color; this.isUp = true; }
-		else { downColor = color; isDown = true; }
+		if (isUpColor)
+		{
+			upColor = color;
+			isUp = true;
+		}
+		else
+		{
+			downColor = color;
+			isDown = true;
+		}
 		drawColor = color;
 		UpdateMix();
 	}
@@ -71,9 +79,27 @@ public class PainterGame : MonoBehaviour
 			return;
 		float r = 0, g = 0, b = 0;
 		int count = 0;
-		if (isUp) { r += upColor.r; g += upColor.g; b += upColor.b; count++; }
-		if (isDown) { r += downColor.r; g += downColor.g; b += downColor.b; count++; }
-		if (isThird) { r += thirdColor.r; g += thirdColor.g; b += thirdColor.b; count++; }
+		if (isUp)
+		{
+			r += upColor.r;
+			g += upColor.g;
+			b += upColor.b;
+			count++;
+		}
+		if (isDown)
+		{
+			r += downColor.r;
+			g += downColor.g;
+			b += downColor.b;
+			count++;
+		}
+		if (isThird)
+		{
+			r += thirdColor.r;
+			g += thirdColor.g;
+			b += thirdColor.b;
+			count++;
+		}
 		Color mix = count == 0 ? Color.white : new Color(r / count, g / count, b / count, 1f);
 		ARGame.Instance.activeGameItem.GetComponent<SkinnedMeshRenderer>().material.color = mix;
 	}

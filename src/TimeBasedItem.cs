@@ -63,6 +63,7 @@ public class TimeBasedItem : MonoBehaviour
     protected void CreateAnalitycsEvent()
     {
         string videoEvent = "TimeBasedItemVideoShown";
+        Debug.Log(videoEvent);
     }
 
     public virtual void OnVideoShown()

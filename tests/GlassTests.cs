@@ -18,7 +18,6 @@ public class GlassTests : GameTest
     [Fact]
     public void LineStartsThePourThatFillsTheGlassAndWinsThenLevel2Loads()
     {
-        int coins = RewardedVideoController.Instance.currentCurrency;
         Run("click HG_BtnGame");
         Assert.Equal("Level 1", Ctl.labelLevel.text);
         DrawLine();
@@ -31,7 +30,6 @@ public class GlassTests : GameTest
         Assert.True(Ctl.gameOverWindowWin.activeSelf);
         Assert.False(Ctl.gameOverWindowLose.activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt("HG_Controller_CurrentLevel"));
-        Assert.Equal(coins + 10, RewardedVideoController.Instance.currentCurrency);
         Run("frames 180");
         Assert.False(Water.isPour);
         Assert.Equal(30, Water.drops.Count(d => d.GetComponent<Rigidbody2D>().simulated));

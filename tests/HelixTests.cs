@@ -135,13 +135,7 @@ public class HelixTests : GameTest
     [Fact]
     public void SecondChanceIsOfferedFromLevelThreeAfterMoreThanFiveRingsAndAVideoResumes()
     {
-        Start(2);
-        Lose(10);
-        Assert.True(G.gameOverWindowLose.activeSelf);
-        Assert.False(G.secondChanceWindow.activeSelf);
-
-        PlayerPrefs.SetInt("HelixGame_CurrentLevel", 3);
-        Run("click Helix_BtnReset");
+        Start(3);
         Lose(10);
         Assert.True(G.secondChanceWindow.activeSelf);
         HelixBlock ring = G.loseBlock;

@@ -36,7 +36,9 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get; internal set; }
+        // Set by a web request's worker thread: read fresh on every call, as Unity's is.
+        volatile bool done;
+        public bool isDone { get => done; internal set => done = value; }
     }
 
     public sealed class Coroutine : YieldInstruction
