@@ -65,6 +65,12 @@ public static partial class Scenes
         menuSlime.gameObject.AddComponent<MeshFilter>().sharedMesh = mesh;
         menuSlime.gameObject.AddComponent<MeshRenderer>();
         menuSlime.gameObject.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.2f);
+        // Its squish loop while a finger is pressed on it.
+        var sound = menuSlime.gameObject.AddComponent<Menu_SlimeSound>();
+        sound.slimeSound = Resources.Load<AudioClip>("Sounds/Slime_Squish");
+        var trigger = menuSlime.gameObject.AddComponent<UIEventTrigger>();
+        EventDelegate.Add(trigger.onPress, new EventDelegate(sound, "Touch"));
+        EventDelegate.Add(trigger.onRelease, new EventDelegate(sound, "DontTuch"));
 
         MeshDeformer md = game.activeGameItem.GetComponent<MeshDeformer>();
         md.enabled = false;

@@ -70,6 +70,7 @@ public static partial class Scenes
     {
         var cam = Add<Camera>("Main Camera");
         cam.gameObject.tag = "MainCamera";
+        cam.gameObject.AddComponent<UICamera>();
         cam.transform.position = SlimePlace + new Vector3(0, 0, -10);
 
         Add<AdMob>("AdMob");

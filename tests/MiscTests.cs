@@ -181,6 +181,19 @@ public class MiscTests : GameTest
     }
 
     [Fact]
+    public void PressOnTheMenuSlimePlaysItsSquishLoopAndLiftingStopsIt()
+    {
+        AudioSource loop = SoundPlayer.Instance.loopSoundSource;
+        Run("touch 540 1850");
+        Assert.False(loop.isPlaying);
+        Run("release", "touch 540 900");
+        Assert.True(loop.isPlaying && loop.loop);
+        Assert.Equal("Slime_Squish", loop.clip.name);
+        Run("release");
+        Assert.False(loop.isPlaying);
+    }
+
+    [Fact]
     public void EditorToolsNameMaterialsThatTheGameThenLoads()
     {
         ARSelect select = Scenes.Get<ARSelect>();

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIButton: on NGUI's OnClick message it runs its onClick list; it swaps its own widget's sprite
-// (normalSprite2D) and greys it while disabled. Without a collider it counts as enabled (nothing here raycasts).
+// (normalSprite2D) and greys it while disabled. Without a collider it counts as enabled (clicks come from the host).
 using System.Collections.Generic;
 using UnityEngine;
 
