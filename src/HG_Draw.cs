@@ -23,7 +23,6 @@ public class HG_Draw : MonoBehaviour {
     public List<Vector2> curPoints = new List<Vector2>();
 
     private Vector2 mouse;
-    private float tempFloat;
 
     void Awake()
     {
@@ -95,15 +94,7 @@ public class HG_Draw : MonoBehaviour {
 
     void AddSegment(Vector2 v1, Vector2 v2)
     {
-        GameObject segment = Instantiate(prefab);
-        segment.transform.SetParent(curCurve.transform);
-
-        segment.transform.position = v1 + (v2 - v1) * 0.5f;
-        segment.transform.localScale = new Vector3(0.2f, 0.08f, 1);
-        tempFloat = Vector2.Angle(v1 - v2, Vector2.right);
-        segment.transform.Rotate(Vector3.forward, v1.y > v2.y ? tempFloat : -tempFloat);
-
-        HG_Mel mel = segment.GetComponent<HG_Mel>();
+        HG_Mel mel = HG_HintsDrawer.NewSegment(prefab, curCurve, v1, v2).GetComponent<HG_Mel>();
         if (mel != null)
             mel.Init(lineColor);
     }

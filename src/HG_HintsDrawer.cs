@@ -156,15 +156,22 @@ public class HG_HintsDrawer : MonoBehaviour {
 
     public void Add2DCollider(Vector2 v1, Vector2 v2)
     {
+        NewSegment(prefab, curCurve, v1, v2);
+    }
+
+    // A segment of a curve, also of HG_Draw's line.
+    public static GameObject NewSegment(GameObject prefab, GameObject curve, Vector2 v1, Vector2 v2)
+    {
         GameObject segment = Instantiate(prefab);
-        segment.transform.SetParent(curCurve.transform);
+        segment.transform.SetParent(curve.transform);
 
         // Each segment is centred between its two points and rotated to match the segment's
         // direction.
         segment.transform.position = v1 + (v2 - v1) * 0.5f;
         segment.transform.localScale = new Vector3(0.2f, 0.08f, 1);
-        tempFloat = Vector2.Angle(v1 - v2, Vector2.right);
+        float angle = Vector2.Angle(v1 - v2, Vector2.right);
         // Vector2.Angle is unsigned, so the sign comes from comparing the y values.
-        segment.transform.Rotate(Vector3.forward, v1.y > v2.y ? tempFloat : -tempFloat);
+        segment.transform.Rotate(Vector3.forward, v1.y > v2.y ? angle : -angle);
+        return segment;
     }
 }
