@@ -11,7 +11,7 @@ public class DailyRewardsTests : GameTest
     static readonly DateTime Monday = new DateTime(2020, 3, 2, 10, 0, 0, DateTimeKind.Local);
     readonly DateServer server = DateServer.Instance;
 
-    public DailyRewardsTests() { server.Closed = false; }
+    public DailyRewardsTests() { server.Closed = server.NoDate = false; }
 
     static DailyRewardsController Rewards => DailyRewardsController.Instance;
     static int Coins => RewardedVideoController.Instance.currentCurrency;
@@ -44,6 +44,10 @@ public class DailyRewardsTests : GameTest
         Open(Monday);
         AssertActiveDay(1);
         Assert.Equal("Day 1", Rewards.rewardItemsMono[0].dayLabel.text);
+        // Opened again: the same seven items.
+        Host.Click(Host.Find("DailyRewardClose"));
+        Open(Monday);
+        Assert.Equal(7, Rewards.rewardItemsContainer.transform.childCount);
         Claim();
         Assert.Equal(100, Coins);
         Assert.False(Rewards.claimButton.GetComponent<Collider>().enabled);
@@ -121,6 +125,11 @@ public class DailyRewardsTests : GameTest
         DateTime fast = default;
         InternetTime.GetInternetTimeFast(d => fast = d);
         Assert.Equal(Monday, fast.ToLocalTime());
+        // An answer without a date: the callback still comes, with the local time.
+        server.NoDate = true;
+        fast = default;
+        InternetTime.GetInternetTimeFast(d => fast = d);
+        Assert.True((DateTime.Now - fast).Duration() < TimeSpan.FromMinutes(1));
         Assert.Equal(63718740000L, InternetTime.DateTimeToSeconds(new DateTime(2020, 3, 2, 10, 0, 0)));
         server.Closed = true;
         Assert.False(InternetTime.CheckInternetConnection());

@@ -13,7 +13,7 @@ public class DateServer : IWebProxy
     public static readonly DateServer Instance = new DateServer();
 
     public DateTime Date; // UTC
-    public bool Closed;
+    public bool Closed, NoDate;
     readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
     readonly int closedPort;
 
@@ -39,7 +39,7 @@ public class DateServer : IWebProxy
                 NetworkStream stream = client.GetStream();
                 var reader = new StreamReader(stream, Encoding.ASCII);
                 while (!string.IsNullOrEmpty(await reader.ReadLineAsync())) { }
-                await stream.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nDate: " + Date.ToString("r") + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+                await stream.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\n" + (NoDate ? "" : "Date: " + Date.ToString("r") + "\r\n") + "Content-Length: 0\r\nConnection: close\r\n\r\n"));
             }
             catch (IOException) { }
         }

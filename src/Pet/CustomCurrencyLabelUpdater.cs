@@ -38,7 +38,7 @@ namespace Pet
                 scaleTween = GetComponentInChildren<TweenScale>();
                 // Disabled here so the tween does not play on load; it only runs when the currency
                 // changes.
-                scaleTween.enabled = false;
+                if (scaleTween != null) scaleTween.enabled = false;
             }
 
             if (ccd && currencyLabel)

@@ -24,6 +24,7 @@ namespace Pet
             }
             else
             {
+                rewardValueLabel.gameObject.SetActive(true);
                 rewardValueLabel.text = rewardValue;
             }
 

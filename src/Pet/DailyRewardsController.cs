@@ -344,7 +344,7 @@ namespace Pet
                     isUpdated = false;
                     claimButton.DisableButton();
                 }
-                else if (difference.TotalSeconds > updateDayTime) 
+                else if (difference.TotalSeconds >= updateDayTime) 
                 {
                     ResetDailyRewards();
                     isUpdated = true;
@@ -525,7 +525,8 @@ namespace Pet
                 uiTableScript.columns = tableGridType == TableGridType.Custom ? customTableGridCols : 0;
             }
 
-            if (useUIGenerator)
+            // The generator builds the items on the first open; later opens re-init them below.
+            if (useUIGenerator && rewardItemsMono.Count == 0)
             {
                 rewardItemsMono.Clear();
 
@@ -536,7 +537,6 @@ namespace Pet
 
                     DailyRewardItem dailyItem = dailyRewards[i];
 
-                    // Adds new children each time; the previous children are not removed.
                     GameObject item = NGUITools.AddChild(rewardItemsContainer, rewardItemPrefab);
 
                     DailyRewardItemMono itemMono = item.GetComponent<DailyRewardItemMono>();

@@ -104,17 +104,17 @@ namespace Pet
                        CultureInfo.InvariantCulture.DateTimeFormat,
                        DateTimeStyles.AssumeUniversal);
                 }
-
-                if (callback != null)
-                {
-                    callback(dateTimeCurrent);
-                }
             }
             catch (Exception ex)
             {
                 Debug.Log("Message: " + ex.Message);
             }
-            
+
+            // Also after a failed lookup, with the local time, so the caller always hears back.
+            if (callback != null)
+            {
+                callback(dateTimeCurrent);
+            }
         }
 
         public static long DateTimeToSeconds(DateTime dateTime)
