@@ -15,7 +15,9 @@ public static partial class Scenes
     {
         BuildDailyRewards();
 
+        // The crystals outlive the main scene: the road scene replaces it and pays crystals too.
         var ccd = Add<CustomCurrencyData>("CustomCurrencyData");
+        ccd.dntDestroyOnLoad = true;
         ccd.useStartValue = true;
         ccd.startValue = 50;
         ccd.getCCSound = Clip("GetCrystals");

@@ -13,6 +13,9 @@ public static partial class Scenes
     static partial void BuildRoad()
     {
         var ctrl = Add<SlimeRoad_Controller>("SlimeRoad_Controller");
+        // The way back to the menu, and the coins that the target pays (the road scene replaces the main one).
+        Add<SlimeRoad_BtnGame>("BtnRoadMenu").scene = Main;
+        Add<RewardedVideoController>("RoadCoins");
         Add<SlimeRoad_TweenTimeScale>("TweenTimeScale");
 
         // The road: a flat piece 2 wide and 0.2 long whose rear edge (z = 0) the generator joins to the previous part.

@@ -253,7 +253,9 @@ public class HelixGame : MonoBehaviour
         // Deferred to the end of the frame so the new ring is not added to blocks while
         // UpdateBlocks iterates it.
         yield return new WaitForEndOfFrame();
-        GenerateBlock();
+        // Two rings thrown in one frame both wait here; only the planned total is built.
+        if (howManyBlockWasCreated < maxBlockInTower)
+            GenerateBlock();
 
     }
 

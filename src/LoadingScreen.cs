@@ -95,7 +95,9 @@ public class LoadingScreen : MonoBehaviour
             loadingLabel.text += ".";
         }
 
-        // Restarts itself by name, so Hide's StopCoroutine("LabelUpdate") can end the loop.
-        StartCoroutine("LabelUpdate");
+        // Restarts itself by name while the screen is shown, so Hide's StopCoroutine("LabelUpdate")
+        // can end the loop, and a load that never shows the screen leaves none running.
+        if (isShown)
+            StartCoroutine("LabelUpdate");
     }
 }

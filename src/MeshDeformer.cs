@@ -39,6 +39,7 @@ public class MeshDeformer : MonoBehaviour
 
     [Header("Finger Settings")]
     public float sqrMagn_FingerRadius = 2f;
+    private float defaultSqrMagn_FingerRadius;
     /// <summary>
     /// Squared distance from rest, so 4 lets a held vertex stray 2 units before it is dropped.
     /// </summary>
@@ -130,6 +131,7 @@ public class MeshDeformer : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        defaultSqrMagn_FingerRadius = sqrMagn_FingerRadius;
         smr = GetComponent<SkinnedMeshRenderer>();
         cloth = GetComponent<Cloth>();
         grid = GetComponent<Grid>();
@@ -640,14 +642,12 @@ public class MeshDeformer : MonoBehaviour
         adds = _settings.additionalSettings;
 
         //on off piano
-        if (adds != null)
+        sqrMagn_FingerRadius = defaultSqrMagn_FingerRadius;
+        if (adds != null && adds.IsPiano && Piano.Instance != null)
         {
-            if (adds.IsPiano && Piano.Instance != null)
-            {
-                Piano.Instance.enabled = adds.IsPiano;
-                // The smaller grab radius (about 0.55 units) is set only on this path.
-                sqrMagn_FingerRadius = 0.3f;
-            }
+            Piano.Instance.enabled = adds.IsPiano;
+            // The smaller grab radius (about 0.55 units) is the piano's alone.
+            sqrMagn_FingerRadius = 0.3f;
         }
         else if (Piano.Instance != null)
             Piano.Instance.enabled = false;

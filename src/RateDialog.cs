@@ -189,7 +189,9 @@ public class RateDialog: MonoBehaviour
 
         // Restarts the wait from this show, so the next prompt comes secondShowTime later.
         oldDate = currentDate;
-        PlayerPrefs.SetString(reminderLastDatePrefabName, currentDate.ToBinary().ToString());
+        // In Ingame mode the key holds the play time as a float, which the date must not replace.
+        if (timeCountType != TimeCountType.Ingame)
+            PlayerPrefs.SetString(reminderLastDatePrefabName, currentDate.ToBinary().ToString());
         PlayerPrefs.SetInt(reminderShowCountPrefabName, showCounts);
         
         dialogContainer.SetActive(true);

@@ -393,6 +393,8 @@ public class SlimeMaker : MonoBehaviour
                 // 3d items are stored offset by 100 so one int can hold both kinds.
                 currentItems = 100 + num;
             }            
+			// A no-add-ins pick before this one has filled the bar.
+			progress = 0;
 			SwimmingObjectsController.Instance.SetItem (num, _is2d);
 			//achieve
             if (AchieveManager.Instance != null)

@@ -44,7 +44,7 @@ public class SlimeMesh : MonoBehaviour {
         if (Input.GetMouseButton(0)) {
             HandleInput();
         } else {
-            if (!haveInitCursorPosition) {
+            if (haveInitCursorPosition) {
                 haveInitCursorPosition = false;
                 initialCursorPosition = Vector3.zero;
             }
@@ -84,9 +84,9 @@ public class SlimeMesh : MonoBehaviour {
             }
 
             // The ray can hit any collider, so deformation happens only when the hit object
-            // carries a SlimeMesh.
+            // is this SlimeMesh.
             SlimeMesh deformer = hitInfo.collider.GetComponent<SlimeMesh>();
-            if (deformer) {
+            if (deformer == this) {
                 UpdateVerticesAroundPoint(hitInfo.point);
             }
         }

@@ -300,8 +300,8 @@ public class SlimeRoad_Ball : MonoBehaviour {
 
         ballCamera.transform.position = ballCameraTargetPosition.position;
         ballCamera.transform.rotation = ballCameraTargetPosition.rotation;
-        // Uses the raw quaternion x, not an Euler angle, before adding the 17 degree pitch.
-        ballCamera.transform.rotation = Quaternion.Euler (ballCamera.transform.rotation.x + 17f, ballCamera.transform.rotation.eulerAngles.y, ballCamera.transform.rotation.eulerAngles.z);
+        // The 17 degree pitch that UpdateCamera holds.
+        ballCamera.transform.rotation = Quaternion.Euler (17f, ballCamera.transform.rotation.eulerAngles.y, ballCamera.transform.rotation.eulerAngles.z);
 
         targetPosition2.SetParent (null);
 

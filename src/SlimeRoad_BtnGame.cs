@@ -7,7 +7,7 @@ public class SlimeRoad_BtnGame : MonoBehaviour
 
     void OnClick()
     {
-        // Additive loading keeps the current scene loaded under the new one.
-        SceneManager.LoadScene(scene, LoadSceneMode.Additive);
+        // The new scene replaces the current one.
+        SceneManager.LoadScene(scene);
     }
 }

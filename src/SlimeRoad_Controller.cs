@@ -50,7 +50,7 @@ public class SlimeRoad_Controller : MonoBehaviour {
 
     void Start () {
         roadGenerator = SlimeRoad_RoadGenerator.Instance;
-        // The menu that the road scene is loaded over keeps time frozen (ARGame.Awake); the road runs on game time.
+        // The menu keeps time frozen (ARGame.Awake), and the time scale outlives its scene; the road runs on game time.
         Time.timeScale = 1f;
 
         StartCoroutine (Init_Cor ());

@@ -50,16 +50,18 @@ public class WebCamHandler : MonoBehaviour
 		Application.RequestUserAuthorization(UserAuthorization.WebCam);
 		if (Application.HasUserAuthorization(UserAuthorization.WebCam))
 		{
-			if (disableOnStart)
-			{
-				return;
-			}
-			
 			devices = WebCamTexture.devices;
 			
 				wct = new WebCamTexture(deviceName, requestWidth, requestHeight, 24);
 				texture.mainTexture = wct;
 				texture.material.mainTexture = wct;
+
+			// The camera is made but waits for StartWebCam.
+			if (disableOnStart)
+			{
+				return;
+			}
+			
 				wct.Play();
 			
 			resultString="no problems";
@@ -83,7 +85,7 @@ public class WebCamHandler : MonoBehaviour
 	bool frontCamera;
 	public void SwitchModeCamera()
 	{
-		if (devices.Length>1)
+		if (devices != null && devices.Length>1)
 		{
 			wct.Stop();
 			

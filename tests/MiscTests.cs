@@ -157,8 +157,14 @@ public class MiscTests : GameTest
     [Fact]
     public void PromoAdSetLocalVideoAfterTheBannerPlaysTheVideo()
     {
+        PlayASlimeAndBack();
         Run("call CustomVideoAdsController.SetLocalVideo", "call CustomVideoAdsController.ShowAd");
         Assert.True(Host.Find("PromoVideo").GetComponent<VideoPlayer>().isPlaying);
+        // The banner's animation stops with it.
+        UITexture banner = Host.Find("PromoBanner").GetComponent<UITexture>();
+        Texture frame = banner.mainTexture;
+        Run("frames 30");
+        Assert.Same(frame, banner.mainTexture);
     }
 
     [Fact]
@@ -171,11 +177,17 @@ public class MiscTests : GameTest
         Assert.True(deformer.GetComponent<Cloth>().enabled);
 
         PlayASlimeAndBack();
-        Mesh mesh = Host.Find("MenuSlime").GetComponent<MeshFilter>().sharedMesh;
+        GameObject menuSlime = Host.Find("MenuSlime");
+        // A second slime behind it, hidden from the finger: only the slime that the finger hits dents.
+        GameObject other = Object.Instantiate(menuSlime, menuSlime.transform.parent);
+        other.transform.position += new Vector3(0, 0, 5);
+        Run("frames 1");
+        Mesh mesh = menuSlime.GetComponent<MeshFilter>().sharedMesh, otherMesh = other.GetComponent<MeshFilter>().sharedMesh;
         Vector3[] rest = mesh.vertices;
         Run($"touch {Screen.width / 2} {Screen.height / 2}", "frames 10");
         Assert.Equal(1f, mesh.vertices[12].z, 3);
         Assert.Equal(rest[0], mesh.vertices[0]);
+        Assert.Equal(rest, otherMesh.vertices);
         Run("release", "frames 60");
         Assert.Equal(rest, mesh.vertices);
     }

@@ -25,6 +25,18 @@ public class PhotoPianoTests : GameTest
         Assert.False(cam.isPlaying);
     }
 
+    [Fact]
+    public void ACameraLeftOffAtStartStartsWhenAsked()
+    {
+        UITexture view = Host.Find("CameraView").GetComponent<UITexture>();
+        view.GetComponent<WebCamHandler>().disableOnStart = true;
+        Run("call ARSelect.ShowSelect_05", "frames 1");
+        WebCamTexture cam = (WebCamTexture)view.mainTexture;
+        Assert.False(cam.isPlaying);
+        Run("call WebCamHandler.StartWebCam");
+        Assert.True(cam.isPlaying);
+    }
+
     // A finger over key 2's strip (the middle of the slime), or over key 3's.
     const string Key2 = "touch 540 944", Key3 = "touch 702 944";
 
@@ -32,6 +44,7 @@ public class PhotoPianoTests : GameTest
     public void PressedKeyPlaysOncePerPressAtItsPitch()
     {
         Piano piano = Piano.Instance;
+        float radius = MeshDeformer.Instance.sqrMagn_FingerRadius;
         Run("call ARSelect.LoadGame 1 0 " + Scenes.PianoPreset, "frames 3");
         Assert.True(piano.enabled);
         AudioSource key2 = piano.sounds[2].audioSource, key3 = piano.sounds[3].audioSource;
@@ -47,5 +60,10 @@ public class PhotoPianoTests : GameTest
         Run("release", Key3, Key3);
         Assert.True(key3.isPlaying);
         Assert.Equal(Mathf.Pow(2, 3 / 12f), key3.pitch);
+
+        // A slime whose additional settings are not the piano's: no keys, and the usual grab.
+        Run("release", "call ARSelect.ShowSelect_01", "call ARSelect.LoadGame 1 0 1", "frames 3");
+        Assert.False(piano.enabled);
+        Assert.Equal(radius, MeshDeformer.Instance.sqrMagn_FingerRadius);
     }
 }

@@ -17,6 +17,7 @@ public class RoadTests : GameTest
     {
         int coins = RewardedVideoController.Instance.currentCurrency;
         Run("click BtnSlimeRoad", "frames 120");
+        Assert.Null(EngineHost.FindAny("ARSelect"));
         // Get ready: nothing moves before the tap.
         Assert.Equal(State.S0_GetReady, Road.state);
         Assert.Equal(Vector3.zero, Ball.position);
@@ -45,6 +46,11 @@ public class RoadTests : GameTest
         Tap();
         Assert.Equal(State.S0_GetReady, Road.state);
         Assert.Equal("2", Road.labelCurLevel.text);
+
+        // Back to the menu: the road scene gives way to it.
+        Run("click BtnRoadMenu", "frames 1");
+        Assert.NotNull(EngineHost.FindAny("ARSelect"));
+        Assert.Null(EngineHost.FindAny("SlimeRoad_Controller"));
     }
 
     [Fact]

@@ -102,6 +102,9 @@ namespace CVAC
 		private void InitVideoPlayer()
 		{
 			videoPlayer.enabled = true;
+			// A banner set up before keeps its animation on bannerTexture; the video takes its place.
+			SpriteAnimation anim = bannerTexture ? bannerTexture.GetComponent<SpriteAnimation>() : null;
+			if (anim) anim.enabled = false;
 			videoPlayer.playOnAwake = false;
 			videoPlayer.source = videoSource;
 
@@ -144,6 +147,7 @@ namespace CVAC
 				// One animation per banner, so a later Set... call replaces its frames instead of adding another.
 				SpriteAnimation anim = bannerTexture.GetComponent<SpriteAnimation>();
 				if (anim == null) anim = bannerTexture.gameObject.AddComponent<SpriteAnimation>();
+				anim.enabled = true;
 				anim.SetRendererType(CVAC_RendererType.NGUITexture);
 
 				if (!isStatic)
