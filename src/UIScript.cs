@@ -59,6 +59,8 @@ public class UIScript : MonoBehaviour
 		Texture2D screenTexture =new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
 		screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		screenTexture.Apply();
+		// The last shot leaves the screen and the slime here, so it goes with them.
+		if (basePhotoTexture != null) Destroy(basePhotoTexture);
 		BasePhotoTexture(screenTexture);
 		ARSelect.Instance.LoadGame_Mode5(screenTexture);
 		SwitchOffObjects(true);
