@@ -1,4 +1,4 @@
-// Issue 6: coins and crystals that appear in a playing slime and go, the bonus stars' boosts and their restored time.
+// Coins and crystals that appear in a playing slime and go, the bonus stars' boosts and their restored time.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 15: crystals, locked items (crystals, coins Simple, coins Shop) and the crystals-for-a-video item.
+// Crystals, locked items (crystals, coins Simple, coins Shop) and the crystals-for-a-video item.
 using System;
 using Pet;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 14: the daily rewards window, with the internet time from a server on this machine (DateServer).
+// The daily rewards window, with the internet time from a server on this machine (DateServer).
 using System;
 using System.Linq;
 using Pet;

@@ -1,4 +1,4 @@
-// The glass game (issue 12): a drawn line, the pour, the glass filled or lost; the next level and the shop.
+// The glass game: a drawn line, the pour, the glass filled or lost; the next level and the shop.
 using System.Linq;
 using UnityEngine;
 using Xunit;

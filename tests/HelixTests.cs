@@ -1,4 +1,4 @@
-// The helix tower (issue 11): a round from the games menu's button to the last ring and to a death part, and their rules.
+// The helix tower: a round from the games menu's button to the last ring and to a death part, and their rules.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The slime maker and my slimes (issue 8): a slime made in three stages, saved, played, listed and sold.
+// The slime maker and my slimes: a slime made in three stages, saved, played, listed and sold.
 using UnityEngine;
 using Xunit;
 

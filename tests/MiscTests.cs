@@ -1,4 +1,4 @@
-// Issue 16: the rate dialog, the loading screen, the promo ad, the menu slime and the editor tools that name materials.
+// The rate dialog, the loading screen, the promo ad, the menu slime and the editor tools that name materials.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Painting and colour mixing on the slime (issue 9): a finger paints the picture, two colours tint the slime.
+// Painting and colour mixing on the slime: a finger paints the picture, two colours tint the slime.
 using UnityEngine;
 using Xunit;
 

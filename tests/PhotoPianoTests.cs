@@ -1,4 +1,4 @@
-// The photo slime and the piano slime (issue 10).
+// The photo slime and the piano slime.
 using UnityEngine;
 using Xunit;
 

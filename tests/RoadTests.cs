@@ -1,4 +1,4 @@
-// The slime road game (issue 13): from the button through the road to the target, a flying stretch, and their rules.
+// The slime road game: from the button through the road to the target, a flying stretch, and their rules.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 7: the slime game's settings, colour, slime sounds, music and sound buttons, and the SoundPlayer behind them.
+// The slime game's settings, colour, slime sounds, music and sound buttons, and the SoundPlayer behind them.
 using UnityEngine;
 using Xunit;
 

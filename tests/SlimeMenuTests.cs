@@ -1,4 +1,4 @@
-// Issue 4: the slime menus: mode tabs, inner tabs with their items, and an item's click loading its slime.
+// The slime menus: mode tabs, inner tabs with their items, and an item's click loading its slime.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Issue 5: squeezing the slime: the mesh follows the finger and springs back, the loop sound plays, coins come.
+// Squeezing the slime: the mesh follows the finger and springs back, the loop sound plays, coins come.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 3: the host program builds the main scene and its start opens the menu last saved under "LastSelect".
+// The host program builds the main scene and its start opens the menu last saved under "LastSelect".
 using UnityEngine;
 using Xunit;
 
