@@ -133,7 +133,7 @@ public static partial class Scenes
         hgDebug.colorHint = new Color(1, 1, 1, 0.5f);
         HG_Debug2 rename = tools.AddComponent<HG_Debug2>();
         rename.objects = new[] { Add<Transform>("LevelDraft_A", tools.transform).gameObject, Add<Transform>("LevelDraft_B", tools.transform).gameObject };
-        tools.AddComponent<delllll>().spritesUI = new[] { Add<UI2DSprite>("IconA", tools.transform), Add<UI2DSprite>("IconB", tools.transform) };
+        tools.AddComponent<SpriteWidthSetter>().spritesUI = new[] { Add<UI2DSprite>("IconA", tools.transform), Add<UI2DSprite>("IconB", tools.transform) };
 
         foreach (InnerTabs tabs in select.innerTabsSettings)
             foreach (InnerTab tab in tabs.innerTab)

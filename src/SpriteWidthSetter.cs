@@ -1,9 +1,9 @@
 using UnityEngine;
 /// <summary>
-/// Runs in the editor so the context-menu action can resize sprites without entering play mode.
+/// An editor tool: its context-menu action sets the width of the listed UI sprites.
 /// </summary>
 [ExecuteInEditMode]
-public class delllll : MonoBehaviour {
+public class SpriteWidthSetter : MonoBehaviour {
 
     public UI2DSprite[] spritesUI;
     public Sprite[] sprites; 
@@ -13,7 +13,7 @@ public class delllll : MonoBehaviour {
     /// Sets a width of 100 on every entry of spritesUI; a null entry throws.
     /// </summary>
     [ContextMenu("AA")]
-    public void AA()
+    public void SetWidths()
     {
         for (int i= 0;i< spritesUI.Length;i++)
         {
