@@ -91,19 +91,19 @@ public class MeshDeformer : MonoBehaviour
             adds.distanceToWavePoint[i] = (transform.TransformPoint(displacedVertices[i]) - adds.wavePoint.position).magnitude;
 
             // Rounded to 0.1, so vertices at similar distances move in the same wave band.
-            adds.distanceToWavePoint[i] = (float)System.Math.Round((double)adds.distanceToWavePoint[i], 1);
+            adds.distanceToWavePoint[i] = (float)System.Math.Round(adds.distanceToWavePoint[i], 1);
         }
     }
 
     [Header("Wave")]
-    private float tempSin;
-    private float tempTime;
+    private float waveOffset;
+    private float waveTime;
     private float tempfloat;
 
     public void WaveUpdate()
     {
         // Time is rounded to 0.1 s, so the wave phase advances in steps rather than smoothly.
-        tempTime = (float)System.Math.Round((double)Time.time, 1) * adds.sinParameter_Time;
+        waveTime = (float)System.Math.Round(Time.time, 1) * adds.sinParameter_Time;
 
         for (int i = 0; i < adds.distanceToWavePoint.Length; i++)
         {
@@ -113,20 +113,20 @@ public class MeshDeformer : MonoBehaviour
             if (isVertexBorder[i])
                 continue;
 
-            // For non-negative inputs the % 2 gives 0..2, shifted to -1..1 or 0..2. This is a
+            // For non-negative inputs the % 2 gives 0..2, shifted to -1..1 or 1..3. This is a
             // sawtooth, not a sine. Example: 2.6 % 2 = 0.6, so -0.4 when not inverse. It is added
             // to z every frame and the spring pulls it back.
-            tempSin = (tempTime + adds.distanceToWavePoint[i] * adds.sinParameter_Dist) % 2f + (adds.isInverse ? 1f : -1f);
+            waveOffset = (waveTime + adds.distanceToWavePoint[i] * adds.sinParameter_Dist) % 2f + (adds.isInverse ? 1f : -1f);
 
-            displacedVertices[i].z += tempSin * adds.waveAmplitude;
+            displacedVertices[i].z += waveOffset * adds.waveAmplitude;
         }
     }
 
     #endregion
 
     Vector3 pointToVertex;
-    Vector3 __vec; //additional vector for caching
-    float tempSqr;
+    Vector3 restOffset;
+    float sqrDistToFinger;
 
     private void Awake()
     {
@@ -170,7 +170,7 @@ public class MeshDeformer : MonoBehaviour
     #region is finger up
 
     [Header("Finger Up")]
-    bool tempBool;
+    bool fingerStillDown;
     Touch[] touches;
 
     /// <summary>
@@ -188,17 +188,17 @@ public class MeshDeformer : MonoBehaviour
             if (fingerId[i] == -1)
                 continue;
 
-            tempBool = false;
+            fingerStillDown = false;
             for (int j = 0; j < touches.Length; j++)
             {
                 if (touches[j].fingerId == fingerId[i])
                 {
-                    tempBool = true;
+                    fingerStillDown = true;
                     break;
                 }
             }
 
-            if (!tempBool)
+            if (!fingerStillDown)
             {
                 fingerId[i] = -1;
 
@@ -270,29 +270,29 @@ public class MeshDeformer : MonoBehaviour
 
     [Header("Bubbles")]
     float bubbles_Timer;
-    int tempIndex;
+    int neighborIndex;
 
     #endregion
 
-    float tempFloat_01;
-    float tempFloat_02;
-    float tempFloat_03;
+    float dampingFactor;
+    float moveStep;
+    float springStep;
     //for water
-    float tempFloat_04;
-    float tempFloat_05;
+    float waterStep;
+    float water2Step;
     private void LateUpdate()
     {
         /* 
          * v = springForce * (orig - new) - (damping * v)
          * new = new + v * delta
          */
-        tempFloat_01 = (1.0f - damping * Time.deltaTime);
+        dampingFactor = (1.0f - damping * Time.deltaTime);
         // uniformScale multiplies the spring term and divides the step, so it cancels out of the
         // spring's position change: -offset * springForce * dt².
-        tempFloat_02 = Time.deltaTime / uniformScale;
-        tempFloat_03 = uniformScale * springForce * Time.deltaTime;
-        tempFloat_04 = waterFactor * Time.deltaTime;
-        tempFloat_05 = waterFactor2 * Time.deltaTime;
+        moveStep = Time.deltaTime / uniformScale;
+        springStep = uniformScale * springForce * Time.deltaTime;
+        waterStep = waterFactor * Time.deltaTime;
+        water2Step = waterFactor2 * Time.deltaTime;
 
         // Pulls each free vertex toward its neighbours' positions. Unlike the last loop, this
         // indexes isVertexBorder directly, so it must cover every vertex.
@@ -309,9 +309,9 @@ public class MeshDeformer : MonoBehaviour
                 for (int j = 0; j < vertexNeighbors[i].neighborsIndexes.Length; j++)
                 {
                     //water background
-                    vertexVelocities[i].x += (displacedVertices[vertexNeighbors[i].neighborsIndexes[j]].x - displacedVertices[i].x) * tempFloat_04;
-                    vertexVelocities[i].y += (displacedVertices[vertexNeighbors[i].neighborsIndexes[j]].y - displacedVertices[i].y) * tempFloat_04;
-                    vertexVelocities[i].z += (displacedVertices[vertexNeighbors[i].neighborsIndexes[j]].z - displacedVertices[i].z) * tempFloat_04;
+                    vertexVelocities[i].x += (displacedVertices[vertexNeighbors[i].neighborsIndexes[j]].x - displacedVertices[i].x) * waterStep;
+                    vertexVelocities[i].y += (displacedVertices[vertexNeighbors[i].neighborsIndexes[j]].y - displacedVertices[i].y) * waterStep;
+                    vertexVelocities[i].z += (displacedVertices[vertexNeighbors[i].neighborsIndexes[j]].z - displacedVertices[i].z) * waterStep;
                 }
             }
         }
@@ -336,9 +336,9 @@ public class MeshDeformer : MonoBehaviour
                     if (isVertexUnderFinger[vertexNeighbors[i].neighborsIndexes[j]])
                         continue;
 
-                    vertexVelocities[i].x += vertexVelocities[vertexNeighbors[i].neighborsIndexes[j]].x * tempFloat_05;
-                    vertexVelocities[i].y += vertexVelocities[vertexNeighbors[i].neighborsIndexes[j]].y * tempFloat_05;
-                    vertexVelocities[i].z += vertexVelocities[vertexNeighbors[i].neighborsIndexes[j]].z * tempFloat_05;
+                    vertexVelocities[i].x += vertexVelocities[vertexNeighbors[i].neighborsIndexes[j]].x * water2Step;
+                    vertexVelocities[i].y += vertexVelocities[vertexNeighbors[i].neighborsIndexes[j]].y * water2Step;
+                    vertexVelocities[i].z += vertexVelocities[vertexNeighbors[i].neighborsIndexes[j]].z * water2Step;
                 }
             }
         }
@@ -369,9 +369,9 @@ public class MeshDeformer : MonoBehaviour
         if (!isWater || isWater2)
         {
             //v = springForce * (orig - new)
-            vertexVelocities[i].x -= (displacedVertices[i].x - originalVertices[i].x) * tempFloat_03;
-            vertexVelocities[i].y -= (displacedVertices[i].y - originalVertices[i].y) * tempFloat_03;
-            vertexVelocities[i].z -= (displacedVertices[i].z - originalVertices[i].z) * tempFloat_03;
+            vertexVelocities[i].x -= (displacedVertices[i].x - originalVertices[i].x) * springStep;
+            vertexVelocities[i].y -= (displacedVertices[i].y - originalVertices[i].y) * springStep;
+            vertexVelocities[i].z -= (displacedVertices[i].z - originalVertices[i].z) * springStep;
         }
         else
         {
@@ -379,14 +379,14 @@ public class MeshDeformer : MonoBehaviour
         }
 
         //v = springForce * (orig - new) - (damping * v)
-        vertexVelocities[i].x *= tempFloat_01;
-        vertexVelocities[i].y *= tempFloat_01;
-        vertexVelocities[i].z *= tempFloat_01;
+        vertexVelocities[i].x *= dampingFactor;
+        vertexVelocities[i].y *= dampingFactor;
+        vertexVelocities[i].z *= dampingFactor;
 
         //new = new + v * delta
-        displacedVertices[i].x += vertexVelocities[i].x * tempFloat_02;
-        displacedVertices[i].y += vertexVelocities[i].y * tempFloat_02;
-        displacedVertices[i].z += vertexVelocities[i].z * tempFloat_02;
+        displacedVertices[i].x += vertexVelocities[i].x * moveStep;
+        displacedVertices[i].y += vertexVelocities[i].y * moveStep;
+        displacedVertices[i].z += vertexVelocities[i].z * moveStep;
     }
 
     #region AddDeformingForce
@@ -447,12 +447,12 @@ public class MeshDeformer : MonoBehaviour
         pointToVertex.y = displacedVertices[i].y - point.y;
         pointToVertex.z = 0f;
 
-        tempSqr = pointToVertex.sqrMagnitude;
+        sqrDistToFinger = pointToVertex.sqrMagnitude;
 
         //if - finger id is not assigned
         if (fingerId[i] == -1)
         {
-            if (tempSqr >= sqrMagn_FingerRadius)
+            if (sqrDistToFinger >= sqrMagn_FingerRadius)
                 return;
 
             fingerId[i] = finger;
@@ -462,7 +462,7 @@ public class MeshDeformer : MonoBehaviour
             if (fingerId[i] != finger)
                 return;
 
-            if (tempSqr >= sqrMagn_FingerRadius)
+            if (sqrDistToFinger >= sqrMagn_FingerRadius)
             {
                 fingerDelta[i] = Vector3.zero;
                 fingerId[i] = -1;
@@ -471,15 +471,15 @@ public class MeshDeformer : MonoBehaviour
         }
 
         // Only has effect when sqrMagn_FingerRadius exceeds 4, capping reach at 2 units.
-        if (tempSqr >= 4f)
+        if (sqrDistToFinger >= 4f)
             return;
 
         //if - distance to finger is too big, then reset
-        __vec.x = displacedVertices[i].x - local_originalVertices[i].x;
-        __vec.y = displacedVertices[i].y - local_originalVertices[i].y;
-        __vec.z = displacedVertices[i].z - local_originalVertices[i].z;
+        restOffset.x = displacedVertices[i].x - local_originalVertices[i].x;
+        restOffset.y = displacedVertices[i].y - local_originalVertices[i].y;
+        restOffset.z = displacedVertices[i].z - local_originalVertices[i].z;
 
-        if (__vec.sqrMagnitude > sqrMagn_stopFollowToFingerLength)
+        if (restOffset.sqrMagnitude > sqrMagn_stopFollowToFingerLength)
         {
             fingerDelta[i] = Vector3.zero;
             fingerId[i] = -1;
@@ -490,7 +490,7 @@ public class MeshDeformer : MonoBehaviour
         // finger and the current depth.
         if (fingerDelta[i] == Vector3.zero) //if delta is not detected
         {
-            if (tempSqr <= sqrMagn_FingerRadius)
+            if (sqrDistToFinger <= sqrMagn_FingerRadius)
             {
                 isVertexUnderFinger[i] = true;
 
@@ -501,7 +501,7 @@ public class MeshDeformer : MonoBehaviour
         }
         else
         {
-            if (tempSqr <= sqrMagn_FingerRadius)
+            if (sqrDistToFinger <= sqrMagn_FingerRadius)
             {
                 isVertexUnderFinger[i] = true;
 
@@ -537,12 +537,12 @@ public class MeshDeformer : MonoBehaviour
         pointToVertex.y = displacedVertices[i].y - point.y;
         pointToVertex.z = 0f;
 
-        tempSqr = pointToVertex.sqrMagnitude;
+        sqrDistToFinger = pointToVertex.sqrMagnitude;
 
         //if - finger id is not assigned
         if (fingerId[i] == -1)
         {
-            if (tempSqr >= sqrMagn_FingerRadius)
+            if (sqrDistToFinger >= sqrMagn_FingerRadius)
                 return;
 
             fingerId[i] = finger;
@@ -552,7 +552,7 @@ public class MeshDeformer : MonoBehaviour
             if (fingerId[i] != finger)
                 return;
 
-            if (tempSqr >= sqrMagn_FingerRadius)
+            if (sqrDistToFinger >= sqrMagn_FingerRadius)
             {
                 fingerDelta[i] = Vector3.zero;
                 fingerId[i] = -1;
@@ -561,11 +561,11 @@ public class MeshDeformer : MonoBehaviour
         }
 
         //if - distance to finger is too big, then reset
-        __vec.x = displacedVertices[i].x - originalVertices[i].x;
-        __vec.y = displacedVertices[i].y - originalVertices[i].y;
-        __vec.z = displacedVertices[i].z - originalVertices[i].z;
+        restOffset.x = displacedVertices[i].x - originalVertices[i].x;
+        restOffset.y = displacedVertices[i].y - originalVertices[i].y;
+        restOffset.z = displacedVertices[i].z - originalVertices[i].z;
 
-        if (__vec.sqrMagnitude > sqrMagn_stopFollowToFingerLength)
+        if (restOffset.sqrMagnitude > sqrMagn_stopFollowToFingerLength)
         {
             fingerDelta[i] = Vector3.zero;
             fingerId[i] = -1;
@@ -574,7 +574,7 @@ public class MeshDeformer : MonoBehaviour
 
         if (fingerDelta[i] == Vector3.zero) //if delta is not detected
         {
-            if (tempSqr <= sqrMagn_FingerRadius)
+            if (sqrDistToFinger <= sqrMagn_FingerRadius)
             {
                 isVertexUnderFinger[i] = true;
 
@@ -589,7 +589,7 @@ public class MeshDeformer : MonoBehaviour
         }
         else
         {
-            if (tempSqr <= sqrMagn_FingerRadius)
+            if (sqrDistToFinger <= sqrMagn_FingerRadius)
             {
                 isVertexUnderFinger[i] = true;
 
@@ -671,17 +671,17 @@ public class MeshDeformer : MonoBehaviour
             if (fingerId[i] == -1)
                 continue;
 
-            tempBool = false;
+            fingerStillDown = false;
             for (int j = 0; j < touches.Length; j++)
             {
                 if (touches[j].fingerId == fingerId[i])
                 {
-                    tempBool = true;
+                    fingerStillDown = true;
                     break;
                 }
             }
 
-            if (!tempBool)
+            if (!fingerStillDown)
             {
                 vertexVelocities[i].z -= adds.fingerUpForce;
             }
@@ -730,24 +730,24 @@ public class MeshDeformer : MonoBehaviour
         // The upper bound is exclusive, so any vertex index can be picked.
         int rndIndex = Random.Range(0, vertexVelocities.Length);
 
-        Vector3 rndVec = Vector3.forward * adds.bubblesForce;
+        Vector3 push = Vector3.forward * adds.bubblesForce;
 
         // The centre and first ring get 2x force along +z and the second ring gets -1x, making a
         // bump with a dip around it.
-        vertexVelocities[rndIndex] += rndVec * 2f;
-        AddVelocityForNeighbors(rndIndex, rndVec * 2f);
-        AddVelocityForNeighbors_2(rndIndex, -rndVec);
+        vertexVelocities[rndIndex] += push * 2f;
+        AddVelocityForNeighbors(rndIndex, push * 2f);
+        AddVelocityForNeighbors_2(rndIndex, -push);
     }
 
     void AddVelocityForNeighbors(int vertexIndex, Vector3 vector)
     {
         for (int i = 0; i < vertexNeighbors[vertexIndex].neighborsIndexes.Length; i++)
         {
-            tempIndex = vertexNeighbors[vertexIndex].neighborsIndexes[i];
+            neighborIndex = vertexNeighbors[vertexIndex].neighborsIndexes[i];
 
-            if (!isVertexUnderFinger[tempIndex] && !isVertexBorder[tempIndex])
+            if (!isVertexUnderFinger[neighborIndex] && !isVertexBorder[neighborIndex])
             {
-                vertexVelocities[tempIndex] += vector;
+                vertexVelocities[neighborIndex] += vector;
             }
         }
     }
@@ -757,11 +757,11 @@ public class MeshDeformer : MonoBehaviour
     {
         for (int i = 0; i < vertexNeighbors_2[vertexIndex].neighborsIndexes.Length; i++)
         {
-            tempIndex = vertexNeighbors_2[vertexIndex].neighborsIndexes[i];
+            neighborIndex = vertexNeighbors_2[vertexIndex].neighborsIndexes[i];
 
-            if (!isVertexUnderFinger[tempIndex] && !isVertexBorder[tempIndex])
+            if (!isVertexUnderFinger[neighborIndex] && !isVertexBorder[neighborIndex])
             {
-                vertexVelocities[tempIndex] += vector;
+                vertexVelocities[neighborIndex] += vector;
             }
         }
     }

@@ -43,11 +43,11 @@ public class MeshDeformerInput : MonoBehaviour
         RaycastHit hit;
         if (Physics.Raycast(inputRay, out hit))
         {
-            Vector3 point2 = hit.point;
+            Vector3 forcePoint = hit.point;
             // Lifts the hit point along world up before it is converted into mesh space.
-            point2 += Vector3.up * forceOffset;
+            forcePoint += Vector3.up * forceOffset;
             // The finger id lets each vertex follow only the finger that grabbed it.
-            MeshDeformer.Instance.AddDeformingForce(point2, force, finger);
+            MeshDeformer.Instance.AddDeformingForce(forcePoint, force, finger);
         }
     }
 }
