@@ -121,7 +121,7 @@ public class BlockGenerator : MonoBehaviour
     /// Weighted pick of a part type; the previous type's weight is cut to 30% so long runs of one
     /// type are rarer.
     /// </summary>
-    int GetRandomIndex(float[] chance,int prevValue)
+    int GetRandomIndex(float[] chance,int prevTypeIndex)
     {
         for (int i = 0; i < chanceValues.Length; i++)
         {
@@ -129,7 +129,7 @@ public class BlockGenerator : MonoBehaviour
             // [0.7,10.7), [10.7,12.7).
             chanceValues[i].minValue = i == 0 ? 0 : chanceValues[i - 1].maxValue;
             
-            if(i != prevValue)
+            if(i != prevTypeIndex)
             {
                 chanceValues[i].maxValue = chanceValues[i].minValue + chance[i];
             }
@@ -141,10 +141,10 @@ public class BlockGenerator : MonoBehaviour
         }
         
         // chanceValues must have at least as many entries as chance.
-        float _value = Random.Range(0, chanceValues[chance.Length - 1].maxValue);
+        float roll = Random.Range(0, chanceValues[chance.Length - 1].maxValue);
         for (int i = 0; i < chance.Length; i++)
         {
-            if (_value >= chanceValues[i].minValue && _value < chanceValues[i].maxValue)
+            if (roll >= chanceValues[i].minValue && roll < chanceValues[i].maxValue)
             {
                 return i;
             }

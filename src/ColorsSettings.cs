@@ -44,9 +44,9 @@ public class ColorsSettings : MonoBehaviour
         HelixBall.Instance.SetBasicColor(currentColorSettings.ballColor);
         cylinderTowerMaterial.color = currentColorSettings.towerColor;
 
-        // Indices 1 and 2 must match the Basic and Death entries in BlockGenerator's type list.
-        BlockGenerator.Instance.typePart_Properties[1].material.color = currentColorSettings.basicPartColor;
-        BlockGenerator.Instance.typePart_Properties[2].material = currentColorSettings.deathMaterial;
+        // BlockGenerator's type list must hold its entries in TypePart's order.
+        BlockGenerator.Instance.typePart_Properties[(int)TypePart.Basic].material.color = currentColorSettings.basicPartColor;
+        BlockGenerator.Instance.typePart_Properties[(int)TypePart.Death].material = currentColorSettings.deathMaterial;
         
         backgroundGradientUI.gradientTop = currentColorSettings.backgroudGradientColorTop;
         backgroundGradientUI.gradientBottom = currentColorSettings.backgroudGradientColorBottom;

@@ -20,7 +20,7 @@ public class HG_Glass : MonoBehaviour {
     private float timerCheck;
     public Transform[] checkPoints;
     public float timeCheck = 0.5f;
-    private Vector3[] tempVecs;
+    private Vector3[] checkVectors;
 
     [Header("Sprite")]
     public SpriteRenderer spriteRendererSkin;
@@ -45,7 +45,7 @@ public class HG_Glass : MonoBehaviour {
     void Start()
     {
         // Sized here, so checkPoints must not change after Start.
-        tempVecs = new Vector3[checkPoints.Length];
+        checkVectors = new Vector3[checkPoints.Length];
 
         SetSkin(PlayerPrefs.GetInt("HG_Glass_Skin",0));
     }
@@ -80,9 +80,9 @@ public class HG_Glass : MonoBehaviour {
     {
         for (int i = 0; i < checkPoints.Length; i++)
         {
-            tempVecs[i] = checkPoints[i].position;
+            checkVectors[i] = checkPoints[i].position;
         }
-        return tempVecs;
+        return checkVectors;
     }
 
     void Update()

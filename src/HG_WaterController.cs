@@ -42,7 +42,7 @@ public class HG_WaterController : MonoBehaviour {
     [Header("Sound")]
     public AudioSource soundWater;
 
-    private bool tempBool;
+    private bool isDropNear;
 
     public float timePour = 0.1f;
 
@@ -156,16 +156,16 @@ public class HG_WaterController : MonoBehaviour {
     {
         for (int i = 0; i < vecs.Length; i++)
         {
-            tempBool = false;
+            isDropNear = false;
             for (int j = 0; j < drops.Length; j++)
             {
                 if ((vecs[i] - drops[j].position).sqrMagnitude <= checkFillSqrMagn)
                 {
-                    tempBool = true;
+                    isDropNear = true;
                     break;
                 }
             }
-            if (!tempBool)
+            if (!isDropNear)
                 return false;
         }
         return true;

@@ -45,7 +45,7 @@ public class HelixBall : MonoBehaviour
 
     HelixGame helixGame;
 
-    float tempFloat;
+    float redProgress;
 
     [Header("Hit Vibrate")]
     public bool isNeedVibrateOnHit;
@@ -224,10 +224,10 @@ public class HelixBall : MonoBehaviour
             else
             {
                 // Normalised colour progress, for example start 2, end 6 and distance 4 give 0.5.
-                tempFloat = (flyDistance - flyDistanceStartRed) / (flyDistanceEndRed - flyDistanceStartRed);
+                redProgress = (flyDistance - flyDistanceStartRed) / (flyDistanceEndRed - flyDistanceStartRed);
 
-                ChangeColor(grad.Evaluate(tempFloat));
-                _main_particleFly.startSizeMultiplier = Mathf.Lerp(pf_startSize, pf_endSize, tempFloat);
+                ChangeColor(grad.Evaluate(redProgress));
+                _main_particleFly.startSizeMultiplier = Mathf.Lerp(pf_startSize, pf_endSize, redProgress);
             }
         }
         else

@@ -115,7 +115,7 @@ public class HelixGame : MonoBehaviour
     public bool isWasSecondChanceShowAtThisRound;
 
     float[] chance;
-    float tempFloat;
+    float rotateAngle;
     PositionInfo posInfo;
 
     void Awake()
@@ -285,11 +285,11 @@ public class HelixGame : MonoBehaviour
 
         if (oldPosX != 0)
         {
-            tempFloat = (mousePosX - oldPosX) * rotateSpeed * Time.deltaTime;
+            rotateAngle = (mousePosX - oldPosX) * rotateSpeed * Time.deltaTime;
 
             // Clamp limits spin to maxRotateSpeed degrees per second.
-            tempFloat = Mathf.Clamp(tempFloat, -maxRotateSpeed * Time.deltaTime, maxRotateSpeed * Time.deltaTime);
-            rotateObject.Rotate(Vector3.up, tempFloat);
+            rotateAngle = Mathf.Clamp(rotateAngle, -maxRotateSpeed * Time.deltaTime, maxRotateSpeed * Time.deltaTime);
+            rotateObject.Rotate(Vector3.up, rotateAngle);
         }
 
         oldPosX = mousePosX;

@@ -40,7 +40,7 @@ public class HelixPart : MonoBehaviour
         if (isDeath)
         {
             isDeath = false;
-            mr.sharedMaterial = BlockGenerator.Instance.typePart_Properties[1].material;
+            mr.sharedMaterial = BlockGenerator.Instance.typePart_Properties[(int)TypePart.Basic].material;
         }
     }
 }

@@ -83,7 +83,7 @@ public class LoadingScreen : MonoBehaviour
 
         currentPoints += 1;
 
-        // Cycles through "Loading", ".", "..", "..." and back to the prefix every labelUpdateTime
+        // Cycles through "Loading", "Loading.", "Loading..", "Loading..." and back to the prefix every labelUpdateTime
         // seconds of real time.
         if (currentPoints > maxPoints)
         {

@@ -61,9 +61,9 @@ public class SlimeRoad_ParticleFly : MonoBehaviour
     private Vector3 curPos;
     private Vector3 tempVec;
 
-    private int tempInt;
+    private int stepCount;
     private float tempFloat;
-    private float tempFloat2;
+    private float zigzagPhase;
 
     void LateUpdate()
     {
@@ -74,13 +74,12 @@ public class SlimeRoad_ParticleFly : MonoBehaviour
             tempFloat = (curPos - oldPos).magnitude;
             // The number of extra particles scales with distance moved. For example, 0.05 units ×
             // 200 = 10 steps, plus the one at j == 0, so 11 particles.
-            tempInt = (int)(tempFloat * countPerDistane);
+            stepCount = (int)(tempFloat * countPerDistane);
 
-            if (tempInt != 0)
+            if (stepCount != 0)
             {
-                //calculate ods and cur pos
-                //spawn particle in this pos
-                tempVec = (curPos - oldPos) / tempInt;
+                //step between old and cur pos
+                tempVec = (curPos - oldPos) / stepCount;
             }
             else
             {
@@ -89,7 +88,7 @@ public class SlimeRoad_ParticleFly : MonoBehaviour
 
             // Writes into the pool in a ring. If more than max are needed in a frame, the oldest
             // ones are overwritten.
-            for (int j = 0; j <= tempInt; j++)
+            for (int j = 0; j <= stepCount; j++)
             {
                 enabledObjs[current] = true;
                 scalesObjs[current] = startSize;
@@ -161,17 +160,17 @@ public class SlimeRoad_ParticleFly : MonoBehaviour
             {
                 // The z position picks a phase in the range 0 to 2, which gives a sideways zigzag
                 // with a period of 5 world units.
-                tempFloat2 = (objs[i].position.z * 0.4f) % 2;
+                zigzagPhase = (objs[i].position.z * 0.4f) % 2;
 
                 tempVec = objs[i].position;
 
-                if (tempFloat2 <= 1)
+                if (zigzagPhase <= 1)
                 {
-                    tempVec.x += ((tempFloat2 % 1) - 0.5f) * tempFloat;
+                    tempVec.x += ((zigzagPhase % 1) - 0.5f) * tempFloat;
                 }
                 else
                 {
-                    tempVec.x += ((1 - (tempFloat2 % 1)) - 0.5f) * tempFloat;
+                    tempVec.x += ((1 - (zigzagPhase % 1)) - 0.5f) * tempFloat;
                 }
 
                 objs[i].position = tempVec;

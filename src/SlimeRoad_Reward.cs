@@ -18,7 +18,7 @@ public class SlimeRoad_Reward : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the reward popup. Its name suggests a tween finished callback triggers it.
+    /// Destroys the reward popup when its tween finishes.
     /// </summary>
     public void EndTween()
     {

@@ -139,7 +139,7 @@ public class SlimeRoad_RoadGenerator : MonoBehaviour {
         if (type == SlimeRoad_RoadGenerator_Type.FlyParts) {
             // The crystal ring is placed this many parts before the end (3 to 5), in addition to
             // the final fly part.
-            tempIntForCrystal = UnityEngine.Random.Range(3, 6);
+            crystalPartsFromEnd = UnityEngine.Random.Range(3, 6);
         }
 
         for (int i = 0; i < roadPathVectors.Length; i++)
@@ -282,7 +282,7 @@ public class SlimeRoad_RoadGenerator : MonoBehaviour {
         if (countGeneratedParts > 3)
         {
             GameObject _obj = Instantiate(ringPrefab);
-            if (countGeneratedParts + 1 == countNeedGenerateParts || countGeneratedParts + tempIntForCrystal == countNeedGenerateParts)
+            if (countGeneratedParts + 1 == countNeedGenerateParts || countGeneratedParts + crystalPartsFromEnd == countNeedGenerateParts)
             {
                 //createCrystal
                 go.GetComponent<SlimeRoad_Part>().SetRing(_obj.GetComponent<SlimeRoad_Ring>(), SlimeRoad_Ring_Type.Crystal, curRingReveal);
@@ -369,7 +369,7 @@ public class SlimeRoad_RoadGenerator : MonoBehaviour {
 
     Vector3[] vertices;
 
-    int tempIntForCrystal;
+    int crystalPartsFromEnd;
 
     /// <summary>
     /// Editor helper. Records every vertex of mesh with z == 0 (the rear face) as an index and

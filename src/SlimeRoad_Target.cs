@@ -9,7 +9,7 @@ public class SlimeRoad_Target : MonoBehaviour {
     public TweenPosition tweenPos;
     public Transform blot;
 
-    private float tempFloat;
+    private float blotLocalZ;
 
     public Material colorMaterial;
 
@@ -48,9 +48,9 @@ public class SlimeRoad_Target : MonoBehaviour {
         blot.gameObject.SetActive(true);
         blot.GetComponent<Blot>().ChangeColor(SlimeRoad_Ball.Instance.mr.sharedMaterial.color);
         // The blot takes the hit point's x and y but keeps its own local z.
-        tempFloat = blot.transform.localPosition.z;
+        blotLocalZ = blot.transform.localPosition.z;
         blot.transform.position = col.transform.position;
-        blot.transform.localPosition = new Vector3(blot.transform.localPosition.x, blot.transform.localPosition.y, tempFloat);
+        blot.transform.localPosition = new Vector3(blot.transform.localPosition.x, blot.transform.localPosition.y, blotLocalZ);
 
         float _distance = Mathf.Abs(col.transform.position.x - centerPoint.position.x);
 
