@@ -90,7 +90,7 @@ public class ARGame : MonoBehaviour
     {
         Instance = this;
 
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Everything timed by Time.deltaTime stays frozen until Open sets the time scale back to
         // 1, so spawn and boost timers cannot run before the game is opened.
         Time.timeScale = 0;
@@ -378,9 +378,9 @@ public class ARGame : MonoBehaviour
         // as 0.
         currentSlimeSound = slimeSounds[num];
 
-        foreach (BtnSlimeSound soundBtns in btnsSlimeSound)
+        foreach (BtnSlimeSound soundBtn in btnsSlimeSound)
         {
-            soundBtns.SetActiveSoundIcon(false);
+            soundBtn.SetActiveSoundIcon(false);
         }
 
         btnsSlimeSound[num].SetActiveSoundIcon(true);

@@ -1,12 +1,12 @@
 using UnityEngine;
 
+/// <summary>
+/// Inspector-serialised selection data for an item; mode and itemsNum are grouped under
+/// SelectLizun.cs.
+/// </summary>
 [System.Serializable]
 public class OptimItemInfo_Select : OptimItemInfo_Par
 {
-    /// <summary>
-    /// Inspector-serialised selection data for an item; mode and itemsNum are grouped under
-    /// SelectLizun.cs.
-    /// </summary>
     public int NUM;
     public int settingsNum;
 

@@ -22,7 +22,7 @@ public class Piano : MonoBehaviour
         for (int i = 0; i < sounds.Length; i++)
         {
             // Each key is one semitone above the previous: key 12 plays at pitch 2, an octave up.
-            sounds[i].audioSource.pitch = Mathf.Pow(2, (float)i / 12.0f);
+            sounds[i].audioSource.pitch = Mathf.Pow(2, i / 12.0f);
         }
     }
 

@@ -27,8 +27,8 @@ public class RateDialog: MonoBehaviour
 	public GameObject dialogContainer;
 	public bool canShowInRuntime = true;
 
-    private string reminderLastDatePrefabName = "RateDialogReminderLastDate";
-    private string reminderShowCountPrefabName = "RateDialogReminderShowCount";
+    private string reminderLastDateKey = "RateDialogReminderLastDate";
+    private string reminderShowCountKey = "RateDialogReminderShowCount";
 
     private string rateUrl;
 
@@ -75,17 +75,17 @@ public class RateDialog: MonoBehaviour
 
     private void CheckShowCounts()
     {
-        showCounts = PlayerPrefs.GetInt(reminderShowCountPrefabName, 0);
+        showCounts = PlayerPrefs.GetInt(reminderShowCountKey, 0);
 
         CheckCurrentShowTime();
 
         if (timeCountType == TimeCountType.Both)
         {
-            if (showCounts == 0 && !PlayerPrefs.HasKey(reminderLastDatePrefabName))
+            if (showCounts == 0 && !PlayerPrefs.HasKey(reminderLastDateKey))
             {
                 // DateTime.ToBinary gives a long, which PlayerPrefs cannot store, so it is saved
                 // as a string.
-                PlayerPrefs.SetString(reminderLastDatePrefabName, DateTime.Now.ToBinary().ToString());
+                PlayerPrefs.SetString(reminderLastDateKey, DateTime.Now.ToBinary().ToString());
             }
         }
         else if (timeCountType == TimeCountType.Ingame || timeCountType == TimeCountType.Offline)
@@ -115,8 +115,7 @@ public class RateDialog: MonoBehaviour
 
             // With no saved date the default is now, so oldDate equals currentDate and nothing is
             // shown.
-            long temp = System.Convert.ToInt64(PlayerPrefs.GetString(reminderLastDatePrefabName, currentDate.ToBinary().ToString()));
-            oldDate = DateTime.FromBinary(temp);
+            oldDate = DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString(reminderLastDateKey, currentDate.ToBinary().ToString())));
 
             if (oldDate != currentDate)
             {
@@ -131,7 +130,7 @@ public class RateDialog: MonoBehaviour
         }
         else if (timeCountType == TimeCountType.Ingame)
         {
-            ingameTimer = PlayerPrefs.GetFloat(reminderLastDatePrefabName);
+            ingameTimer = PlayerPrefs.GetFloat(reminderLastDateKey);
         }
         else if (timeCountType == TimeCountType.Offline)
         {
@@ -191,8 +190,8 @@ public class RateDialog: MonoBehaviour
         oldDate = currentDate;
         // In Ingame mode the key holds the play time as a float, which the date must not replace.
         if (timeCountType != TimeCountType.Ingame)
-            PlayerPrefs.SetString(reminderLastDatePrefabName, currentDate.ToBinary().ToString());
-        PlayerPrefs.SetInt(reminderShowCountPrefabName, showCounts);
+            PlayerPrefs.SetString(reminderLastDateKey, currentDate.ToBinary().ToString());
+        PlayerPrefs.SetInt(reminderShowCountKey, showCounts);
         
         dialogContainer.SetActive(true);
 	}
@@ -218,12 +217,12 @@ public class RateDialog: MonoBehaviour
             return;
         }
 
-        ingameTimer += (float)Time.deltaTime;
+        ingameTimer += Time.deltaTime;
 
 		// Saves on the frame that passes a multiple of autoSaveTime (30, 60, ... s with the default 30).
 		if (ingameTimer % autoSaveTime < Time.deltaTime)
         {
-            PlayerPrefs.SetFloat(reminderLastDatePrefabName, ingameTimer);
+            PlayerPrefs.SetFloat(reminderLastDateKey, ingameTimer);
         }
 
         if (dialogOpened == false && canShowInRuntime)

@@ -267,7 +267,7 @@ public class SlimeMaker : MonoBehaviour
             NGUITools.DestroyChildren(ARSelect.Instance.boards_parent);
             // Boards and shadows number two more than the saved slimes, e.g. 3 slimes give 5 of
             // each.
-            for (int i = 0; i < Mathf.CeilToInt(countExisting) + 2; i++)
+            for (int i = 0; i < countExisting + 2; i++)
             {
                 Instantiate(ARSelect.Instance.select4_board, ARSelect.Instance.boards_parent);
             }
@@ -516,33 +516,33 @@ public class SlimeMaker : MonoBehaviour
 	/// within the array.
 	/// </summary>
 	public void ChangeTab_Textures(int _tabIndex){
-		CLoseAllTabs_Textures ();
+		CloseAllTabs_Textures ();
 		tabs_textures [_tabIndex].TabSetActive (true);
 	}
 
-	void CLoseAllTabs_Textures(){
+	void CloseAllTabs_Textures(){
 		for (int i = 0; i < tabs_textures.Length; i++) {
 			tabs_textures [i].TabSetActive (false);
 		}
 	}
 
 	public void ChangeTab_Colors(int _tabIndex){
-		CLoseAllTabs_Colors ();
+		CloseAllTabs_Colors ();
 		tabs_colors [_tabIndex].TabSetActive (true);
 	}
 
-	void CLoseAllTabs_Colors(){
+	void CloseAllTabs_Colors(){
 		for (int i = 0; i < tabs_colors.Length; i++) {
 			tabs_colors [i].TabSetActive (false);
 		}
 	}
 
 	public void ChangeTab_Items(int _tabIndex){
-		CLoseAllTabs_Items ();
+		CloseAllTabs_Items ();
 		tabs_items [_tabIndex].TabSetActive (true);
 	}
 
-	void CLoseAllTabs_Items(){
+	void CloseAllTabs_Items(){
 		for (int i = 0; i < tabs_items.Length; i++) {
 			tabs_items [i].TabSetActive (false);
 		}

@@ -166,7 +166,7 @@ public class SoundPlayer : MonoBehaviour
 		loopObjectsList.Add(postfix,g);
 	}
 
-	// Stop loop sound. Param "clip" says wich sound we need stop looping. If string.empty = stop loop default loop sound.
+	// Stop loop sound. Param "postfix" says which loop sound we need to stop. If string.Empty, stop the default loop sound.
 	// For loop sounds with postfix param.
 	public void StopLoopSound(string postfix = "")
 	{

@@ -62,8 +62,7 @@ public class TimeBasedItem : MonoBehaviour
 
     protected void CreateAnalitycsEvent()
     {
-        string videoEvent = "TimeBasedItemVideoShown";
-        Debug.Log(videoEvent);
+        Debug.Log("TimeBasedItemVideoShown");
     }
 
     public virtual void OnVideoShown()

@@ -23,7 +23,7 @@ public class UIScript : MonoBehaviour
 		GS = GameScript_Photo.Instance;
 	}
 
-	void SwitchOffObjects(bool active)
+	void SetSwitchableElementsActive(bool active)
 	{
 		foreach (GameObject g in swichableUIElements)
 		{
@@ -49,7 +49,7 @@ public class UIScript : MonoBehaviour
 	public IEnumerator TakeScreen()
 	{
 
-		SwitchOffObjects(false);
+		SetSwitchableElementsActive(false);
 		
 		// ReadPixels needs the finished frame, so the capture waits for end of frame with the
 		// switchable elements hidden.
@@ -63,6 +63,6 @@ public class UIScript : MonoBehaviour
 		if (basePhotoTexture != null) Destroy(basePhotoTexture);
 		BasePhotoTexture(screenTexture);
 		ARSelect.Instance.LoadGame_Mode5(screenTexture);
-		SwitchOffObjects(true);
+		SetSwitchableElementsActive(true);
 	}
 }

@@ -14,7 +14,7 @@ namespace CVAC
 		/// Static, so it is shared by every instance and survives scene loads. While it is true,
 		/// ShowAd does nothing until a Set... method clears it.
 		/// </summary>
-		public static bool qq = false;
+		public static bool shownThisLaunch = false;
 
 		public CVAC_ShowType showType = CVAC_ShowType.EveryTime;
 		[Header("CVAC Settings")]
@@ -234,7 +234,7 @@ namespace CVAC
 				case CVAC_ShowType.OncePerLaunch:
 					// Sets the static flag, so no instance shows the ad again in this process
 					// until a Set... method clears it.
-					qq = true;
+					shownThisLaunch = true;
 					isShown = true;
 					break;
 
@@ -255,7 +255,7 @@ namespace CVAC
 		public void ShowAd()
 		{
 			// All three checks must pass. Any failed Inspector check above leaves canShowAd false.
-			if (!isShown && canShowAd && !qq)
+			if (!isShown && canShowAd && !shownThisLaunch)
 			{
 				adContainer.SetActive(true);
 				videoPlayer.Play();
@@ -278,7 +278,7 @@ namespace CVAC
 
 			InitContent();
 
-			qq = false;
+			shownThisLaunch = false;
 			isShown = false;
 		}
 
@@ -289,7 +289,7 @@ namespace CVAC
 
 			InitContent();
 
-			qq = false;
+			shownThisLaunch = false;
 			isShown = false;
 		}
 
@@ -298,7 +298,7 @@ namespace CVAC
 			contentType = CVAC_ContentType.StaticBanner;
 			InitContent();
 
-			qq = false;
+			shownThisLaunch = false;
 			isShown = false;
 		}
 
@@ -307,7 +307,7 @@ namespace CVAC
 			contentType = CVAC_ContentType.AnimatedBanner;
 			InitContent();
 
-			qq = false;
+			shownThisLaunch = false;
 			isShown = false;
 		}
 	}

@@ -222,9 +222,6 @@ namespace Pet {
 }
 
 namespace AnimationOrTween {
-	/// <summary>
-	/// Reverse and Forward are -1 and 1, with Toggle at 0.
-	/// </summary>
 	public enum Direction {
 	    Reverse = -1,
 	    Toggle = 0,

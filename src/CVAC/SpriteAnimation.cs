@@ -69,15 +69,15 @@ namespace CVAC
 		{
 			if (frameRate != 0)
 			{
-				float interval = Time.time;
+				float now = Time.time;
 
 				// mUpdate holds the time the next frame is due. It starts at 0, so the first
 				// Update advances at once.
-				if (mUpdate < interval)
+				if (mUpdate < now)
 				{
-					mUpdate = interval;
+					mUpdate = now;
 
-					int currentFrameIndex = (frameRate > 0) ? (currentFrame + 1) : (currentFrame - 1);
+					int nextFrame = (frameRate > 0) ? (currentFrame + 1) : (currentFrame - 1);
 
 					bool usesSprites = rendererType == CVAC_RendererType.SpriteRenderer || rendererType == CVAC_RendererType.NGUI2DSprite;
 					int frameCount = usesSprites ? framesSprite.Length : framesTexture2D.Length;
@@ -86,7 +86,7 @@ namespace CVAC
 					{
 						// Without loop, the animation disables itself past the last frame or
 						// before the first. Backward play from frame 0 therefore stops at once.
-						if ((currentFrameIndex < 0) || (currentFrameIndex >= frameCount))
+						if ((nextFrame < 0) || (nextFrame >= frameCount))
 						{
 							enabled = false;
 							return;
@@ -94,7 +94,7 @@ namespace CVAC
 					}
 
 					// Wraps the index into 0..frameCount-1 when looping.
-					currentFrame = NGUIMath.RepeatIndex(currentFrameIndex, frameCount);
+					currentFrame = NGUIMath.RepeatIndex(nextFrame, frameCount);
 
 					UpdateSprite();
 				}
@@ -103,13 +103,13 @@ namespace CVAC
 
 		private void UpdateSprite()
 		{
-			float interval = Time.time;
+			float now = Time.time;
 
 			if (frameRate != 0)
 			{
 				// The next frame is due 1/|frameRate| seconds later, for example 1/24 ≈ 0.042 s at
 				// 24 fps.
-				mUpdate = interval + Mathf.Abs(1f / frameRate);
+				mUpdate = now + Mathf.Abs(1f / frameRate);
 			}
 
 			switch (rendererType)

@@ -81,7 +81,7 @@ namespace Pet
             }
             else if (currencyType == CurrencyType.Crystals && ccc != null)
             {
-                // ccc is only set in InitLockItem, so before Start this branch does nothing.
+                // ccc is only set in InitLockItem, so before that runs this branch does nothing.
                 ccc.ShowBuyDialog(this);
             }
         }

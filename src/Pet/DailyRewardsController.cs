@@ -165,7 +165,7 @@ namespace Pet
 
         void Update()
         {
-            UpdateAvalabilityRuntime();
+            UpdateAvailabilityRuntime();
         }
 
         void InitRewards()
@@ -285,15 +285,15 @@ namespace Pet
         {
             // Time left until the next midnight of currentDate. At 22:15:30 this is 1h 44m 30s,
             // giving a next claim date of 00:00:00 the next day.
-            TimeSpan hrTime = new TimeSpan(0, 24 - currentDate.Hour-1, 60 - currentDate.Minute-1, 60 - currentDate.Second);
+            TimeSpan timeToNextClaim = new TimeSpan(0, 24 - currentDate.Hour-1, 60 - currentDate.Minute-1, 60 - currentDate.Second);
 
             if (debug)
             {
                 // Debug mode replaces midnight with updateDayTime seconds from now.
-                hrTime = new TimeSpan(0, 0, updateDayTime);
+                timeToNextClaim = new TimeSpan(0, 0, updateDayTime);
             }
 
-            nextClaimDate = currentDate.Add(hrTime);
+            nextClaimDate = currentDate.Add(timeToNextClaim);
 
             PlayerPrefs.SetString(prefTimeKey, nextClaimDate.ToBinary().ToString());
 
@@ -302,9 +302,7 @@ namespace Pet
         
         int LoadRewardData()
         {
-            int day = PlayerPrefs.GetInt(prefKey, 0);
-
-            return day;
+            return PlayerPrefs.GetInt(prefKey, 0);
         }
 
         /// <summary>
@@ -319,9 +317,7 @@ namespace Pet
             if (needCountDown)
             {
                 // The next claim date is stored as a DateTime.ToBinary long written as a string.
-                long tempTime = Convert.ToInt64(PlayerPrefs.GetString(prefTimeKey, currentDate.ToBinary().ToString()));
-
-                nextClaimDate = DateTime.FromBinary(tempTime);
+                nextClaimDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString(prefTimeKey, currentDate.ToBinary().ToString())));
                 difference = currentDate.Subtract(nextClaimDate);
 
                 DebugLog("Current difference: " + difference.TotalSeconds);
@@ -352,7 +348,7 @@ namespace Pet
             }
         }
 
-        void UpdateAvalabilityRuntime()
+        void UpdateAvailabilityRuntime()
         {
             if (needCountDown)
             {
@@ -465,7 +461,7 @@ namespace Pet
                     dailyRewards[i].rewardIcon = GetRewardIconByType(dailyRewards[i].rewardType);
                     // The claimed state always comes from PlayerPrefs, not from the serialized
                     // list.
-                    dailyRewards[i].rewardClaimed = PlayerPrefs.GetInt(prefKey + "_" + i, 0) == 1 ? true : false;
+                    dailyRewards[i].rewardClaimed = PlayerPrefs.GetInt(prefKey + "_" + i, 0) == 1;
 
                     // Only the current, unclaimed day is active and re-enables the claim button.
                     if (i == currentRewardDay && !dailyRewards[i].rewardClaimed)
@@ -487,11 +483,11 @@ namespace Pet
 
         List<Sprite> GetRewardIconByType(DailyRewardType type)
         {
-            foreach (var icon in rewardItemSprites)
+            foreach (var entry in rewardItemSprites)
             {
-                if (icon.type == type)
+                if (entry.type == type)
                 {
-                    return icon.activeIcons;
+                    return entry.activeIcons;
                 }
             }
 
@@ -502,11 +498,11 @@ namespace Pet
 
         AudioClip GetRewardSoundByType(DailyRewardType type)
         {
-            foreach (var icon in rewardItemSprites)
+            foreach (var entry in rewardItemSprites)
             {
-                if (icon.type == type && icon.getRewardSound != null)
+                if (entry.type == type && entry.getRewardSound != null)
                 {
-                    return icon.getRewardSound;
+                    return entry.getRewardSound;
                 }
             }
 

@@ -12,10 +12,10 @@ namespace Pet
     {
         public static void GetInternetTimeSafe(MonoBehaviour instance, Action<DateTime> callback)
         {
-            instance.StartCoroutine(SetRequest(callback));
+            instance.StartCoroutine(RequestInternetTime(callback));
         }
 
-        static IEnumerator SetRequest(Action<DateTime> callback)
+        static IEnumerator RequestInternetTime(Action<DateTime> callback)
         {
             //Http Web Request
             var www = new UnityWebRequest("http://www.google.com");
@@ -127,8 +127,8 @@ namespace Pet
         /// </summary>
         public static bool CheckInternetConnection()
         {
-            string HtmlText = "http://www.google.com";
-            HttpWebRequest request = WebRequest.Create(HtmlText) as HttpWebRequest;
+            string url = "http://www.google.com";
+            HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
 
             try
             {
@@ -152,8 +152,8 @@ namespace Pet
 
         public static bool CheckInternetConnectionCallback(Action callback)
         {
-            string HtmlText = "http://www.google.com";
-            HttpWebRequest request = WebRequest.Create(HtmlText) as HttpWebRequest;
+            string url = "http://www.google.com";
+            HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
 
             try
             {
