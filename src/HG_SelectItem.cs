@@ -48,7 +48,7 @@ public class HG_SelectItem : MonoBehaviour {
             case HG_SelectItem_LockType.LevelReached:
                 // Locked while the current level is below unlockValue; at exactly unlockValue the
                 // item is open.
-                return HelixGame.Instance.currentLevel >= unlockValue ? false : true;
+                return HelixGame.Instance.currentLevel < unlockValue;
 
         }
 

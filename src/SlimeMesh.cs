@@ -93,7 +93,7 @@ public class SlimeMesh : MonoBehaviour {
     }
 
     bool CanFreeVertex(Vector3 currentCursorPoint) {
-        return Vector3.Distance(initialCursorPosition, currentCursorPoint) > affectVertexDistance ? true : false;
+        return Vector3.Distance(initialCursorPosition, currentCursorPoint) > affectVertexDistance;
     }
 
     void UpdateVerticesAroundPoint(Vector3 point) {
@@ -166,7 +166,7 @@ public class MeshVertex {
         targetVector3.Scale(new Vector3(1, 1, 0));
         Vector3 currentVector3 = workPosition;
         currentVector3.Scale(new Vector3(1, 1, 0));
-        return Vector3.Distance(targetVector3, currentVector3) < distance ? true : false;
+        return Vector3.Distance(targetVector3, currentVector3) < distance;
     }
 
     public void UpdateVertex(Vector3 offset) {

@@ -346,7 +346,7 @@ public class SlimeRoad_RoadGenerator : MonoBehaviour {
 
         for (int i = 0; i < forDelete.Count; i++)
         {
-            if (forDelete[i] != null && forDelete[i] != null)
+            if (forDelete[i] != null)
             {
                 if (isImmediately)
                 {

@@ -51,7 +51,7 @@ public class SlimeRoad_SelectItem : MonoBehaviour {
             case SlimeRoad_SelectItem_LockType.LevelReached:
                 // Level is read from HelixGame, so both shop variants share the same unlock
                 // threshold.
-                return HelixGame.Instance.currentLevel >= unlockValue ? false : true;
+                return HelixGame.Instance.currentLevel < unlockValue;
 
         }
 

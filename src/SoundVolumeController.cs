@@ -18,7 +18,7 @@ public class SoundVolumeController : MonoBehaviour
 	void Awake () 
 	{
 		// Sound defaults to on when nothing has been saved yet.
-		isOn = PlayerPrefs.GetInt("SoundVolumeController_isOn", 1) == 1 ? true : false;
+		isOn = PlayerPrefs.GetInt("SoundVolumeController_isOn", 1) == 1;
 		Apply();
 	}
 	
