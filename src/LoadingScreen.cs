@@ -83,8 +83,8 @@ public class LoadingScreen : MonoBehaviour
 
         currentPoints += 1;
 
-        // Cycles through "Loading", "Loading.", "Loading..", "Loading..." and back to the prefix every labelUpdateTime
-        // seconds of real time.
+        // Cycles through "Loading", "Loading.", "Loading..", "Loading..." and back to the prefix
+        // every labelUpdateTime seconds of real time.
         if (currentPoints > maxPoints)
         {
             currentPoints = 0;
